@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Only inherits the provider handling of PlayerController.
+/// </summary>
+public class CarController : PlayerController {
+
+}

@@ -1,0 +1,47 @@
+using UnityEngine;
+
+/// <summary>
+/// Chase step that restores aiming, weapons and controls and asks again for the PlayChasing1 music.
+/// </summary>
+public class Lvl6_5_Seq6 : TPSGameplaySequence
+{
+    public override void SequenceStart(SequenceData a_seqData)
+    {
+        base.SequenceStart(a_seqData);
+        TPSController._state.m_playerTargetHud.isActive = true;
+        TPSController._state.m_weaponManager.ToggleHolstering(false);
+
+        GameManager.inputManager.Enabled = true;
+        GameManager.guiManager.Enabled = true;
+
+
+        // Sent with DontRequireReceiver, so a missing handler on the level is ignored.
+        GameManager.levelManager.SendMessage("PlayChasing1", SendMessageOptions.DontRequireReceiver);
+    }
+
+    public override void SequenceEnd()
+    {
+
+    }
+
+    public override void SequencePause()
+    {
+
+    }
+
+    public override void SequenceResume()
+    {
+
+
+    }
+
+    public override void SequenceStartFromScratch(UnityEngine.Object a_gameData)
+    {
+
+    }
+
+    public override void TriggerSequenceEnd(bool result)
+    {
+        m_gmpyManager.SequenceResult(result);
+    }
+}

@@ -1,0 +1,49 @@
+using UnityEngine;
+
+public class PauseControlsShooting : UIPage
+{
+    private bool isActive = false;
+    public Camera m_controlsCamera = null;
+    public GameObject m_controlsShootingScreen = null;
+
+    void Awake()
+    {
+        // The controls camera stays off until this page is shown.
+        m_controlsCamera.enabled = false;
+
+        Vector3 _scale = m_controlsShootingScreen.transform.localScale;
+        // Height is set equal to the aspect-scaled width, so the screen keeps a square scale
+        // whatever its original height.
+        _scale.x = _scale.x * GameManager.guiManager.UI_ASPECT_XSCALE;
+        _scale.y = _scale.x;
+        m_controlsShootingScreen.transform.localScale = _scale;
+        m_controlsShootingScreen.active = false;
+    }
+
+    public override void OnClicked(int a_Id)
+    {
+        switch (a_Id)
+        {
+            case 1:
+                this.FlipPageBack(4);
+                break;
+        }
+    }
+
+    public override void Enabled()
+    {
+        base.Enabled();
+
+        m_controlsCamera.enabled = true;
+        // This camera is shown only while the page is open and is switched off again in Disabled.
+        m_controlsShootingScreen.active = true;
+    }
+
+    public override void Disabled()
+    {
+        base.Disabled();
+
+        m_controlsCamera.enabled = false;
+        m_controlsShootingScreen.active = false;
+    }
+}
