@@ -1101,6 +1101,7 @@ public class AIController : MonoBehaviour {
 		{
 			// Trigger the EventHandler.
 			OnIsDead(gameObject, null);
+			SendMessageUpwards("OnEnemyDie", SendMessageOptions.DontRequireReceiver);
 			
 			if(spawnGun != null) {
 				Instantiate(spawnGun, gameObject.transform.position, gameObject.transform.rotation);

@@ -77,6 +77,7 @@ public class AIGrenade : MonoBehaviour {
 		if(explosionEmitter != null) {
 			Instantiate(explosionEmitter,transform.position,Quaternion.identity);
 		}  
+		PlaySound(d);
 	}
 	
 	/// <summary>

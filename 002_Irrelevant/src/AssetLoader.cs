@@ -136,7 +136,7 @@ public class AssetLoader : MenuLevel
             msgDownloadError.active = true;
 
             // A network error shows the network message; any other type shows the disk message.
-            if(_wwwAsset.errorType == wwwAssets.ErrorType.Network)
+            if(_wwwAsset.errorType == DownloadErrorType.Network)
             {
                 msgErrorNetwork.active = true;
             }

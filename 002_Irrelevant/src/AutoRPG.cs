@@ -30,7 +30,7 @@ public class AutoRPG : MonoBehaviour
 		// fires exactly one projectile.
 		m_IsActive = isActive;
 		
-		if(a_shotType == ThugRPGType.LookAt 
+		if(a_shotType == ThugRPGType.Linear 
 			&& m_IsActive)
 		{
 			m_IsActive = false;

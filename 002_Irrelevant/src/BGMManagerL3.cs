@@ -61,13 +61,13 @@ public class BGMManager_L3 : MonoBehaviour
 
     public void PlayStealth()
     {
-        if (m_state == BGState_L3.None) return;
+        if (m_state == BGState_L3.Stealth) return;
         StartCoroutine(LoadRandomTrack());
     }
 
     public void StopStealth()
     {
-        if (m_state == BGState_L3.None)
+        if (m_state != BGState_L3.None)
             StopAllCoroutines();
     }
 

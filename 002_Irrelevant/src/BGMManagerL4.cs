@@ -48,7 +48,7 @@ public class BGMManager_L4 : MonoBehaviour
 
     public void PlayDriving1()
     {
-        if (m_state == BGState_L4.None) return;
+        if (m_state == BGState_L4.Driving1) return;
         StartCoroutine(HandlePlayDriving1());
     }
 

@@ -54,7 +54,7 @@ public class BGMManager_L5 : MonoBehaviour
 
     public void PlayChasing1(float offset = 0)
     {
-        if (m_state == BGState_L5.None) return;
+        if (m_state == BGState_L5.Chasing1) return;
         StartCoroutine(HandlePlayChasing1(offset));
     }
 
@@ -73,7 +73,7 @@ public class BGMManager_L5 : MonoBehaviour
 
     public void StopChasing1()
     {
-        if (m_state != BGState_L5.None) return;
+        if (m_state == BGState_L5.None) return;
         soundManager.BG_Fade(FadeType.FadeOut);
         m_state = BGState_L5.None;
 
@@ -92,8 +92,8 @@ public class BGMManager_L5 : MonoBehaviour
         // The previous state is saved after the beam walk track is mixed in. This is the position
         // BeamWalkEnd uses to resume.
         m_prevState = m_state;
-        // A None previous state saves Chasing1's time. Any other state saves Chasing2's time.
-        if (m_prevState == BGState_L5.None)
+        // A Chasing1 previous state saves Chasing1's time. Any other state saves Chasing2's time.
+        if (m_prevState == BGState_L5.Chasing1)
         {
             timeAtPause = m_ChasingLoop1.time;
         }
@@ -113,7 +113,7 @@ public class BGMManager_L5 : MonoBehaviour
 
         // Only Chasing1 resumes at the saved time. Chasing2 and Chasing3 start without an offset,
         // and other previous states do nothing.
-        if (m_prevState == BGState_L5.None)
+        if (m_prevState == BGState_L5.Chasing1)
         {
             PlayChasing1(timeAtPause);
         }

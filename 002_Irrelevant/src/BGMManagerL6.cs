@@ -44,8 +44,7 @@ public class BGMManager_L6 : MonoBehaviour
 
     public void PlayShooting1()
     {
-        // Playback only starts from a state other than None.
-        if (m_state == BGState_L6.None) return;
+        if (m_state == BGState_L6.Shooting1) return;
         StartCoroutine(HandlePlayShooting1());
     }
 

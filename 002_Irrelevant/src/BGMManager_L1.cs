@@ -75,6 +75,8 @@ public class BGMManager_L1 : MonoBehaviour
 	{
 		if(m_state == BGState_L1.NonShooting)
 			return;
+		
+		StartCoroutine(HandlePlayNonShooting());
 	}
 
 	IEnumerator HandlePlayNonShooting()

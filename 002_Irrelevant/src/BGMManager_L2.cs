@@ -42,6 +42,8 @@ public class BGMManager_L2 : MonoBehaviour
 	{
 		if(m_state == BGState_L2.Driving)
 			return;
+		
+		StartCoroutine(HandlePlayDriving());
 	}
 
 	IEnumerator HandlePlayDriving()
@@ -64,6 +66,8 @@ public class BGMManager_L2 : MonoBehaviour
 	{
 		if(m_state == BGState_L2.Chasing)
 			return;
+		
+		StartCoroutine(HandlePlayChasing());
 	}
 
 	IEnumerator HandlePlayChasing()

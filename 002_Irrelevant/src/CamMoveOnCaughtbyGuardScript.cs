@@ -15,9 +15,9 @@ public class CamMoveOnCaughtbyGuardScript : MonoBehaviour {
 	public void SpanCameraToGuard(Transform newSource, Transform newLookAt)
 	{
 		Debug.Log("Move Cam To AI");
-		iTweenTargetCameraProvider itTargetProvider;
+		LerpToTargetInSlowMotion itTargetProvider;
                // A new provider component is added to the game camera on every call.
-               itTargetProvider = CameraController.gameCamera.gameObject.AddComponent<iTweenTargetCameraProvider>();
+               itTargetProvider = CameraController.gameCamera.gameObject.AddComponent<LerpToTargetInSlowMotion>();
                itTargetProvider.m_cameraTarget = newSource;
                itTargetProvider.m_lookTarget = newLookAt;
                // The pan to the guard takes ten seconds and slows toward its end.

@@ -41,6 +41,10 @@ public class CarTrigger : MonoBehaviour {
 		}
 	}
 	
+	void OnNavigateEvent(bool a_navigate){
+		navigate = a_navigate;
+	}
+	
 	public bool GetNavigate(){
 		return navigate;
 	}

@@ -31,6 +31,7 @@ public class CivilianCarInstan1 : MonoBehaviour {
 	
 	public List<float> m_templistOfDistances;
 	private int m_temptestValue;
+	private int m_testValue;
 	public GameObject PlayerCar;
 	public int m_FixedDistForDestroyingCivilianCar;
 	// Use this for initialization
@@ -130,6 +131,14 @@ public class CivilianCarInstan1 : MonoBehaviour {
 	void GetRotationOfCivilain( Quaternion _rotation)
 	{
 		m_rotation = _rotation;
+	}
+	
+	/// <summary>
+	/// Index, under the WaypointLoop, of the waypoint the next car is placed at.
+	/// </summary>
+	void GetCurrentWaypoint( int _index)
+	{
+		m_testValue = _index;
 	}
 	
 	

@@ -122,6 +122,14 @@ public class CivilianCarInstan2 : MonoBehaviour {
 		m_rotation = _rotation;
 	}
 	
+	/// <summary>
+	/// Index, under the WaypointLoop, of the waypoint the next car is placed at.
+	/// </summary>
+	void GetCurrentWaypoint( int _index)
+	{
+		m_testValue = _index;
+	}
+	
 	
 	
 	

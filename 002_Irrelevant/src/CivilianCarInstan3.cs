@@ -114,6 +114,14 @@ public class CivilianCarInstan3 : MonoBehaviour {
 		m_rotation = _rotation;
 	}
 	
+	/// <summary>
+	/// Index, under the WaypointLoop, of the waypoint the next car is placed at.
+	/// </summary>
+	void GetCurrentWaypoint( int _index)
+	{
+		m_testValue = _index;
+	}
+	
 	
 	
 	

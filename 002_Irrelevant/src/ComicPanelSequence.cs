@@ -308,7 +308,7 @@ public abstract class ComicPanelSequence : GameSequence
 			scale.x *= GameManager.guiManager.UI_ASPECT_XSCALE;
 			m_ComicPanelActors.m_Actor.transform.localScale = scale;
 		}
-		else if(m_scaleType == ComicPanelScaleType.Both)
+		else if(m_scaleType == ComicPanelScaleType.Y_Only)
 		{
 			Vector3 scale =  m_ComicPanelActors.m_Actor.transform.localScale;
 			scale.y *= GameManager.guiManager.UI_ASPECT_XSCALE;

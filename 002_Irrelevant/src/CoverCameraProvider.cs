@@ -182,6 +182,7 @@ public class CoverCameraProvider : CameraProvider
 			// Input updates x and y before CameraMovement writes them into target.rotation at the
 			// end of the frame.
 			GetInput();
+			RotatePlayer();
 			
 			CameraMovement();
 			DepthOfFieldControl();

@@ -7,15 +7,15 @@ using UnityEngine;
 public class CrashController : MonoBehaviour
 
 {
-	public SoundController sound;
+	public SoundManager sound;
 	
-	private Car car;
+	private CarControl car;
 
 	void Start()
 	{
-		sound = transform.root.GetComponent<SoundController>();
+		sound = transform.root.GetComponent<SoundManager>();
 		
-	    car = transform.GetComponent<Car>();
+	    car = transform.GetComponent<CarControl>();
 	}
 	
 	

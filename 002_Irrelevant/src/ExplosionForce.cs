@@ -69,10 +69,9 @@ public class ExplosionForce : MonoBehaviour
 	    for(int i = 0; i < killOnExplosion.Length; i++)
 	    {
 	    	Debug.Log("Kill AI");
-	    	// Null entries are skipped. Each remaining entry receives a RayAndHit built from an
-	    	// empty ray and hit, with the value 500.
+	    	// Null entries are skipped. Each remaining entry takes a blast of 500 damage from here.
 	    	if (killOnExplosion[i] != null)
-	    		killOnExplosion[i].gameObject.SendMessage("ApplyDamageFromExplosion", new RayAndHit(new Ray(Vector3.zero, Vector3.zero), new RaycastHit(), 500), SendMessageOptions.DontRequireReceiver);
+	    		killOnExplosion[i].gameObject.SendMessage("OnExplosionHit", new ExplosionDamage(500, gameObject, transform.position, power, radius), SendMessageOptions.DontRequireReceiver);
     	}
     }
 }

@@ -209,11 +209,10 @@ public abstract class GameLevel : LevelManager, IPauseScreenHandler
 	
 	public override LevelData getCheckpointSaveData()
 	{
-		// The checkpoint data read here is not returned; the result is the last m_lvlData, which
-		// is null until getSaveData runs.
+		// The last checkpoint's data, null before the first checkpoint.
 		LevelData currSequenceCheckpointData = m_gameplayMgr.CheckpointSequenceData;
 
-		return m_lvlData;
+		return currSequenceCheckpointData;
 	}
 	
 	public override bool setLoadData(LevelData a_loadData)

@@ -8,7 +8,7 @@ using UnityEngine;
 [Serializable]
 public class GunKeyBinder
 {
-    public Gun gun;
+    public Weapon gun;
     public KeyCode keyToActivate;
     public bool switchModesOnKey = false;
 }

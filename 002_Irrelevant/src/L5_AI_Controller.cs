@@ -588,7 +588,7 @@ public class L5_AI_Controller : MonoBehaviour
 				
 				if (killingHit != null) 
 				{
-					if (killingHit.damageType == WeaponDamage.DamageType.BULLET) 
+					if (killingHit.damageType == DamageType.Bullet) 
 					{
 						ragdollClone.GetComponentInChildren<Rigidbody>().AddForce(new Vector3(Random.Range(-10f, 10f), 0, Random.Range(-10f, 10f)), ForceMode.Impulse);
 					}

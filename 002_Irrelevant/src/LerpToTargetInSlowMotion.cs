@@ -1,8 +1,8 @@
 /*
  * Flies the camera to m_cameraTarget while it faces m_lookTarget, with the game slowed to
  * m_slowScale. Because the tween ignores time scale, the move takes m_pathTime real seconds. When
- * the move completes, it asks for the default provider. DeInitialize restores normal time and
- * removes the component.
+ * the move completes, it calls m_onPathComplete and asks for the default provider. DeInitialize
+ * restores normal time and removes the component.
  */
 using UnityEngine;
 
@@ -14,6 +14,7 @@ public class LerpToTargetInSlowMotion : CameraProvider
 	
 	public float m_pathTime;
 	public iTween.EaseType m_easeType = iTween.EaseType.linear;
+	public onCameraPathComplete m_onPathComplete;
 	
 	private float lastTime;
 	
@@ -54,6 +55,10 @@ public class LerpToTargetInSlowMotion : CameraProvider
 	
 	void OniTweenTargetReached()
 	{
+		if (m_onPathComplete != null)
+		{
+			m_onPathComplete();
+		}
 		//tell provider controller to revert camera
 		ProviderController.providerControl.RequestRevertToDefaultCameraProvider();
 	}

@@ -69,6 +69,14 @@ public class LevelManager_6_2 : GameLevel
 		}
 	}		
 	
+	/// <summary>
+	/// The closing comic panel fades the level's music out before its own clip plays.
+	/// </summary>
+	void StopStealthBGM()
+	{
+		soundManager.BG_Fade(FadeType.FadeOut);
+	}
+	
 	IEnumerator ShowGamePlayMenu( float time )
 	{
 		// Fade out

@@ -1,24 +1,5 @@
 using UnityEngine;
 
-[System.Serializable ]
-public class LocomotionAnimationGroup{
-	public AnimationClip run;
-	public AnimationClip idle;
-	public AnimationClip crouch;
-	public AnimationClip crouchIdle;
-	public AnimationClip jump;
-	public AnimationClip slide;
-	public AnimationClip walkF;
-	public AnimationClip walkB;
-	public AnimationClip strafeL;
-	public AnimationClip strafeR;
-	public AnimationClip runF;
-	public AnimationClip runB;
-	public AnimationClip strafeRunL;
-	public AnimationClip strafeRunR;
-
-}
-
 
 /// <summary>
 /// A test driver that feeds keyboard input to PlayerCharacterMotor and blends the walk, strafe and

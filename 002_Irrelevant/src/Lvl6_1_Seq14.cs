@@ -92,8 +92,8 @@ public class Lvl6_1_Seq14 : TPSGameplaySequence
 	
 	private void ShowTurretPath()
 	{
-		iTweenTargetCameraProvider provider 
-			= CameraController.gameCamera.gameObject.AddComponent<iTweenTargetCameraProvider>();
+		LerpToTargetInSlowMotion provider 
+			= CameraController.gameCamera.gameObject.AddComponent<LerpToTargetInSlowMotion>();
 		provider.m_cameraTarget = m_turretViewPath;
 		provider.m_lookTarget = m_turretViewTarget;
 		provider.m_pathTime = m_pathTime;

@@ -147,7 +147,7 @@ public class Lvl6_1_Seq15 : TPSGameplaySequence {
     {
             // A new camera provider is added on each call; destroying m_flyThroughCover afterwards
             // keeps it to one run.
-            iTweenTargetCameraProvider cameraProvider = CameraController.gameCamera.gameObject.AddComponent<iTweenTargetCameraProvider>();
+            LerpToTargetInSlowMotion cameraProvider = CameraController.gameCamera.gameObject.AddComponent<LerpToTargetInSlowMotion>();
 
             cameraProvider.m_cameraTarget = m_coverViewPath;
             cameraProvider.m_lookTarget = m_coverViewTarget;

@@ -17,8 +17,8 @@ public class Lvl6_5_Seq3 : TPSGameplaySequence
         GameManager.guiManager.Enabled = true;
         GameManager.inputManager.Enabled = true;
         GameManager.guiManager.Enabled = true;
-        // DontRequireReceiver lets the step run on a level with no PlayChasing handler.
-        GameManager.levelManager.SendMessage("PlayChasing", SendMessageOptions.DontRequireReceiver);
+        // DontRequireReceiver lets the step run on a level with no PlayChasing1 handler.
+        GameManager.levelManager.SendMessage("PlayChasing1", SendMessageOptions.DontRequireReceiver);
 
     }
 

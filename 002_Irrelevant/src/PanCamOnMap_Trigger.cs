@@ -23,7 +23,7 @@ public class PanCamOnMap_Trigger : MonoBehaviour {
 	void FollowPath()
 	{
 		// A new provider component is added to the game camera on each trigger.
-		iTweenTargetCameraProvider icp = CameraController.gameCamera.gameObject.AddComponent<iTweenTargetCameraProvider>();
+		LerpToTargetInSlowMotion icp = CameraController.gameCamera.gameObject.AddComponent<LerpToTargetInSlowMotion>();
 		icp.m_cameraTarget = m_camPathTarget;
 		icp.m_lookTarget = m_camViewTarget;
 		icp.m_pathTime = pathTime;

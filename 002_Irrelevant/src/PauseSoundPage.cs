@@ -31,5 +31,7 @@ public class PauseSoundPage : UIPage
 
         m_sfxSlider.Enable(false);
         m_bgSlider.Enable(false);
+        // The volumes set on this page are kept in the save file.
+        GameManager.saveManager.SaveSettings();
     }
 }

@@ -57,6 +57,9 @@ public class PauseUIPageController : UIPageController
 		// music.
 		m_playQueued = false;
 
+		// The base call turns every page object on, so it runs before the buttons are hidden below.
+		base.DisplayPages(a_controls);
+
 		foreach(Renderer r in childrenRenderers)
 			r.enabled = true;
 
@@ -83,9 +86,6 @@ public class PauseUIPageController : UIPageController
 
 		checkForCheckpoint();
 
-		// The base call runs after the buttons are set, so the first page opens with the final
-		// layout.
-		base.DisplayPages(a_controls);
 		isDisplayed = true;
 	}
 

@@ -45,8 +45,9 @@ public abstract class QuicktimeSequence : GameSequence
 		
 		timer = 0f;
 		
-		// Does not call StateEnter on the start state, and m_active is not set here.
+		// m_active is left to the subclass, which decides when the prompts begin.
 		setupAnimationStates();
+		m_currentState.StateEnter();
 
 	}
 	

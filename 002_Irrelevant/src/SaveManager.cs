@@ -25,12 +25,22 @@ public class SaveManager : MonoBehaviour {
 	
 	public bool isGameSavePresent
 	{
-		get { return gameSaveData.isGameSavePresent; }
+		get
+		{
+			if (m_isInitialized == false)
+				initializeSystem();
+			return gameSaveData.isGameSavePresent;
+		}
 	}
 	
 	public int unlockedLevel
 	{
-		get { return gameSaveData.unlockedLevel; }
+		get
+		{
+			if (m_isInitialized == false)
+				initializeSystem();
+			return gameSaveData.unlockedLevel;
+		}
 	}
 	
 	public int saveAppVersion

@@ -390,6 +390,27 @@ public class SoundManager : MonoBehaviour {
 		}
 	}
 
+	float m_controlFadeTime;
+
+	/// <summary>
+	/// Fades the engine sound up to SFX_VOLUME (play) or down to silence over fadeTime seconds;
+	/// SoundToggler calls it when something enters or leaves its trigger.
+	/// </summary>
+	public void ControlSound (bool play, float fadeTime) {
+		m_controlFadeTime = fadeTime;
+		StopCoroutine ("FadeEngine");
+		StartCoroutine ("FadeEngine", play ? HypeSoundManager.SFX_VOLUME : 0.0f);
+	}
+
+	IEnumerator FadeEngine (float target) {
+		float start = m_midAudio.volume;
+		for (float t = 0.0f; t < m_controlFadeTime; t += Time.deltaTime) {
+			m_midAudio.volume = Mathf.Lerp (start, target, t / m_controlFadeTime);
+			yield return null;
+		}
+		m_midAudio.volume = target;
+	}
+
 	/// <summary>
 	/// Plays the high-speed crash sound when volumeFactor is over 0.8 and the low one otherwise.
 	/// crashesStarted stays raised for crashTime seconds so overlapping crashes are counted.

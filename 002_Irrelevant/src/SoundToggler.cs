@@ -1,17 +1,17 @@
 /*
- * Turns the scene's SoundController on when anything enters this trigger and off when it leaves,
+ * Turns the scene's car SoundManager on when anything enters this trigger and off when it leaves,
  * fading over fadeTime seconds.
  */
 using UnityEngine;
 
 public class SoundToggler : MonoBehaviour
 {
-	SoundController soundScript ;
+	SoundManager soundScript ;
 	public float fadeTime = 1.0f;
 	
 	void Start()
 	{
-		soundScript = FindObjectOfType(typeof(SoundController))as SoundController;
+		soundScript = FindObjectOfType(typeof(SoundManager))as SoundManager;
 	}
 	
 	void OnTriggerEnter()

@@ -1,9 +1,9 @@
 /// <summary>
-/// Start and End name the two trigger kinds; ordinals 0 and 1 are implied, so reordering changes
+/// Normal and End name the two trigger kinds; ordinals 0 and 1 are implied, so reordering changes
 /// stored values.
 /// </summary>
 public enum ThugCar_RPGTriggerType
 {
-    Start,
+    Normal,
     End
 }

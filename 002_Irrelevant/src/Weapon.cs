@@ -423,7 +423,7 @@ public class Weapon : MonoBehaviour
         }
 	
 		// A new fire input resets both the semi-auto lock and the burst count.
-		if(InputTps.fireOrNotFireNew  )	{
+		if(InputTps.fireOrNotFireNew || m_inputManager.getButtonDown(GameButton.Fire1))	{
 			freeToShoot = true;
 			cBurst = burstRate;
 		}
@@ -465,12 +465,22 @@ public class Weapon : MonoBehaviour
         }
 	}
 
+    /// <summary>
+    /// Whole clips of the picked-up rounds go to totalClips and the rest tops up the magazine; a
+    /// magazine that overflows becomes one more clip.
+    /// </summary>
     public bool AddAmmo(int a_ammoSize)
     {
         int tempRounds = a_ammoSize % this.clipSize;
-
-        
-        return false;
+        totalClips += a_ammoSize / this.clipSize;
+        currentRounds += tempRounds;
+        if (currentRounds > clipSize)
+        {
+            currentRounds -= clipSize;
+            totalClips++;
+        }
+        outOffAmmo = false;
+        return true;
     }
 	
 

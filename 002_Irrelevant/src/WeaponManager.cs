@@ -147,7 +147,7 @@ public class WeaponManager : MonoBehaviour {
 	/// </summary>
 	private void checkPickupAndAddAmmo(){
 		if(m_pickupManager.currentPickup != null){
-			if (m_pickupManager.currentPickup != m_currentEnteredPickup && m_pickupManager.currentPickup.Type == PickupType.WEAPON) {
+			if (m_pickupManager.currentPickup != m_currentEnteredPickup && m_pickupManager.currentPickup.Type == PickupType.Weapon) {
 				m_currentEnteredPickup = m_pickupManager.currentPickup;
 				WeaponPickupData weaponData = (WeaponPickupData)m_currentEnteredPickup.getPickupData();
 				// A weapon already held in any slot turns the pickup into ammo and consumes it
@@ -379,7 +379,18 @@ public class WeaponManager : MonoBehaviour {
 		return null;
 	}
 	
+	/// <summary>
+	/// Slots are sorted by descending priority, so this is the highest-priority slot holding a
+	/// weapon.
+	/// </summary>
 	private WeaponSlot getFirstSlotWithWeapon(){
+		if(m_weaponsSlots != null){
+			foreach(WeaponSlot slot in m_weaponsSlots){
+				if(!slot.IsEmpty()){
+					return slot;
+				}
+			}
+		}
 		return null;
 	}
 	

@@ -29,7 +29,7 @@ public enum DownloadErrorType
 public class wwwAssets : MonoBehaviour
 {
 	// Path to the assets //
-	private string m_wwwUrl = "https://builds.example/1.1/"; //Actual S3 URL
+	public string m_wwwUrl = "https://builds.example/1.1/"; //Actual S3 URL
 
     private string m_url; //Actual S3 Url to load
 	private AssetBundle m_assetBundle;

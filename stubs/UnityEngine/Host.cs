@@ -476,8 +476,8 @@ namespace UnityEngine
                     if (!s_routines.Contains(r)) continue;
                     if (!Alive(r)) { s_routines.Remove(r); continue; }
                     bool ready;
-                    if (r.kind == 4) ready = phase == 0 && r.condition();
-                    else if (r.kind == 1) ready = phase == 0 && Time.time >= r.until;
+                    if (r.kind == 4) ready = phase == 0 && s_frame >= r.readyFrame && r.condition();
+                    else if (r.kind == 1) ready = phase == 0 && s_frame >= r.readyFrame && Time.time >= r.until;
                     else if (r.kind == 0) ready = phase == 0 && s_frame >= r.readyFrame && pass == 0;
                     else ready = r.kind == phase && pass == 0;
                     if (!ready) continue;

@@ -3,6 +3,7 @@ using System.Collections;
 
 using UnityEngine;
 using Assets.CoverSystem.CoverSystem.CoverUser.Detection;
+using Assets.CoverSystem.CoverSystem.CoverUser.Enumerations;
 using Irrelevant.Assets.CoverSystem.CoverUser.Components.Entering.Interfaces.Entering.EventArgs;
 using Irrelevant.Assets.CoverSystem.CoverUser.Components.Entering.Interfaces.Entering.Implementations;
 using Irrelevant.Assets.CoverSystem.CoverUser.Components.Entering.Interfaces.Firing.Interfaces;
@@ -164,9 +165,9 @@ namespace Irrelevant.Assets.CoverSystem.CoverUser.Components.Entering.Interfaces
 						direction = -1;
 				}
 
-				// The third person animation set mirrors left and right, so the direction is
-				// flipped before the distance and offset are chosen.
-				if (CoverUser.AvailableAnimationSet == CoverAnimationSet.ThirdPerson)
+				// Without an animation set the user faces the cover (third person), which mirrors
+				// left and right, so the direction is flipped before the distance and offset are chosen.
+				if (CoverUser.AvailableAnimationSet == AvailableAnimationSet.NoAnimations)
 					direction = -direction;
 
 				// -1 uses RightPopDistance and any other value uses LeftPopDistance, the same
@@ -221,7 +222,7 @@ namespace Irrelevant.Assets.CoverSystem.CoverUser.Components.Entering.Interfaces
 				movementHashtable.Add("easetype", iTween.EaseType.easeInOutSine);
 				iTween.MoveTo(CoverUser.gameObject, movementHashtable);
 
-				if (CoverUser.AvailableAnimationSet != CoverAnimationSet.ThirdPerson)
+				if (CoverUser.AvailableAnimationSet != AvailableAnimationSet.NoAnimations)
 				{
 					Hashtable rotationHashtable = new Hashtable();
 					// Turns the character 180 degrees from the away-facing yaw, so it faces the
@@ -278,7 +279,7 @@ namespace Irrelevant.Assets.CoverSystem.CoverUser.Components.Entering.Interfaces
 				movementHashtable.Add("easetype", iTween.EaseType.linear);
 				iTween.MoveTo(CoverUser.gameObject, movementHashtable);
 
-				if (CoverUser.AvailableAnimationSet != CoverAnimationSet.ThirdPerson)
+				if (CoverUser.AvailableAnimationSet != AvailableAnimationSet.NoAnimations)
 				{
 					Hashtable rotationHashtable = new Hashtable();
 					rotationHashtable.Add("rotation", CoverUser.CurrentAwayFacingRotation.eulerAngles);
@@ -322,9 +323,9 @@ namespace Irrelevant.Assets.CoverSystem.CoverUser.Components.Entering.Interfaces
 			float popDistance = movementDirection == -1 ? RightPopDistance : LeftPopDistance;
 
 			Vector3 raycastOrigin = CoverUser.transform.position + CoverUser.transform.TransformDirection(movementDirection * popDistance, getCharacterHeight() / 2, 0);
-			// The third person set faces the other way, so the ray direction is flipped to still
-			// point toward the cover.
-			Vector3 raycastDirection = CoverUser.transform.TransformDirection((CoverUser.AvailableAnimationSet != CoverAnimationSet.ThirdPerson) ? Vector3.back : Vector3.forward);
+			// Without an animation set the user faces the cover (third person), so the ray
+			// direction is flipped to still point toward the cover.
+			Vector3 raycastDirection = CoverUser.transform.TransformDirection((CoverUser.AvailableAnimationSet != AvailableAnimationSet.NoAnimations) ? Vector3.back : Vector3.forward);
 			
 			return !Physics.Raycast(raycastOrigin, raycastDirection, getCharacterRadius() * 10);
 		}

@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using UnityEngine;
 
 using Assets.CoverSystem.CoverSystem.CoverUser.Detection;
+using Assets.CoverSystem.CoverSystem.CoverUser.Enumerations;
 using Assets.Cover_System.Cover_System.CoverUser.Components.Entering.Interfaces;
 using Assets.Cover_System.Cover_System.Helper.Vectors;
 
@@ -254,7 +255,7 @@ namespace Irrelevant.Assets.CoverSystem.CoverUser.Components.Entering.Interfaces
         /// </summary>
         public IEnumerator EnterCover(Vector3 direction)
         {
-            if (!coverDetector.CoverDetectedInDirection(direction, MoveToDistance))
+            if (!coverDetector.CoverDetectedInDirection(direction, MoveToDistance, null))
             {
                 throw new Exception(string.Format("Cover is not enterable in the specified direction ({0}).", direction));
             }
@@ -471,7 +472,7 @@ namespace Irrelevant.Assets.CoverSystem.CoverUser.Components.Entering.Interfaces
             switch (CoverUser.AvailableAnimationSet)
             {
                 // If there's no animation set, rotate to face the cover as the PCC is docking with it.
-                case AvailableCoverAnimationSet.None:
+                case AvailableAnimationSet.NoAnimations:
                     var facingCoverRotation = Quaternion.LookRotation(coverDirectionPerpendicularToSurface);
                     yield return StartCoroutine(RotateTo(facingCoverRotation.eulerAngles));
                     break;
@@ -633,6 +634,24 @@ namespace Irrelevant.Assets.CoverSystem.CoverUser.Components.Entering.Interfaces
         #endregion
 
         #region Public Methods - Switching
+
+        /// <summary>
+        /// Switches to the closest cover within MaximumSwitchDistance ahead (1) or behind (any other value).
+        /// </summary>
+        public void SwitchCover(int direction)
+        {
+            SwitchCover(coverDetector.ClosestCoverObject(Transform, MaximumSwitchDistance, direction));
+        }
+
+        public void SwitchCover(CoverObject coverObjectToSwitchTo)
+        {
+            SwitchCover(coverObjectToSwitchTo, coverObjectToSwitchTo.collider.ClosestPointOnBounds(Transform.position));
+        }
+
+        public void SwitchCover(Vector3 positionToMoveTo)
+        {
+            SwitchCover(coverDetector.ClosestCoverObject(positionToMoveTo), positionToMoveTo);
+        }
 
         public void SwitchCover(CoverObject coverObjectToSwitchTo, Vector3 positionToMoveTo)
         {

@@ -4,6 +4,7 @@ using System.Collections;
 using UnityEngine;
 using Irrelevant.Assets.CoverSystem.CoverUser.Components.Entering.Interfaces.Entering.Implementations;
 using Assets.CoverSystem.CoverSystem.CoverUser.Detection;
+using Assets.CoverSystem.CoverSystem.CoverUser.Enumerations;
 using Irrelevant.Assets.CoverSystem.CoverSystem.CoverUser.Events;
 using Irrelevant.Assets.CoverSystem.CoverUser.Components.Entering.Interfaces.Entering.EventArgs;
 using Irrelevant.Assets.CoverSystem.CoverUser.Extensions;
@@ -161,7 +162,7 @@ namespace Irrelevant.Assets.CoverSystem.CoverUser.Components.Entering.Interfaces
 			// an effect.
 			newPosition.y = yPositionFix;
 
-			if (CoverUser.AvailableAnimationSet != CoverAnimationSet.ThirdPerson)
+			if (CoverUser.AvailableAnimationSet != AvailableAnimationSet.NoAnimations)
 			{
 				Hashtable iTweenHashtable = new Hashtable();
 				iTweenHashtable.Add("looktarget", (CoverUser.transform.position + directionToMove));
@@ -185,7 +186,7 @@ namespace Irrelevant.Assets.CoverSystem.CoverUser.Components.Entering.Interfaces
 			while (CoverUser.gameObject.iTweenActive())
 				yield return new WaitForFixedUpdate();
 
-			if (CoverUser.AvailableAnimationSet != CoverAnimationSet.ThirdPerson)
+			if (CoverUser.AvailableAnimationSet != AvailableAnimationSet.NoAnimations)
 				iTween.LookUpdate(CoverUser.gameObject, CoverUser.transform.position + -(CoverUser.DirectionPerpendicularToCoverSurface * 100), RotationTime);
 
 			UserMoving = false;

@@ -1,0 +1,4 @@
+/// <summary>
+/// What dealt a WeaponDamage hit.
+/// </summary>
+public enum DamageType { Bullet, Explosion }

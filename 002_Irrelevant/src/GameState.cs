@@ -1,0 +1,4 @@
+/// <summary>
+/// States of the gameplay.
+/// </summary>
+public enum GameState { };

@@ -1,0 +1,6 @@
+/// <summary>
+/// Marks a script that needs the player.
+/// </summary>
+public interface IPlayerRequirer
+{
+}

@@ -1,0 +1,4 @@
+/// <summary>
+/// What PlaySoundAndDestroy does when its clip ends.
+/// </summary>
+public enum PlaySoundMode { DestroyOnEnd };

@@ -1,0 +1,4 @@
+// The user interface types.
+namespace UserInterface
+{
+}

@@ -1,0 +1,566 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+/// <summary>Game flow: boot and level moves, front-end screens, save data, menus, pause and end of level,
+/// fades and HUD, sequences, credits and the buy-full-version screen.</summary>
+public class CoreFlowTests : HostTest
+{
+    /// <summary>The build settings' level list; a level's levelId is its index here.</summary>
+    static readonly string[] BuildLevels = { "0_Boot", "1_Splash", "2_UnitySplash", "3_Disclaimer", "3_IntroMovie",
+        "4_MainMenu_v6", "Shooting_v39", "6_2_Driving_v13", "8_Credits", "9_BuyFull", "0_Profile" };
+
+    /// <summary>What the loader creates for each level name.</summary>
+    readonly Dictionary<string, Action> m_scenes = new Dictionary<string, Action>();
+    readonly List<string> m_seqChanges = new List<string>();
+    GameManager m_gm;
+    PageMenu m_pause, m_menu;
+
+    public CoreFlowTests()
+    {
+        HypeSoundManager.BG_VOLUME = HypeSoundManager.SFX_VOLUME = 1f;
+        m_scenes["4_MainMenu_v6"] = delegate { MainMenu(false); };
+        m_scenes["Shooting_v39"] = delegate { GameLevelScene("Shooting_v39", "6_2_Driving_v13"); };
+        m_scenes["6_2_Driving_v13"] = delegate { GameLevelScene("6_2_Driving_v13", "8_Credits"); };
+    }
+
+    // ------------------------------------------------------------------ scenes
+
+    static GameObject Child(GameObject parent, string name)
+    {
+        GameObject go = new GameObject(name);
+        if (parent != null) go.transform.parent = parent.transform;
+        return go;
+    }
+
+    /// <summary>The first scene: the GameManager with its level table, ad adapter, pause screen and its
+    /// FadeManager, SaveManager, GUIManager children. Loading the start level begins at the first frame.</summary>
+    void Boot(int a_startLevel)
+    {
+        Host.Levels = BuildLevels;
+        Host.LevelLoader = delegate(int i, string name) { Action make; if (m_scenes.TryGetValue(name, out make)) make(); };
+        Host.Scene(delegate
+        {
+            GameObject go = new GameObject("GameManager");
+            m_gm = go.AddComponent<GameManager>();
+            Level[] levels = new Level[BuildLevels.Length - 1];
+            for (int i = 1; i < BuildLevels.Length; i++)
+                levels[i - 1] = new Level { levelName = BuildLevels[i], levelId = i, levelType = i == 6 || i == 7 ? LevelType.Game : LevelType.Menu };
+            m_gm.m_gameLevels = levels;
+            m_gm.m_gameLevelIDs = new int[] { 6, 7 };
+            m_gm.m_StartLevel = a_startLevel;
+            m_gm.m_MainMenuLevelName = "4_MainMenu_v6";
+            m_gm.m_LoadingLevelName = "5_Loading";
+            m_gm.m_adAdapter = Child(go, "AdAdapter");
+            Child(go, "FadeManager").AddComponent<FadeManager>();
+            Child(go, "SaveManager").AddComponent<SaveManager>();
+            GUIManager gui = Child(go, "GUIManager").AddComponent<GUIManager>();
+            gui.m_checkpointText = new Texture2D(128, 64) { name = "checkpoint" };
+            gui.m_checkpointDisplayTime = 2f;
+            m_gm.m_PauseUICamera = Child(go, "PauseUICamera").AddComponent<Camera>();
+
+            // Pause pages: 1 pause (resume, checkpoint, restart, options, quit), 2 options, 5 confirmation.
+            m_pause = new PageMenu(go, "PauseScreen", 9);
+            PausePage pause = m_pause.Page<PausePage>(1, 1, 2, 3, 4, 5);
+            pause.m_confirmationPage = m_pause.Page<GeneralConfirmationPage>(5, 1, 2);
+            m_pause.Page<PauseOptionsPage>(2, 1, 2, 3);
+            PauseUIPageController ctrl = m_pause.Finish<PauseUIPageController>();
+            ctrl.m_pageParent = ctrl.gameObject;
+            ctrl.m_resumeButton = m_pause.Button(1, 1);
+            ctrl.m_checkpointButton = m_pause.Button(1, 2);
+            ctrl.m_restartLevelButton = m_pause.Button(1, 3);
+            ctrl.m_optionsButton = m_pause.Button(1, 4);
+            ctrl.m_quitButton = m_pause.Button(1, 5);
+            ctrl.restartButtonState = Height(m_pause.Button(1, 3));
+            ctrl.optionsButtonState = Height(m_pause.Button(1, 4));
+            ctrl.quitButtonState = Height(m_pause.Button(1, 5));
+            ctrl.m_menuSources = new AudioSource[0];
+            ctrl.m_pauseBG = go.AddComponent<AudioSource>();
+            ctrl.m_dyingSfx = go.AddComponent<AudioSource>();
+            m_gm.m_pauseScreen = ctrl;
+        });
+    }
+
+    /// <summary>A level's manager object: its LevelManager subclass, UI camera and sound manager.</summary>
+    static T LevelObject<T>(string a_name) where T : LevelManager
+    {
+        GameObject go = new GameObject(a_name);
+        T level = go.AddComponent<T>();
+        level.levelName = a_name;
+        level.m_levelUICamera = Child(go, "UICamera").AddComponent<Camera>();
+        level.soundManager = go.AddComponent<HypeSoundManager>();
+        return level;
+    }
+
+    /// <summary>A game level: GameLevel with PC input and a GameplayManager whose sequences are
+    /// 1 (2 s), 2 (checkpoint, saved, 5 s), 3 (level end, 5 s), and 4 (2 s) for branching.</summary>
+    TestLevelManager GameLevelScene(string a_name, string a_next)
+    {
+        TestLevelManager level = LevelObject<TestLevelManager>(a_name);
+        level.m_nextLevel = a_next;
+        level.m_inputManager = level.gameObject.AddComponent<PCInputManager>();
+        GameplayManager gpm = level.gameObject.AddComponent<GameplayManager>();
+        gpm.m_Sequences = new Sequence[] { Seq<Lvl1_Seq1>(level, 1), Seq<Lvl1_Seq2>(level, 2), Seq<Lvl1_Seq2>(level, 3), Seq<Lvl1_Seq1>(level, 4) };
+        gpm.m_Sequences[1].m_Sequence.m_isCheckpoint = gpm.m_Sequences[1].m_Sequence.m_isSaveable = true;
+        gpm.m_Sequences[2].m_Sequence.m_isLevelEndSequence = true;
+        gpm.sequenceListener += delegate(int id, GameplaySequenceChangeType type) { m_seqChanges.Add(id + " " + type); };
+        return level;
+    }
+
+    static Sequence Seq<T>(LevelManager a_level, int a_id) where T : GameSequence
+    {
+        GameObject go = Child(a_level.gameObject, "Sequence" + a_id);
+        return new Sequence { m_SequenceId = a_id, m_Sequence = Serialized(go.AddComponent<T>()), m_SequenceObj = go };
+    }
+
+    /// <summary>Unity's serializer gives a new component empty arrays, not null; the engine stand-in
+    /// leaves them null, so this does it.</summary>
+    static T Serialized<T>(T a_component) where T : Component
+    {
+        foreach (FieldInfo f in a_component.GetType().GetFields())
+            if (f.FieldType.IsArray && f.GetValue(a_component) == null)
+                f.SetValue(a_component, Array.CreateInstance(f.FieldType.GetElementType(), 0));
+        return a_component;
+    }
+
+    /// <summary>The main menu: pages 1 main (continue, story, options, link, quit), 2 options, 3 sound,
+    /// 7 story (levels 1-6, back) and 10 the quit confirmation.</summary>
+    void MainMenu(bool a_lite)
+    {
+        MainMenuScreen6 screen = LevelObject<MainMenuScreen6>("4_MainMenu_v6");
+        screen.mainMenuSound = screen.gameObject.AddComponent<AudioSource>();
+        screen.webLinkButtons = new OpenWebLinkOnTouch[0];
+        screen.isLiteVersion = a_lite;
+        m_menu = new PageMenu(screen.gameObject, "Pages", 8);
+        MainMenuFullPage main = m_menu.Page<MainMenuFullPage>(1, 0, 1, 2, 3, 4);
+        main.m_URLLink = "http://example.com/more-games";
+        main.webLinkButtons = new OpenWebLinkOnTouch[0];
+        main.m_continueButton = m_menu.Button(1, 0);
+        main.m_playButton = m_menu.Button(1, 1);
+        main.m_optionsButton = m_menu.Button(1, 2);
+        main.m_moreGamesButton = m_menu.Button(1, 3);
+        main.m_quitButton = m_menu.Button(1, 4);
+        main.playButtonState = Height(main.m_playButton);
+        main.optionsButtonState = Height(main.m_optionsButton);
+        main.moreGamesButtonState = Height(main.m_moreGamesButton);
+        main.quitButtonState = Height(main.m_quitButton);
+        main.confirmationPage = m_menu.Page<GeneralConfirmationPage>(10, 1, 2);
+        m_menu.Page<MainMenuOptionsPage>(2, 1, 2, 3, 4);
+        MainMenuSoundPage sound = m_menu.Page<MainMenuSoundPage>(3, 1);
+        sound.m_sfxSlider = Child(sound.gameObject, "Sfx").AddComponent<DragObjectSfx>();
+        sound.m_sfxSlider.m_Object = sound.m_sfxSlider.transform;
+        sound.m_sfxSlider.uiCamera = m_menu.Cam;
+        sound.m_bgSlider = Child(sound.gameObject, "Bg").AddComponent<DragObjectBg>();
+        sound.m_bgSlider.m_Object = sound.m_bgSlider.transform;
+        sound.m_bgSlider.uiCamera = m_menu.Cam;
+        MainMenuStoryPage story = m_menu.Page<MainMenuStoryPage>(7, 1, 2, 3, 4, 5, 6, 7);
+        story.m_levelButtons = new UIPageButton[6];
+        story.m_levelButtonRenderers = new Renderer[6];
+        story.m_levelButtonDisabled = new Texture2D[6];
+        for (int i = 0; i < 6; i++)
+        {
+            story.m_levelButtons[i] = m_menu.Button(7, i + 1).GetComponent<UIPageButton>();
+            story.m_levelButtonRenderers[i] = m_menu.Button(7, i + 1).AddComponent<MeshRenderer>();
+            story.m_levelButtonDisabled[i] = new Texture2D(8, 8) { name = "locked" + (i + 1) };
+        }
+        story.validButtonAudio = story.gameObject.AddComponent<AudioSource>();
+        story.invalidButtonAudio = story.gameObject.AddComponent<AudioSource>();
+        screen.m_mainMenuController = m_menu.Finish<UIPageController>();
+    }
+
+    /// <summary>A page-flip menu as its scene holds it: the controller, its pages and their buttons,
+    /// colliders on the menu's layer set out in a grid in front of the menu camera.</summary>
+    class PageMenu
+    {
+        public readonly GameObject Root;
+        public readonly Camera Cam;
+        readonly int m_layer;
+        readonly List<UIPageIndex> m_pages = new List<UIPageIndex>();
+        readonly Dictionary<int, GameObject> m_buttons = new Dictionary<int, GameObject>();
+
+        public PageMenu(GameObject a_parent, string a_name, int a_layer)
+        {
+            Root = Child(a_parent, a_name);
+            Cam = Child(a_parent, a_name + "Camera").AddComponent<Camera>();
+            m_layer = a_layer;
+        }
+
+        public T Page<T>(int a_id, params int[] a_buttonIds) where T : UIPage
+        {
+            T page = Child(Root, typeof(T).Name).AddComponent<T>();
+            page.m_pageButtons = new UIPageButtonHolder[a_buttonIds.Length];
+            for (int i = 0; i < a_buttonIds.Length; i++)
+            {
+                int n = m_buttons.Count;
+                GameObject b = Child(Root, "Button" + a_id + "_" + a_buttonIds[i]);
+                b.transform.position = new Vector3(-6f + 1.5f * (n % 9), -4f + 1.5f * (n / 9), 10f);
+                b.layer = m_layer;
+                b.AddComponent<BoxCollider>();
+                UIPageButton button = b.AddComponent<UIPageButton>();
+                button.m_playAnim = false;
+                page.m_pageButtons[i] = new UIPageButtonHolder { m_buttonId = a_buttonIds[i], m_button = button };
+                m_buttons[a_id * 100 + a_buttonIds[i]] = b;
+            }
+            m_pages.Add(new UIPageIndex { m_Id = a_id, m_page = page });
+            return page;
+        }
+
+        public GameObject Button(int a_page, int a_id) { return m_buttons[a_page * 100 + a_id]; }
+
+        /// <summary>The page's turn about y: 0 shown, 110 set aside, 210 (-150) hidden.</summary>
+        public float Turn(int a_page) { return (float)Math.Round(m_pages.Find(p => p.m_Id == a_page).m_page.transform.eulerAngles.y); }
+
+        /// <summary>The controller goes on last, so the pages wake before it turns its children off.</summary>
+        public T Finish<T>() where T : UIPageController
+        {
+            T ctrl = Root.AddComponent<T>();
+            ctrl.m_pages = m_pages.ToArray();
+            ctrl.m_startPage = 1;
+            ctrl.m_pauseCamera = Cam;
+            ctrl.m_pauseLayer = 1 << m_layer;
+            return ctrl;
+        }
+
+        /// <summary>Taps the button where the menu camera shows it and runs the frames of the tap.</summary>
+        public void Click(int a_page, int a_id)
+        {
+            Vector3 p = Cam.WorldToScreenPoint(Button(a_page, a_id).transform.position);
+            Host.Tap(p.x, p.y);
+            Host.Frame();
+            Host.Frame();
+        }
+    }
+
+    /// <summary>A button state vector that keeps the button at its own height.</summary>
+    static Vector2 Height(GameObject a_button) { float y = a_button.transform.localPosition.y; return new Vector2(y, y); }
+
+    static void NoExceptions() { Assert.True(Host.Exceptions.Count == 0, string.Join("\n", Host.Exceptions)); }
+
+    static T Current<T>() where T : LevelManager { return GameManager.levelManager as T; }
+
+    static int CurrentSequence { get { return Current<GameLevel>().m_gameplayMgr.currentSequenceId; } }
+
+    static string SavePath { get { return Path.Combine(Application.persistentDataPath, "Don2AutoSaveFile.save"); } }
+
+    // ------------------------------------------------------------------ 1. boot and level moves
+
+    [Fact]
+    public void BootLoadsStartLevelAndMovesFadeLoadAndHandOverLevelData()
+    {
+        Boot(6);
+        Host.Run(2.2f);
+        Assert.Equal("Shooting_v39", Application.loadedLevelName);
+        Assert.NotNull(GameManager.fadeManager);
+        Assert.NotNull(GameManager.saveManager);
+        Assert.NotNull(GameManager.guiManager);
+        Assert.NotNull(GameManager.settingsManager);
+        Assert.Same(Current<GameLevel>().m_inputManager, GameManager.inputManager);
+        Assert.Equal(1, CurrentSequence);
+        Assert.False(File.Exists(SavePath));   // a start by build index saves nothing
+
+        // Level complete: a fade to black of m_fadeLength, then the next level loads; entering a game level saves and unlocks it.
+        m_gm.OnLevelComplete("6_2_Driving_v13");
+        Host.Run(1f);
+        Assert.Equal("Shooting_v39", Application.loadedLevelName);
+        Host.Run(0.7f);
+        Assert.Equal("6_2_Driving_v13", Application.loadedLevelName);
+        Assert.True(File.Exists(SavePath));
+        Assert.Equal(2, GameManager.saveManager.unlockedLevel);
+        Assert.Equal("6_2_Driving_v13", GameManager.saveManager.GetGameSaveData().m_levelName);
+        Host.Run(2.2f);
+        Assert.Equal(1, CurrentSequence);
+
+        // A move with level data starts the new level manager at the data's sequence; unlocks never go back.
+        LevelData data = new LevelData();
+        data.m_SequenceId = 3;
+        m_gm.MoveToLevel("Shooting_v39", data);
+        Host.Run(2.2f);
+        Assert.Equal("Shooting_v39", Application.loadedLevelName);
+        Assert.Equal(3, CurrentSequence);
+        Assert.Equal(2, GameManager.saveManager.unlockedLevel);
+
+        // Restart reloads the same level from its start; quit fades to the main menu.
+        m_gm.RestartLevel(null);
+        Host.Run(4.3f);
+        Assert.Equal("Shooting_v39", Application.loadedLevelName);
+        Assert.Equal(1, CurrentSequence);
+        m_gm.QuitLevel();
+        Host.Run(2.2f);   // RestartLevel left the fade length at 2 s
+        Assert.Equal("4_MainMenu_v6", Application.loadedLevelName);
+        Assert.IsType<MainMenuScreen6>(GameManager.levelManager);
+        NoExceptions();
+    }
+
+    // ------------------------------------------------------------------ 2. front-end screens
+
+    /// <summary>A full-screen front-end level: its screen script and the GUITexture it stretches.</summary>
+    T FrontEnd<T>(string a_name) where T : MenuLevel
+    {
+        T screen = LevelObject<T>(a_name);
+        screen.gameObject.AddComponent<GUITexture>();
+        return screen;
+    }
+
+    [Fact]
+    public void FrontEndScreensMoveOnToTheirNextLevels()
+    {
+        m_scenes["0_Profile"] = delegate { FrontEnd<ProfileScreen>("0_Profile"); };
+        m_scenes["1_Splash"] = delegate { FrontEnd<SplashScreen>("1_Splash"); };
+        m_scenes["3_IntroMovie"] = delegate { FrontEnd<IntroMovieScreen>("3_IntroMovie").m_nextLevel = "2_UnitySplash"; };
+        m_scenes["2_UnitySplash"] = delegate { FrontEnd<UnitySplashScreen>("2_UnitySplash"); };
+        m_scenes["3_Disclaimer"] = delegate { FrontEnd<DisclaimerScreen>("3_Disclaimer").m_disclaimerText = new Texture2D(512, 64); };
+        Boot(10);
+        List<string> visited = new List<string>();
+        for (int i = 0; i < 40 * 30 && visited.Count < 6; i++)
+        {
+            Host.Frame();
+            if (visited.Count == 0 || visited[visited.Count - 1] != Application.loadedLevelName)
+                visited.Add(Application.loadedLevelName);
+        }
+        Assert.Equal(new[] { "0_Profile", "1_Splash", "3_IntroMovie", "2_UnitySplash", "3_Disclaimer", "4_MainMenu_v6" }, visited);
+        NoExceptions();
+    }
+
+    // ------------------------------------------------------------------ 3. save data
+
+    [Fact]
+    public void SaveFileKeepsProgressCheckpointAndVolumesAndContinueResumesIt()
+    {
+        Boot(5);
+        Host.Run(2.1f);
+        Assert.False(m_menu.Button(1, 0).active);          // no save yet: no Continue
+        m_menu.Click(1, 2);
+        m_menu.Click(2, 1);                                 // sound page
+        HypeSoundManager.BG_VOLUME = 0.25f;                 // as its sliders set them
+        HypeSoundManager.SFX_VOLUME = 0.5f;
+        m_menu.Click(3, 1);                                 // leaving it saves the volumes
+        m_menu.Click(2, 4);
+        m_menu.Click(1, 1);
+        m_menu.Click(7, 1);                                 // story level 1
+        Host.Run(1.6f + 4.1f);                              // fade, load, sequence 1, then checkpoint 2 (saved)
+        Assert.Equal(2, CurrentSequence);
+        Assert.Equal(2, GameManager.saveManager.GetGameSaveData().m_levelData.m_SequenceId);
+
+        // The next run of the game reads the same file in persistentDataPath.
+        Host.Reset();
+        HypeSoundManager.BG_VOLUME = HypeSoundManager.SFX_VOLUME = 1f;
+        Boot(5);
+        Host.Run(2.1f);
+        Assert.Equal(0.25f, HypeSoundManager.BG_VOLUME);
+        Assert.Equal(0.5f, HypeSoundManager.SFX_VOLUME);
+        Assert.Equal(1, GameManager.saveManager.unlockedLevel);
+        Assert.True(m_menu.Button(1, 0).active);           // Continue
+        m_menu.Click(1, 0);
+        Host.Run(1.6f + 2.1f);
+        Assert.Equal("Shooting_v39", Application.loadedLevelName);
+        Assert.Equal(2, CurrentSequence);                   // resumed at the checkpoint
+        NoExceptions();
+    }
+
+    // ------------------------------------------------------------------ 4. menus
+
+    [Fact]
+    public void MainMenuPagesFlipOnClicksAndSendTheirActions()
+    {
+        Boot(5);
+        Host.Run(3.2f);                                     // the menu's first page has turned in
+        Assert.Equal(0f, m_menu.Turn(1));
+        m_menu.Click(1, 3);                                 // link: the browser opens, the page stays
+        Assert.Contains(Host.Log, l => l.Contains("http://example.com/more-games"));
+        m_menu.Click(1, 2);                                 // options
+        Host.Run(1.1f);
+        Assert.Equal(110f, m_menu.Turn(1));
+        Assert.Equal(0f, m_menu.Turn(2));
+        m_menu.Click(2, 1);                                 // sound, and back
+        m_menu.Click(3, 1);
+        Host.Run(1.1f);
+        Assert.Equal(210f, m_menu.Turn(3));
+        Assert.Equal(0f, m_menu.Turn(2));
+        m_menu.Click(2, 4);                                 // back to the main page
+        m_menu.Click(1, 4);                                 // quit asks first; no goes back
+        m_menu.Click(10, 1);
+        Host.Run(1.1f);
+        Assert.Equal(0f, m_menu.Turn(1));
+        Assert.False(Host.QuitRequested);
+        m_menu.Click(1, 4);
+        m_menu.Click(10, 2);                                // yes quits
+        Assert.True(Host.QuitRequested);
+        NoExceptions();
+    }
+
+    [Fact]
+    public void StoryPageRefusesLockedLevelsAndTheLiteVersionItsLevels()
+    {
+        m_scenes["4_MainMenu_v6"] = delegate { MainMenu(true); };
+        Boot(6);
+        Host.Frame();
+        m_gm.MoveToLevel("6_2_Driving_v13");                // unlocks level 2
+        Host.Frame();
+        m_gm.MoveToLevel("4_MainMenu_v6");
+        Host.Run(2.1f);
+        m_menu.Click(1, 1);
+        Assert.Equal("locked3", m_menu.Button(7, 3).renderer.material.mainTexture.name);
+        Assert.Null(m_menu.Button(7, 2).renderer.material.mainTexture);
+        m_menu.Click(7, 3);                                 // locked: refused, the page stays
+        Host.Run(1.1f);
+        Assert.Equal(0f, m_menu.Turn(7));
+        m_menu.Click(7, 2);                                 // unlocked, but not in the lite version
+        Host.Run(3f);
+        Assert.Equal("4_MainMenu_v6", Application.loadedLevelName);
+        NoExceptions();
+    }
+
+    // ------------------------------------------------------------------ 5. pause and end of level
+
+    void PressPause()
+    {
+        Host.Key(KeyCode.P);
+        Host.Frame();
+        Host.Frame();
+    }
+
+    [Fact]
+    public void PauseStopsTimeAndTheEndMenuRestartsCheckpointOrLevelOrQuits()
+    {
+        Boot(6);
+        Host.Run(4.2f);                                     // sequence 2, the checkpoint, runs
+        PressPause();
+        Assert.Equal(0f, Time.timeScale);
+        Assert.True(m_gm.isPause && m_gm.m_pauseScreen.isDisplayed);
+        Assert.True(m_pause.Button(1, 1).active);          // resume offered
+        Host.Run(6f);
+        Assert.Equal(2, CurrentSequence);                   // its 5 s wait stood still
+        m_pause.Click(1, 1);                                // resume
+        Assert.Equal(1f, Time.timeScale);
+        Assert.False(m_gm.isPause);
+        Host.Run(1.1f);
+        Assert.False(m_gm.m_pauseScreen.isDisplayed);
+
+        // A failed sequence ends the level: the end menu comes after m_showEndScreenDelay, without resume.
+        Current<GameLevel>().m_gameplayMgr.SequenceResult(false);
+        Host.Run(3.1f);
+        Assert.Equal(0f, Time.timeScale);
+        Assert.True(m_gm.m_pauseScreen.isDisplayed);
+        Assert.False(m_pause.Button(1, 1).active);
+        m_pause.Click(1, 2);                                // restart checkpoint, confirmed
+        m_pause.Click(5, 2);
+        Host.Run(4.2f);
+        Assert.Equal(1f, Time.timeScale);
+        Assert.Equal(2, CurrentSequence);
+
+        PressPause();
+        m_pause.Click(1, 3);                                // restart level, confirmed
+        m_pause.Click(5, 2);
+        Host.Run(4.2f);
+        Assert.Equal(1, CurrentSequence);
+
+        PressPause();
+        m_pause.Click(1, 5);                                // quit, confirmed
+        m_pause.Click(5, 2);
+        Host.Run(2.2f);
+        Assert.Equal("4_MainMenu_v6", Application.loadedLevelName);
+        NoExceptions();
+    }
+
+    // ------------------------------------------------------------------ 6. fades and the HUD overlay
+
+    [Fact]
+    public void FadesRunOverTheirLengthAndTheHudDrawsOnlyWhenEnabledAndNotPaused()
+    {
+        Boot(6);
+        Host.Run(4f);                                       // the level's own fades are over
+        FadeManager fade = GameManager.fadeManager;
+        List<FadeType> done = new List<FadeType>();
+        fade.StartFade(FadeType.FadeIn, done.Add);
+        Host.Run(0.75f);
+        GUITexture cover = fade.transform.Find("Fader").guiTexture;
+        Assert.InRange(cover.color.a, 0.45f, 0.55f);
+        Assert.Empty(done);
+        Host.Run(0.8f);
+        Assert.Equal(1f, cover.color.a);
+        Assert.Equal(new[] { FadeType.FadeIn }, done);
+        fade.StartFade(FadeType.FadeOut, done.Add);
+        Host.Run(1.6f);
+        Assert.Equal(new[] { FadeType.FadeIn, FadeType.FadeOut }, done);
+        Assert.Null(fade.transform.Find("Fader"));          // uncovered: the fader is gone
+
+        GUIManager gui = GameManager.guiManager;
+        int hud = 0, messages = 0;
+        gui.DrawGUI += delegate { hud++; };
+        gui.DrawMessages += delegate { messages++; };
+        Host.Frame();
+        Assert.Equal(0, hud);                               // messages draw even while the HUD is off
+        Assert.Equal(1, messages);
+        gui.Enabled = true;
+        Host.Frame();
+        Assert.Equal(1, hud);
+        m_gm.isPause = true;
+        Host.Frame();
+        Assert.Equal(1, hud);
+        Assert.Equal(2, messages);
+    }
+
+    // ------------------------------------------------------------------ 10. sequences
+
+    [Fact]
+    public void GameplayManagerRunsCheckpointsBranchesAndTheLevelEndAndTellsItsListener()
+    {
+        Boot(6);
+        Host.Run(4.2f);
+        GameplayManager gpm = Current<GameLevel>().m_gameplayMgr;
+        Assert.Equal(2, gpm.currentSequenceId);
+        Assert.Equal(2, gpm.CheckpointSequenceData.m_SequenceId);
+        Assert.Contains("Texture: checkpoint", Host.GuiDrawn);
+        gpm.SequenceBranch(4);                              // 2 waits while branch 4 runs 2 s
+        Host.Run(2.1f);
+        Assert.Equal(2, gpm.currentSequenceId);
+        Host.Run(3f + 5f + 1.6f);                           // 2 ends, 3 ends the level: fade to the next level
+        Assert.Equal("6_2_Driving_v13", Application.loadedLevelName);
+        Assert.Equal(new[] { "1 Start", "1 End", "2 Start", "2 Push", "4 Start", "4 End", "2 Pop", "2 End", "3 Start", "3 End" }, m_seqChanges);
+        NoExceptions();
+    }
+
+    // ------------------------------------------------------------------ 12. credits and buy-full-version
+
+    [Fact]
+    public void CreditsClearTheSaveAndLeaveOnATouchAndBuyFullVersionLeavesOnlyByItsButton()
+    {
+        m_scenes["8_Credits"] = delegate
+        {
+            EndCreditsScreen credits = LevelObject<EndCreditsScreen>("8_Credits");
+            credits.m_cameraRoll = Child(credits.gameObject, "CreditsCamera").AddComponent<Camera>().gameObject.AddComponent<CameraRoll>();
+        };
+        m_scenes["3_Disclaimer"] = delegate { FrontEnd<DisclaimerScreen>("3_Disclaimer").m_disclaimerText = new Texture2D(512, 64); };
+        m_scenes["9_BuyFull"] = delegate
+        {
+            BuyFullVersionScreen screen = LevelObject<BuyFullVersionScreen>("9_BuyFull");
+            screen.gameObject.AddComponent<TouchInputProvider>().m_camera = screen.m_levelUICamera;
+            GameObject button = Child(screen.gameObject, "MainMenuButton");
+            button.transform.position = new Vector3(0f, 0f, 10f);
+            button.AddComponent<BoxCollider>();
+            button.AddComponent<GotoMainMenu>();
+        };
+        Boot(6);
+        Host.Frame();
+        m_gm.MoveToLevel("6_2_Driving_v13");
+        Host.Frame();
+        Assert.True(GameManager.saveManager.isGameSavePresent);
+        m_gm.OnLevelComplete("8_Credits");
+        Host.Run(1.6f + 2.1f);
+        Assert.False(GameManager.saveManager.isGameSavePresent);
+        Host.Tap(512, 384);                                 // a touch leaves the credits
+        Host.Run(1.7f);
+        Assert.Equal("3_Disclaimer", Application.loadedLevelName);
+
+        m_gm.MoveToLevel("9_BuyFull");
+        Host.Run(5f);
+        Assert.Equal("9_BuyFull", Application.loadedLevelName);   // its timer leads nowhere
+        Host.Tap(512, 384);
+        Host.Run(1.7f);
+        Assert.Equal("4_MainMenu_v6", Application.loadedLevelName);
+        NoExceptions();
+    }
+}

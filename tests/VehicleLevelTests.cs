@@ -1,0 +1,482 @@
+using UnityEngine;
+using Xunit;
+
+/// <summary>Issue 5, ai-B: the player car, chases, traffic and set pieces, and the level sequences.</summary>
+public class VehicleLevelTests : HostTest
+{
+    static void Ground()
+    {
+        GameObject ground = new GameObject("ground");
+        ground.AddComponent<BoxCollider>().size = new Vector3(2000f, 1f, 2000f);
+        ground.transform.position = new Vector3(0f, -0.5f, 0f);
+    }
+
+    /// <summary>A car body on four wheel colliders driven by the car control T, standing on the ground at a_position.</summary>
+    static T BuildCar<T>(string name, Vector3 position) where T : CarControl
+    {
+        GameObject car = new GameObject(name);
+        car.tag = "car";
+        car.transform.position = position + Vector3.up * 0.6f;
+        car.AddComponent<Rigidbody>().mass = 1000f;
+        car.AddComponent<BoxCollider>().size = new Vector3(1.8f, 1f, 4f);
+        T control = car.AddComponent<T>();
+        CarWheel[] wheels = new CarWheel[4];
+        Vector3[] at = { new Vector3(-0.8f, 0f, 1.3f), new Vector3(0.8f, 0f, 1.3f), new Vector3(-0.8f, 0f, -1.3f), new Vector3(0.8f, 0f, -1.3f) };
+        for (int i = 0; i < 4; i++)
+        {
+            GameObject wheel = new GameObject("Wheel" + (WheelIndices)i);
+            wheel.transform.parent = car.transform;
+            wheel.transform.localPosition = at[i];
+            wheel.AddComponent<WheelCollider>();
+            wheels[i] = wheel.AddComponent<CarWheel>();
+        }
+        control.WheelFL = wheels[0]; control.WheelFR = wheels[1]; control.WheelRL = wheels[2]; control.WheelRR = wheels[3];
+        return control;
+    }
+
+
+    /// <summary>
+    /// What a level scene holds around its sequences: the game manager (fade and GUI children), and
+    /// the level manager T with its gameplay manager (sequences listed under the given ids), a UI
+    /// camera, a blank input manager and a sound manager; the player is a_player.
+    /// </summary>
+    static T MakeLevel<T>(GameObject a_player, int[] a_ids, params GameSequence[] a_sequences) where T : GameLevel
+    {
+        GameObject gm = new GameObject("GameManager");
+        GameManager manager = gm.AddComponent<GameManager>();
+        manager.m_isEnableAd = false;
+        manager.m_adAdapter = new GameObject("ads");
+        manager.m_levelStartDelay = 1e6f;
+        Child(gm.transform, "fade").gameObject.AddComponent<FadeManager>();
+        Child(gm.transform, "save").gameObject.AddComponent<SaveManager>();
+        GUIManager gui = Child(gm.transform, "gui").gameObject.AddComponent<GUIManager>();
+        gui.m_checkpointText = new Texture2D(64, 32);
+
+        GameObject lvl = new GameObject("Level");
+        GameplayManager gameplay = lvl.AddComponent<GameplayManager>();
+        gameplay.m_Sequences = new Sequence[a_sequences.Length];
+        for (int i = 0; i < a_sequences.Length; i++)
+            gameplay.m_Sequences[i] = new Sequence { m_SequenceId = a_ids[i], m_Sequence = a_sequences[i], m_SequenceObj = a_sequences[i].gameObject };
+        T level = lvl.AddComponent<T>();
+        level.m_levelUICamera = lvl.AddComponent<Camera>();
+        level.m_inputManager = lvl.AddComponent<BlankInputManager>();
+        level.soundManager = lvl.AddComponent<HypeSoundManager>();
+        level.playerRef = a_player;
+        level.m_showEndScreenDelay = 1e6f;
+        return level;
+    }
+
+    /// <summary>The level is loaded (the game manager takes its level manager) and starts at sequence a_startId.</summary>
+    static void Begin(GameLevel a_level, int a_startId)
+    {
+        GameManager.gameManager.m_gameLevels = new Level[] { new Level { levelId = 0, levelName = "level" } };
+        GameManager.gameManager.SendMessage("OnLevelWasLoaded", 0);
+        GameManager.gameManager.m_gameLevels = null;
+        a_level.StartLevel(new LevelData { m_SequenceId = a_startId });
+        Host.Frame();
+    }
+
+    /// <summary>A sequence with its inspector lists empty.</summary>
+    static T Seq<T>() where T : GameSequence
+    {
+        T seq = new GameObject(typeof(T).Name).AddComponent<T>();
+        seq.ObjectsToEnable = new EnableGameObject[0];
+        seq.ObjectsToDisable = new DisableGameObject[0];
+        seq.BehaviourToEnable = seq.BehaviourToDisable = new MonoBehaviour[0];
+        seq.CollidersToEnable = seq.CollidersToDisable = new Collider[0];
+        seq.RenderersToEnable = seq.RenderersToDisable = new Renderer[0];
+        return seq;
+    }
+
+    /// <summary>A trigger box at a_at reporting to a_sequence.</summary>
+    static SequenceTrigger Trigger(GameplaySequence a_sequence, Vector3 a_at)
+    {
+        GameObject box = new GameObject("trigger");
+        box.transform.position = a_at;
+        BoxCollider collider = box.AddComponent<BoxCollider>();
+        collider.isTrigger = true;
+        collider.size = new Vector3(6f, 6f, 6f);
+        SequenceTrigger trigger = box.AddComponent<SequenceTrigger>();
+        trigger.m_sequence = a_sequence;
+        trigger.m_triggerId = 0;
+        return trigger;
+    }
+
+    /// <summary>A body tagged "car" that trigger boxes notice.</summary>
+    static GameObject SimpleCar()
+    {
+        GameObject car = new GameObject("car");
+        car.tag = "car";
+        car.AddComponent<Rigidbody>().useGravity = false;
+        car.AddComponent<BoxCollider>();
+        return car;
+    }
+
+    /// <summary>Driven into a trigger box: the car stands in it for a physics step or two.</summary>
+    static void Enter(GameObject a_car, SequenceTrigger a_trigger)
+    {
+        a_car.transform.position = a_trigger.transform.position;
+        Host.Run(0.1f);
+    }
+
+    /// <summary>The level's tutorial messages (queued only, none shown) and markers (placed over objects).</summary>
+    static TutorialMassageManager Tutorials()
+    {
+        TutorialMassageManager tut = new GameObject("tutorials").AddComponent<TutorialMassageManager>();
+        tut.message = new UIMessage[20];
+        for (int i = 0; i < 20; i++)
+            tut.message[i] = new UIMessage { blinker = new UIMessageBlinker() };
+        tut.enabled = false;
+        return tut;
+    }
+
+    static PickUpMarker Markers()
+    {
+        PickUpMarker marker = new GameObject("markers").AddComponent<PickUpMarker>();
+        marker._pickUpMarker = marker._thugCarMarker = marker._officePatrolMarker = Host.MakePrefab(new GameObject("marker"));
+        marker.enabled = false;
+        return marker;
+    }
+
+    /// <summary>The player's car: a CarControl car with CarInput, CarVisuals (skid marks, smoke) and its engine SoundManager.</summary>
+    static CarControl PlayerCar()
+    {
+        CarControl car = BuildCar<CarControl>("player", Vector3.zero);
+        car.gameObject.AddComponent<CarInput>();
+        CarVisuals visuals = car.gameObject.AddComponent<CarVisuals>();
+        visuals.PivotFL = Child(car.WheelFL.transform, "pivot"); visuals.MeshFL = Child(visuals.PivotFL, "mesh");
+        visuals.PivotFR = Child(car.WheelFR.transform, "pivot"); visuals.MeshFR = Child(visuals.PivotFR, "mesh");
+        visuals.PivotRL = Child(car.WheelRL.transform, "pivot"); visuals.MeshRL = Child(visuals.PivotRL, "mesh");
+        visuals.PivotRR = Child(car.WheelRR.transform, "pivot"); visuals.MeshRR = Child(visuals.PivotRR, "mesh");
+        visuals.m_skidmarks = new GameObject("skidmarks").AddComponent<Skidmarks>();
+        visuals.m_skidSmoke = visuals.m_skidmarks.gameObject.AddComponent<ParticleEmitter>();
+
+        SoundManager sound = car.gameObject.AddComponent<SoundManager>();
+        sound.car = car;
+        sound.carInput = car.GetComponent<CarInput>();
+        sound.m_visuals = visuals;
+        sound.crashLowSpeedSound = sound.crashHighSpeedSound = new AudioClip();
+        sound.carAudio = car.gameObject.AddComponent<AudioSource>();
+        sound.m_midAudio = car.gameObject.AddComponent<AudioSource>();
+        sound.m_skidSource = car.gameObject.AddComponent<AudioSource>();
+        sound.m_skidSource.clip = new AudioClip();
+        sound.rpmLimit = new Vector2(1000f, 6000f);
+        sound.gearRanges = new Range[5];
+        for (int i = 0; i < 5; i++)
+            sound.gearRanges[i] = new Range(i * 20f, i * 20f + 20f) { rpmMultiplier = 1f };
+        return car;
+    }
+
+    /// <summary>A third-person player (tagged Player, with health) whose shared state holds a weapon kit and aim HUD that stay idle.</summary>
+    static GameObject TpsPlayer()
+    {
+        GameObject player = new GameObject("player");
+        player.tag = "Player";
+        player.AddComponent<Rigidbody>().useGravity = false;
+        player.AddComponent<BoxCollider>();
+        player.AddComponent<HealthController>();
+        GameObject kit = new GameObject("kit");
+        kit.active = false;
+        TPSController._state = new PlayerState { m_playerTransform = player.transform, m_weaponManager = kit.AddComponent<WeaponManager>(), m_playerTargetHud = kit.AddComponent<BasePlayerTarget>() };
+        return player;
+    }
+
+    /// <summary>A trigger box at a_at that ends a_sequence when the player walks in.</summary>
+    static Basic_TRIGGER_Script EndTrigger(GameSequence a_sequence, GameObject a_player, Vector3 a_at)
+    {
+        GameObject box = new GameObject("end");
+        box.transform.position = a_at;
+        box.AddComponent<BoxCollider>().isTrigger = true;
+        Basic_TRIGGER_Script trigger = box.AddComponent<Basic_TRIGGER_Script>();
+        trigger.m_collider = a_player;
+        trigger.currentSequence = a_sequence;
+        trigger.endSequence = true;
+        trigger.objectToEnable = trigger.objectToDisable = new GameObject[0];
+        return trigger;
+    }
+
+    static void Walk(GameObject a_player, Basic_TRIGGER_Script a_trigger)
+    {
+        a_player.transform.position = a_trigger.transform.position;
+        Host.Run(0.1f);
+    }
+
+    static Transform Child(Transform parent, string name)
+    {
+        Transform t = new GameObject(name).transform;
+        t.parent = parent;
+        t.localPosition = Vector3.zero;
+        return t;
+    }
+
+    [Fact]
+    public void TouchAndTiltDriveThePlayerCarWhoseWheelsSpinSkidAndRevTheEngine()
+    {
+        CarControl car = null;
+        Host.Scene(delegate
+        {
+            Ground();
+            car = PlayerCar();
+            iosInputDrivingNew_v1 touch = new GameObject("input").AddComponent<iosInputDrivingNew_v1>();
+            GUITexture button = touch.gameObject.AddComponent<GUITexture>();
+            touch.AccelTexture = touch.DecelTexture = touch.PausedTexture = touch.mHornTexture = button;
+        });
+        CarVisuals visuals = car.GetComponent<CarVisuals>();
+        SoundManager sound = car.GetComponent<SoundManager>();
+        Skidmarks marks = visuals.m_skidmarks;
+        try
+        {
+            Host.Run(0.5f);
+            Assert.Equal(1000f, sound.currentRPM, 1);
+            Vector2 accelButton = new Vector2(Screen.width - 100f, 60f);
+            Host.Touch(0, accelButton, TouchPhase.Began);
+            Host.Frame();
+            Host.Touch(0, accelButton, TouchPhase.Stationary);
+            Host.Run(3f);
+
+            Assert.True(car.m_Speed > 5f && car.transform.position.z > 5f);
+            Assert.True(car.GetComponent<CarInput>().speedForward > 5f);
+            Assert.True(sound.currentRPM > 2000f);
+            Assert.True(sound.m_midAudio.pitch > sound.m_speedPitch.Evaluate(2000f));
+            Assert.NotEqual(0f, visuals.MeshRL.localEulerAngles.x);
+            Assert.Equal(0, marks.numMarks);
+
+            Host.SetAcceleration(new Vector3(0f, -1f, 0f));
+            Host.Run(1f);
+            Assert.Equal(35f, car.getSteerL(), 1);
+            Assert.Equal(35f, visuals.PivotFL.localEulerAngles.y, 1);
+            Assert.True(car.transform.eulerAngles.y > 20f);
+            Assert.True(marks.numMarks > 0 && visuals.isSkidding);
+            Assert.True(sound.m_skidSource.isPlaying);
+        }
+        finally
+        {
+            InputTpsDriving.isAccelPressed = false;
+            InputTpsDriving.steering = 0f;
+        }
+    }
+
+    [Fact]
+    public void PoliceCarRammingThePlayerCarDamagesAndBustsItEndingLevel6_2()
+    {
+        CarControl car = null;
+        GUIDamage damage = null;
+        LevelManager_6_2 level = null;
+        Rigidbody police = null;
+        Host.Scene(delegate
+        {
+            Ground();
+            car = PlayerCar();
+            damage = car.gameObject.AddComponent<GUIDamage>();
+            damage.DamageValue = 40f;
+            damage.m_soundManager = car.GetComponent<SoundManager>();
+            damage.damageMaterial = new Material((Material)null);
+            damage.tutMgr = Tutorials();
+            damage.pEmitter = new GameObject("smoke");
+            damage.pEmitter.AddComponent<ParticleEmitter>().emit = false;
+            GameObject cop = new GameObject("police");
+            cop.tag = "bustingAiCar";
+            cop.transform.position = new Vector3(0f, 0.6f, 12f);
+            police = cop.AddComponent<Rigidbody>();
+            police.useGravity = false;
+            police.mass = 20000f;
+            cop.AddComponent<BoxCollider>().size = new Vector3(1.8f, 1f, 4f);
+            level = MakeLevel<LevelManager_6_2>(car.gameObject, new int[0]);
+        });
+        Begin(level, 1);
+        police.velocity = new Vector3(0f, 0f, -20f);
+        Host.Run(0.5f);
+        Assert.True(damage.DamageValue < 40f);
+        Assert.True(damage.pEmitter.particleEmitter.emit);
+        Assert.True(level.hasEnded);
+        Assert.False(GameManager.inputManager.Enabled);
+    }
+
+    [Theory]
+    [InlineData(typeof(SpikeBusted))]
+    [InlineData(typeof(CoverAreaTrigger))]
+    public void SpikesAndTheBridgeEndLevel6_4(System.Type a_failTrigger)
+    {
+        GameObject car = null;
+        GameObject trap = null;
+        LevelManager_6_4 level = null;
+        Host.Scene(delegate
+        {
+            car = SimpleCar();
+            trap = new GameObject("trap");
+            trap.transform.position = new Vector3(0f, 0f, 30f);
+            trap.AddComponent<BoxCollider>().isTrigger = true;
+            trap.AddComponent<AudioSource>();
+            trap.AddComponent(a_failTrigger);
+            if (trap.GetComponent<SpikeBusted>() != null)
+                trap.GetComponent<SpikeBusted>().m_spikeAudio = trap.audio;
+            level = MakeLevel<LevelManager_6_4>(car, new int[0]);
+            level.tutMgr = Tutorials();
+            level.m_GUI = new GameObject("gui");
+        });
+        Begin(level, 1);
+        Host.Run(0.2f);
+        Assert.False(level.hasEnded);
+        car.transform.position = trap.transform.position;
+        Host.Run(0.1f);
+        Assert.True(level.hasEnded);
+    }
+
+    [Fact]
+    public void CiviliansSpawnAtALoopWaypointAheadAndAreCulledFarFromThePlayerWhileLoopCarsCircle()
+    {
+        GameObject player = null;
+        GameObject spawner = null;
+        AI_PlayerScript loopCar = null;
+        Host.Scene(delegate
+        {
+            player = SimpleCar();
+            player.AddComponent<WaypointCollider>().lm_grab_layer = 1 << 9;
+            GameObject zone = new GameObject("ThugWaypoints1");
+            zone.layer = 9;
+            zone.AddComponent<SphereCollider>().isTrigger = true;
+            zone.transform.position = new Vector3(0f, 0f, 40f);
+
+            GameObject loop = new GameObject("loop1");
+            loop.transform.position = new Vector3(300f, 0f, 0f);
+            WaypointLoop waypoints = loop.AddComponent<WaypointLoop>();
+            waypoints.PlayerCar = player;
+            Child(loop.transform, "near").position = new Vector3(0f, 0f, 50f);
+            Child(loop.transform, "ahead").position = new Vector3(0f, 0f, 120f);
+
+            spawner = new GameObject("Civilian1");
+            CivilianCarInstan1 civilians = spawner.AddComponent<CivilianCarInstan1>();
+            civilians.PlayerCar = player;
+            GameObject civilian = new GameObject("civilian");
+            Rigidbody body = civilian.AddComponent<Rigidbody>();
+            body.useGravity = false;
+            civilians.m_civiliancar = Host.MakePrefab(civilian).rigidbody;
+            waypoints.InstantiateCivilian = spawner;
+
+            CivilianCar traffic = new GameObject("traffic").AddComponent<CivilianCar>();
+            traffic.m_thugwaypoints = new[] { loop };
+            traffic.m_Civilian = new[] { spawner };
+            traffic.m_civilianCar = new[] { spawner };
+            player.GetComponent<WaypointCollider>().main = traffic.gameObject;
+
+            GameObject manager = new GameObject("CarManager");
+            Loops route = new GameObject("route").AddComponent<Loops>();
+            route.m_waypoints = new[] { Child(route.transform, "a"), Child(route.transform, "b"), Child(route.transform, "c") };
+            route.m_waypoints[1].position = new Vector3(40f, 0f, 0f);
+            route.m_waypoints[2].position = new Vector3(20f, 0f, 40f);
+            manager.AddComponent<CarManager>().m_currentWaypoint = route.gameObject;
+            GameObject car = new GameObject("loopCar");
+            car.transform.position = new Vector3(0f, 0f, -30f);
+            car.AddComponent<Rigidbody>().useGravity = false;
+            loopCar = car.AddComponent<AI_PlayerScript>();
+            loopCar.speed = 20f;
+        });
+        Host.Run(0.2f);
+        Rigidbody first = spawner.GetComponentInChildren<Rigidbody>();
+        Assert.True(Vector3.Distance(first.position, new Vector3(0f, 0f, 120f)) < 20f);
+        Assert.Equal(2, spawner.GetComponentsInChildren<Rigidbody>().Length);
+        Assert.DoesNotContain(Host.Log, line => line.Contains("has no receiver"));
+        player.transform.position = new Vector3(0f, 0f, -400f);
+        Host.Run(0.1f);
+        Assert.True(first == null);
+
+        string visited = "";
+        for (int i = 0; i < 600 && visited.Length < 5; i++)
+        {
+            Host.Frame();
+            if (!visited.EndsWith(loopCar.currentWP.ToString())) visited += loopCar.currentWP;
+        }
+        Assert.Equal("01201", visited);
+    }
+
+    [Fact]
+    public void Level6_5ChaseStepsEndAtTheirTriggersAndAFallFromTheBeamEndsTheLevel()
+    {
+        GameObject player = null;
+        LevelManager_6_5 level = null;
+        Basic_TRIGGER_Script[] ends = new Basic_TRIGGER_Script[3];
+        Host.Scene(delegate
+        {
+            player = TpsPlayer();
+            Lvl6_5_Seq3 seq3 = Seq<Lvl6_5_Seq3>();
+            Lvl6_5_Seq4 seq4 = Seq<Lvl6_5_Seq4>();
+            Lvl6_5_Seq5 seq5 = Seq<Lvl6_5_Seq5>();
+            ends[0] = EndTrigger(seq3, player, new Vector3(0f, 0f, 20f));
+            ends[1] = EndTrigger(seq4, player, new Vector3(0f, 0f, 40f));
+            ends[2] = EndTrigger(seq5, player, new Vector3(0f, 0f, 60f));
+            level = MakeLevel<LevelManager_6_5>(player, new[] { 3, 4, 5 }, seq3, seq4, seq5);
+        });
+        Begin(level, 3);
+        Assert.True(GameManager.inputManager.Enabled && GameManager.guiManager.Enabled);
+        Walk(player, ends[0]);
+        Assert.Equal(4, level.m_gameplayMgr.currentSequenceId);
+        Walk(player, ends[1]);
+        Assert.Equal(5, level.m_gameplayMgr.currentSequenceId);
+        level.SendMessage("OnFallingFromBeam");
+        Assert.True(level.hasEnded);
+    }
+
+    [Fact]
+    public void Level6_6VaultStepsOpenTheVaultAndEndWhileDeathEndsTheLevel()
+    {
+        GameObject player = null;
+        LevelManager_6_6 level = null;
+        GameObject door = null, jabbar = null;
+        Basic_TRIGGER_Script[] ends = new Basic_TRIGGER_Script[3];
+        Host.Scene(delegate
+        {
+            player = TpsPlayer();
+            door = new GameObject("vaultDoor");
+            jabbar = new GameObject("vardhanJabbar");
+            jabbar.active = false;
+            Lvl6_6_Seq10 seq10 = Seq<Lvl6_6_Seq10>();
+            seq10.vaultDoor = door; seq10.vardhanJabbar = jabbar;
+            Lvl6_6_Seq11 seq11 = Seq<Lvl6_6_Seq11>();
+            seq11.vardhanJabbar = jabbar;
+            Lvl6_6_Seq12 seq12 = Seq<Lvl6_6_Seq12>();
+            seq12.vardhanJabbar = jabbar;
+            Lvl6_6_Seq13 seq13 = Seq<Lvl6_6_Seq13>();
+            seq13.vardhanJabbar = jabbar;
+            Lvl6_6_Seq14 seq14 = Seq<Lvl6_6_Seq14>();
+            seq14.vardhanJabbar = jabbar;
+            ends[0] = EndTrigger(seq10, player, new Vector3(0f, 0f, 20f));
+            ends[1] = EndTrigger(seq11, player, new Vector3(0f, 0f, 40f));
+            ends[2] = EndTrigger(seq12, player, new Vector3(0f, 0f, 60f));
+            level = MakeLevel<LevelManager_6_6>(player, new[] { 10, 11, 12, 13, 14 }, seq10, seq11, seq12, seq13, seq14);
+        });
+        Begin(level, 10);
+        Assert.True(door == null);
+        Assert.True(jabbar.active);
+        Walk(player, ends[0]);
+        Assert.Equal(11, level.m_gameplayMgr.currentSequenceId);
+        Walk(player, ends[1]);
+        Walk(player, ends[2]);
+        Assert.Equal(-1, level.m_gameplayMgr.currentSequenceId);
+        Assert.False(level.hasEnded);
+
+        player.GetComponent<HealthController>().ApplyDamage(100f);
+        Assert.True(level.hasEnded);
+    }
+
+    [Fact]
+    public void Level1TestSequencesFollowEachOtherOnTheirTimers()
+    {
+        Lvl1_Seq1 seq1 = null;
+        Lvl1_Seq2 seq2 = null;
+        TestLevelManager level = null;
+        Host.Scene(delegate
+        {
+            seq1 = Seq<Lvl1_Seq1>();
+            seq2 = Seq<Lvl1_Seq2>();
+            level = MakeLevel<TestLevelManager>(SimpleCar(), new[] { 1, 2 }, seq1, seq2);
+        });
+        Begin(level, 1);
+        Assert.Equal(1, level.m_gameplayMgr.currentSequenceId);
+        Host.Run(2.1f);
+        Assert.Equal(2, level.m_gameplayMgr.currentSequenceId);
+        Assert.True(seq2.m_isActive);
+        Host.Run(5.1f);
+        Assert.False(seq2.m_isActive);
+        Assert.Equal(-1, level.m_gameplayMgr.currentSequenceId);
+    }
+}
