@@ -7,7 +7,7 @@ using Xunit;
 
 /// <summary>Game flow: boot and level moves, front-end screens, save data, menus, pause and end of level,
 /// fades and HUD, sequences, credits and the buy-full-version screen.</summary>
-public class CoreFlowTests : HostTest
+public partial class CoreFlowTests : HostTest
 {
     /// <summary>The build settings' level list; a level's levelId is its index here.</summary>
     static readonly string[] BuildLevels = { "0_Boot", "1_Splash", "2_UnitySplash", "3_Disclaimer", "3_IntroMovie",
@@ -126,8 +126,9 @@ public class CoreFlowTests : HostTest
         return a_component;
     }
 
-    /// <summary>The main menu: pages 1 main (continue, story, options, link, quit), 2 options, 3 sound,
-    /// 7 story (levels 1-6, back) and 10 the quit confirmation.</summary>
+    /// <summary>The main menu: pages 1 main (continue, story, options, link, quit), 2 options (sound,
+    /// controls, credits, back), 3 sound, 4 controls, 6 credits, 7 story (levels 1-6, back) and 10 the
+    /// quit confirmation.</summary>
     void MainMenu(bool a_lite)
     {
         MainMenuScreen6 screen = LevelObject<MainMenuScreen6>("4_MainMenu_v6");
@@ -156,6 +157,8 @@ public class CoreFlowTests : HostTest
         sound.m_bgSlider = Child(sound.gameObject, "Bg").AddComponent<DragObjectBg>();
         sound.m_bgSlider.m_Object = sound.m_bgSlider.transform;
         sound.m_bgSlider.uiCamera = m_menu.Cam;
+        m_menu.Page<MainMenuControlsPage>(4, 1, 2, 3).m_controlsCamera = Child(screen.gameObject, "ControlsCamera").AddComponent<Camera>();
+        m_menu.Page<MainMenuCreditsPage>(6, 1).creditsRoll = Child(screen.gameObject, "CreditsCamera").AddComponent<Camera>().gameObject.AddComponent<CameraRoll>();
         MainMenuStoryPage story = m_menu.Page<MainMenuStoryPage>(7, 1, 2, 3, 4, 5, 6, 7);
         story.m_levelButtons = new UIPageButton[6];
         story.m_levelButtonRenderers = new Renderer[6];
@@ -379,6 +382,13 @@ public class CoreFlowTests : HostTest
         Host.Run(1.1f);
         Assert.Equal(210f, m_menu.Turn(3));
         Assert.Equal(0f, m_menu.Turn(2));
+        m_menu.Click(2, 2);                                 // controls, and back
+        m_menu.Click(4, 3);
+        m_menu.Click(2, 3);                                 // credits roll while their page shows
+        Camera roll = GameObject.Find("CreditsCamera").camera;
+        Assert.True(roll.enabled);
+        m_menu.Click(6, 1);
+        Assert.False(roll.enabled);
         m_menu.Click(2, 4);                                 // back to the main page
         m_menu.Click(1, 4);                                 // quit asks first; no goes back
         m_menu.Click(10, 1);

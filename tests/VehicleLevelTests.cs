@@ -257,6 +257,68 @@ public class VehicleLevelTests : HostTest
     }
 
     [Fact]
+    public void ThugCarChasesAndFiresWhileThePlayerIsInSightThenIsRemovedAndRespawned()
+    {
+        GameObject player = null;
+        Thug_CarControl thug = null;
+        GameObject spawned = null;
+        Host.Scene(delegate
+        {
+            Ground();
+            player = SimpleCar();
+            player.transform.position = new Vector3(0f, 0.6f, 60f);
+            thug = BuildCar<Thug_CarControl>("thug", Vector3.zero);
+            AIFollowThug follow = thug.gameObject.AddComponent<AIFollowThug>();
+            follow.m_carControl = thug;
+            follow.target = new Transform[] { player.transform };
+            GameObject sight = new GameObject("sight");
+            sight.transform.parent = thug.transform;
+            sight.transform.localPosition = Vector3.zero;
+            SphereCollider sphere = sight.AddComponent<SphereCollider>();
+            sphere.isTrigger = true;
+            sphere.radius = 100f;
+            RangeAndVisionScriptLevel2 vision = sight.AddComponent<RangeAndVisionScriptLevel2>();
+            vision.m_aiFollowThug = follow;
+            vision.m_aiThugCar = thug;
+
+            ThugCar_Shooting gun = thug.gameObject.AddComponent<ThugCar_Shooting>();
+            gun.PlayerCar = player.transform;
+            gun.spawnPoint = thug.transform;
+            gun.delay = new Vector2(0.5f, 0.5f);
+            GameObject rocket = new GameObject("rocket");
+            rocket.AddComponent<LookAt>();
+            gun.projectile = Host.MakePrefab(rocket);
+
+            GameObject prefab = BuildCar<Thug_CarControl>("thugPrefab", Vector3.zero).gameObject;
+            prefab.AddComponent<AIFollowThug>().target = new Transform[1];
+            Host.MakePrefab(prefab);
+            spawned = new GameObject("ThugCarSpawned");
+            GameObject respawn = new GameObject("respawn");
+            respawn.transform.position = new Vector3(0f, 0f, 5000f);
+            respawn.AddComponent<BoxCollider>().isTrigger = true;
+            RespawnThug spawner = respawn.AddComponent<RespawnThug>();
+            spawner.m_thugCar = prefab;
+            spawner.ThugCarLocation = respawn.transform;
+            spawner.ThugCarSpawned = spawned;
+            spawner.carControl = thug;
+            spawner.target = new Transform[] { player.transform };
+        });
+        Host.Run(3f);
+        Assert.True(thug.GetComponent<AIFollowThug>()._isActive);
+        Assert.True(thug.m_Speed > 3f);
+        Assert.True(Vector3.Distance(thug.transform.position, player.transform.position) < 55f);
+        Assert.True(Object.FindObjectsOfType(typeof(LookAt)).Length >= 4);
+
+        player.transform.position = new Vector3(0f, 0.6f, 5000f);
+        Host.Run(0.1f);
+        player.transform.position = new Vector3(0f, 0.6f, 40000f);
+        Host.Run(0.1f);
+        Assert.True(thug == null);
+        AIFollowThug respawned = spawned.GetComponentInChildren<AIFollowThug>();
+        Assert.Equal(player.transform, respawned.target[0]);
+    }
+
+    [Fact]
     public void PoliceCarRammingThePlayerCarDamagesAndBustsItEndingLevel6_2()
     {
         CarControl car = null;
@@ -390,6 +452,87 @@ public class VehicleLevelTests : HostTest
     }
 
     [Fact]
+    public void TrucksAndTramsDriveFromTheFarEndAndTheLastTruckStartsAfterTheSlowMotionCut()
+    {
+        CarControl car = null;
+        LevelManager_6_4 level = null;
+        AI_Truck lastTruck = null;
+        GameObject speedy = null, tramZone = null, lastZone = null, slick = null;
+        Host.Scene(delegate
+        {
+            Ground();
+            car = PlayerCar();
+            GameObject truck = new GameObject("truck");
+            truck.AddComponent<Vehicle>().m_TruckAudio = truck.AddComponent<AudioSource>();
+            truck.GetComponent<Vehicle>().m_truckIdle = new AudioClip();
+            GameObject tram = new GameObject("tram");
+            tram.AddComponent<AI_Tram>().m_TruckAudio = tram.AddComponent<AudioSource>();
+            speedy = new GameObject("speedy");
+            SpeedyVehicles vehicles = speedy.AddComponent<SpeedyVehicles>();
+            vehicles.m_Prefab = Host.MakePrefab(truck);
+            vehicles.Target = Child(speedy.transform, "near");
+            vehicles.SpawnPoint = Child(speedy.transform, "far");
+            tramZone = new GameObject("tramZone");
+            TramTrigger trams = tramZone.AddComponent<TramTrigger>();
+            trams.m_Prefab = Host.MakePrefab(tram);
+            trams.Target = Child(tramZone.transform, "near");
+            trams.SpawnPoint = Child(tramZone.transform, "far");
+            foreach (GameObject zone in new[] { speedy, tramZone })
+            {
+                zone.transform.position = new Vector3(0f, 0f, 30f);
+                zone.AddComponent<BoxCollider>().isTrigger = true;
+                zone.transform.Find("near").position = new Vector3(10f, 0f, 30f);
+                zone.transform.Find("far").position = new Vector3(90f, 0f, 30f);
+            }
+
+            lastTruck = new GameObject("lastTruck").AddComponent<AI_Truck>();
+            lastTruck.m_TruckAudio = lastTruck.gameObject.AddComponent<AudioSource>();
+            lastTruck.m_target = new GameObject("road").transform;
+            lastTruck.m_target.position = new Vector3(0f, 0f, 1000f);
+            lastTruck.gameObject.active = false;
+            lastZone = new GameObject("lastZone");
+            lastZone.transform.position = new Vector3(0f, 0f, 200f);
+            lastZone.AddComponent<BoxCollider>().isTrigger = true;
+            lastZone.AddComponent<LastSequenceTrigger>().aitruck = lastTruck;
+
+            slick = new GameObject("oil");
+            slick.transform.position = new Vector3(0f, 0f, 400f);
+            slick.AddComponent<BoxCollider>().isTrigger = true;
+            OilSlickTrigger oil = slick.AddComponent<OilSlickTrigger>();
+            oil.m_triggerTag = "car";
+            oil.oilSlickSound = slick.AddComponent<AudioSource>();
+            oil.slickForwardFriction = new CarFrictionCurve { grip = 10f, drift = 5f };
+            oil.slickSidewaysFriction = new CarFrictionCurve { grip = 10f, drift = 5f };
+            level = MakeLevel<LevelManager_6_4>(car.gameObject, new int[0]);
+        });
+        Begin(level, 1);
+        car.transform.position = new Vector3(0f, 0.6f, 30f);
+        Host.Run(0.1f);
+        Vehicle spawnedTruck = (Vehicle)System.Array.Find(Object.FindObjectsOfType(typeof(Vehicle)), v => v.GetType() == typeof(Vehicle));
+        AI_Tram spawnedTram = (AI_Tram)Object.FindObjectOfType(typeof(AI_Tram));
+        Assert.Equal(90f, spawnedTram.transform.position.x, 0);
+        Host.Run(8f);
+        Assert.False(spawnedTruck.start);
+        Assert.True(Vector3.Distance(spawnedTram.transform.position, new Vector3(10f, 0f, 30f)) < 2f);
+        Assert.Equal(spawnedTruck.m_truckIdle, spawnedTruck.m_TruckAudio.clip);
+
+        car.transform.position = lastZone.transform.position;
+        Host.Frame(0.02f);
+        Assert.Equal(0.1f, Time.timeScale, 3);
+        Host.Run(5f);
+        Assert.Equal(1f, Time.timeScale);
+        Assert.True(lastTruck.gameObject.active && lastTruck.startTruck);
+        Assert.True(lastZone == null);
+
+        car.transform.position = slick.transform.position + Vector3.up * 0.6f;
+        Host.Run(0.1f);
+        Assert.Equal(10f, car.WheelRL.SidewaysWheelFriction.grip);
+        Host.Run(3.2f);
+        Assert.Equal(800f, car.WheelRL.SidewaysWheelFriction.grip);
+        Assert.Null(car.GetComponent<OilSlickCarBehavior>());
+    }
+
+    [Fact]
     public void Level6_5ChaseStepsEndAtTheirTriggersAndAFallFromTheBeamEndsTheLevel()
     {
         GameObject player = null;
@@ -453,6 +596,46 @@ public class VehicleLevelTests : HostTest
         Walk(player, ends[2]);
         Assert.Equal(-1, level.m_gameplayMgr.currentSequenceId);
         Assert.False(level.hasEnded);
+
+        player.GetComponent<HealthController>().ApplyDamage(100f);
+        Assert.True(level.hasEnded);
+    }
+
+    [Fact]
+    public void Level6_1HutStepsOpenTheGateOnTheTimerAndTheArrowPointsToTheJump()
+    {
+        GameObject player = null;
+        LevelManager_6_1 level = null;
+        Transform gate = null, jump = null, arrow = null;
+        Host.Scene(delegate
+        {
+            player = TpsPlayer();
+            gate = new GameObject("gate").transform;
+            jump = new GameObject("jump").transform;
+            jump.position = new Vector3(50f, 0f, 0f);
+            arrow = new GameObject("arrow").transform;
+            arrow.gameObject.AddComponent<MeshRenderer>().enabled = false;
+            Lvl6_1_Seq10 seq10 = Seq<Lvl6_1_Seq10>();
+            seq10.tutMan = Tutorials();
+            seq10.hutGatePivot = gate;
+            seq10.m_timeToWait = 2f;
+            Lvl6_1_Seq11 seq11 = Seq<Lvl6_1_Seq11>();
+            Lvl6_1_Seq12 seq12 = Seq<Lvl6_1_Seq12>();
+            seq12.m_Player = player;
+            seq12.a_navTarget = jump;
+            level = MakeLevel<LevelManager_6_1>(player, new[] { 10, 11, 12 }, seq10, seq11, seq12);
+            level.navArrow = level.gameObject.AddComponent<NavigationArrow>();
+            level.navArrow.m_navArrow = arrow;
+        });
+        Begin(level, 10);
+        Assert.Equal(92f, gate.eulerAngles.y, 1);
+        Host.Run(1.5f);
+        Assert.Equal(10, level.m_gameplayMgr.currentSequenceId);
+        Host.Run(1f);
+        Assert.Equal(12, level.m_gameplayMgr.currentSequenceId);
+        Assert.True(arrow.renderer.enabled);
+        Host.Run(1f);
+        Assert.InRange(arrow.eulerAngles.y, 85f, 90.01f);
 
         player.GetComponent<HealthController>().ApplyDamage(100f);
         Assert.True(level.hasEnded);

@@ -9,5 +9,5 @@ public static class AdWhirlBinding
 
 	public static void destroyBanner() { Debug.Log("Ad banner: banner destroyed"); }
 
-	public static void rotateToOrientation(DeviceOrientation orientation) { Debug.Log("Ad banner: rotate to " + orientation); }
+	public static void rotateToOrientation(DeviceOrientation orientation) { }
 }

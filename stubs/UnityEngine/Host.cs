@@ -255,6 +255,7 @@ namespace UnityEngine
             foreach (RequireComponent req in type.GetCustomAttributes(typeof(RequireComponent), true))
                 if (req.m_Type0 != null && go.GetComponent(req.m_Type0) == null) AddComponent(go, req.m_Type0, runMessages);
             Component c = (Component)Activator.CreateInstance(type, true);
+            if (type.Assembly != typeof(Host).Assembly) FillSerialized(c, 0);
             c.m_gameObject = go;
             go.m_components.Add(c);
             if (!go.m_isPrefab) s_components.Add(c);
@@ -638,6 +639,28 @@ namespace UnityEngine
             foreach (Transform child in source.transform.m_children)
                 CloneTree(child.gameObject, go.transform, map, created);
             return go;
+        }
+
+        /// <summary>As Unity's serializer does for a new script: null serialized fields become empty
+        /// arrays and lists, "" and new instances of [Serializable] classes.</summary>
+        static void FillSerialized(object target, int depth)
+        {
+            for (Type t = target.GetType(); t != null && t.Assembly != typeof(Host).Assembly && t != typeof(object); t = t.BaseType)
+                foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                {
+                    if (f.IsNotSerialized || f.IsInitOnly || (!f.IsPublic && !f.IsDefined(typeof(SerializeField), false)) || f.GetValue(target) != null) continue;
+                    Type ft = f.FieldType;
+                    if (ft == typeof(string)) f.SetValue(target, "");
+                    else if (ft.IsArray && ft.GetArrayRank() == 1) f.SetValue(target, Array.CreateInstance(ft.GetElementType(), 0));
+                    else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)) f.SetValue(target, Activator.CreateInstance(ft));
+                    else if (depth < 4 && ft.IsClass && !typeof(Object).IsAssignableFrom(ft) && !typeof(Delegate).IsAssignableFrom(ft)
+                        && ft.IsDefined(typeof(SerializableAttribute), false) && ft.GetConstructor(Type.EmptyTypes) != null)
+                    {
+                        object value = Activator.CreateInstance(ft);
+                        FillSerialized(value, depth + 1);
+                        f.SetValue(target, value);
+                    }
+                }
         }
 
         static void CopyFields(Component from, Component to, Dictionary<Object, Object> map)

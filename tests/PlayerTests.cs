@@ -1,0 +1,354 @@
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// Issue 4, player side: providers, third-person run and gun, weapons, pickups, health, turret,
+/// QTE and the scripted cameras, run in the scene a gameplay level holds.
+/// </summary>
+public class PlayerTests : HostTest
+{
+    /// <summary>Something that can be shot: counts the bullets the weapons send it.</summary>
+    public class Target : MonoBehaviour
+    {
+        public float damage;
+        public int hits;
+        void OnBulletHit(BulletDamage a_bullet) { hits++; damage += a_bullet.damage; }
+    }
+
+    GameObject m_player;
+    TPSController m_tps;
+    CameraController m_cam;
+    ProviderController m_providers;
+    BaseCameraProvider m_follow;
+    BasePlayerProvider2 m_walk;
+    HealthController m_health;
+    LevelManager_6_1 m_level;
+
+    static GameObject Child(GameObject a_parent, string a_name)
+    {
+        GameObject go = new GameObject(a_name);
+        go.transform.parent = a_parent.transform;
+        return go;
+    }
+
+    static AnimationClip Clip(Animation a_anim, string a_name)
+    {
+        AnimationClip clip = new AnimationClip();
+        clip.name = a_name;
+        a_anim.AddClip(clip, a_name);
+        return clip;
+    }
+
+    /// <summary>A raycast weapon (its own audio, no trail) on a child of the player.</summary>
+    Weapon Gun(WeaponName a_name, WeaponType a_type, FireMode a_mode, int a_clip, float a_rate)
+    {
+        Weapon gun = Child(m_player, a_name.ToString()).AddComponent<Weapon>();
+        gun.gameObject.AddComponent<AudioSource>();
+        gun.gunName = a_name.ToString();
+        gun.weaponName = a_name;
+        gun.weaponType = a_type;
+        gun.fireMode = a_mode;
+        gun.burstRate = 1;
+        gun.clipSize = a_clip;
+        gun.totalClips = 4;
+        gun.fireRate = a_rate;
+        gun.fireRange = 50;
+        gun.damage = 10;
+        gun.hitLayer = ~(1 << 8);
+        gun.m_CamController = m_cam;
+        gun.weaponTransformReference = gun.transform;
+        gun.weaponAnims = new WeaponAnimationSet();
+        gun.weaponAnims.m_aimIdle = new MixingAnimationClip();
+        gun.weaponAnims.m_reload = new MixingAnimationClip();
+        gun.weaponAnims.m_shoot = new MixingAnimationClip();
+        gun.weaponAnims.m_aimIdle.m_animClip = Clip(m_player.animation, a_name + "_aim");
+        gun.weaponAnims.m_reload.m_animClip = Clip(m_player.animation, a_name + "_reload");
+        gun.weaponAnims.m_shoot.m_animClip = Clip(m_player.animation, a_name + "_shoot");
+        return gun;
+    }
+
+    static WeaponSlot Slot(WeaponType a_type, int a_priority, int a_size, params Weapon[] a_weapons)
+    {
+        WeaponSlot slot = new WeaponSlot();
+        slot.m_Type = a_type;
+        slot.m_Priority = a_priority;
+        slot.m_SlotSize = a_size;
+        slot.m_Weapons = a_weapons;
+        slot.m_currentWeapon = a_weapons.Length > 0 ? a_weapons[0] : null;
+        return slot;
+    }
+
+    /// <summary>
+    /// The scene of a gameplay level: the game manager, level 6-1 (PC input) with the player as
+    /// playerRef, a floor, the player (controller, motor, trackers, TPSController, the walk
+    /// provider, weapon manager, crosshair, health), the camera with its controller and follow
+    /// camera, and the provider controller with those two as defaults. a_extra adds the job's
+    /// objects (the player's weapons among them); then the level is loaded and one frame runs.
+    /// </summary>
+    void PlayerScene(System.Action a_extra = null)
+    {
+        Host.Scene(delegate
+        {
+            GameObject gm = new GameObject("GameManager");
+            GameManager manager = gm.AddComponent<GameManager>();
+            manager.m_isEnableAd = false;
+            manager.m_adAdapter = new GameObject("ads");
+            manager.m_levelStartDelay = 1e6f;
+            Child(gm, "fade").AddComponent<FadeManager>();
+            Child(gm, "save").AddComponent<SaveManager>();
+            Child(gm, "gui").AddComponent<GUIManager>().m_checkpointText = new Texture2D(64, 32);
+
+            GameObject floor = new GameObject("floor");
+            floor.AddComponent<BoxCollider>().size = new Vector3(200, 1, 200);
+            floor.transform.position = new Vector3(0, -0.5f, 0);
+
+            m_player = new GameObject("Player");
+            m_player.tag = "Player";
+            m_player.layer = 8;
+            m_player.AddComponent<CharacterController>().center = new Vector3(0, 1, 0);
+            m_player.AddComponent<PlayerCharacterMotor>();
+            m_player.AddComponent<HeadLookController>();
+            m_player.AddComponent<LegAnimator>();
+            m_player.AddComponent<AlignmentTracker>();
+            Animation anim = m_player.AddComponent<Animation>();
+            m_health = m_player.AddComponent<HealthController>();
+            m_tps = m_player.AddComponent<TPSController>();
+            m_tps.m_aimTarget = new GameObject("aim").transform;
+            m_tps.m_weaponManager = m_player.AddComponent<WeaponManager>();
+            m_tps.m_weaponManager.isActive = true;
+            m_tps.m_weaponManager.m_weaponsDisabled = false;
+            m_tps.m_weaponManager.m_Weapons = new Weapon[0];
+            m_tps.m_weaponManager.m_weaponsSlots = new WeaponSlot[0];
+            m_tps.m_playerTargetHud = m_player.AddComponent<BasePlayerTarget>();
+            m_walk = m_player.AddComponent<BasePlayerProvider2>();
+            LocomotionAnimationGroup loco = m_walk.animSet = new LocomotionAnimationGroup();
+            loco.walkRunBound = 3;
+            loco.idle = Clip(anim, "idle"); loco.walkF = Clip(anim, "walkF"); loco.runF = Clip(anim, "runF");
+            loco.walkB = Clip(anim, "walkB"); loco.runB = Clip(anim, "runB"); loco.strafeL = Clip(anim, "strafeL");
+            loco.strafeRunL = Clip(anim, "strafeRunL"); loco.strafeR = Clip(anim, "strafeR"); loco.strafeRunR = Clip(anim, "strafeRunR");
+            m_walk.m_standJumpAnim = Clip(anim, "standJump");
+            m_walk.m_runJumpAnim = Clip(anim, "runJump");
+            m_walk.aimDelay = 0.2f;
+
+            GameObject camGo = new GameObject("Camera");
+            camGo.AddComponent<Camera>();
+            m_cam = camGo.AddComponent<CameraController>();
+            m_cam.m_player = m_tps;
+            m_cam.m_gameCamera = camGo.camera;
+            m_tps.m_camController = m_cam;
+            m_follow = camGo.AddComponent<BaseCameraProvider>();
+            m_follow.target = new GameObject("pivot").transform;
+            m_follow.player = m_player.transform;
+            m_follow.normalDirection = m_follow.aimDirection = new Vector3(-1, 0, 0.3f);
+            m_follow.normalHeight = m_follow.normalAimHeight = 1.6f;
+            m_follow.normalDistance = 3;
+            m_follow.normalAimDistance = 1.5f;
+            m_follow.maxHeight = 2.5f;
+            m_follow.lerpSpeed = 30;
+
+            m_providers = new GameObject("Providers").AddComponent<ProviderController>();
+            m_providers.m_player = m_tps;
+            m_providers.m_camera = m_cam;
+            m_providers.m_DefaultPlayerProvider = m_walk;
+            m_providers.m_DefaultCameraProvider = m_follow;
+
+            GameObject lvl = new GameObject("Level");
+            lvl.AddComponent<GameplayManager>().m_Sequences = new Sequence[0];
+            m_level = lvl.AddComponent<LevelManager_6_1>();
+            m_level.m_levelUICamera = Child(lvl, "UICamera").AddComponent<Camera>();
+            m_level.m_inputManager = lvl.AddComponent<PCInputManager>();
+            m_level.soundManager = lvl.AddComponent<HypeSoundManager>();
+            m_level.playerRef = m_player;
+            m_level.m_showEndScreenDelay = 1e6f;
+            if (a_extra != null) a_extra();
+        });
+        GameManager.gameManager.m_gameLevels = new Level[] { new Level { levelId = 0, levelName = "level" } };
+        GameManager.gameManager.SendMessage("OnLevelWasLoaded", 0);
+        GameManager.gameManager.m_gameLevels = null;
+        Host.Frame();
+    }
+
+    [Fact]
+    public void ProvidersStartAsDefaultsSwapOnRequestAndRevert()
+    {
+        PlayerScene();
+        Host.Frame();
+        Assert.Same(m_walk, m_tps.CurrentProvider);
+        Assert.Same(m_follow, m_cam.CurrentProvider);
+
+        m_providers.RequestChangeProvider(typeof(DeathPlayerProvider), typeof(InactiveCameraProvider));
+        Host.Frame();
+        DeathPlayerProvider death = m_player.GetComponent<DeathPlayerProvider>();
+        Assert.Same(death, m_tps.CurrentProvider);
+        Assert.IsType<InactiveCameraProvider>(m_cam.CurrentProvider);
+        Assert.Equal(0f, TPSController._state.m_headLookController.effect);
+
+        m_providers.RequestRevertToDefaultProvider();
+        Host.Frame();
+        Assert.Same(m_walk, m_tps.CurrentProvider);
+        Assert.Same(m_follow, m_cam.CurrentProvider);
+        Assert.True(death == null);
+        Assert.Null(m_cam.GetComponent<InactiveCameraProvider>());
+        Assert.Equal(1f, TPSController._state.m_headLookController.effect);
+    }
+
+    [Fact]
+    public void SticksRunAndTurnThePlayerFire1AimsThenFiresAndTheCameraFollows()
+    {
+        Weapon pistol = null;
+        PlayerScene(delegate
+        {
+            pistol = Gun(WeaponName.Pistol, WeaponType.SECONDARY, FireMode.FULL_AUTO, 10, 5);
+            m_tps.m_weaponManager.m_Weapons = new Weapon[] { pistol };
+            m_tps.m_weaponManager.m_weaponsSlots = new WeaponSlot[] { Slot(WeaponType.SECONDARY, 1, 1, pistol) };
+            m_walk.m_enableFootstepSound = true;
+            m_walk.m_footstepSoundL = new AudioClip();
+            m_walk.m_footstepSoundR = new AudioClip();
+            m_walk.m_footL = Child(m_player, "footL").AddComponent<AudioSource>();
+            m_walk.m_footR = Child(m_player, "footR").AddComponent<AudioSource>();
+        });
+        Host.SetAxis("Vertical", 1);
+        Host.Run(0.7f);
+        Assert.True(m_walk.m_footL.isPlaying);
+        Assert.False(m_walk.m_footR.isPlaying);
+        Host.Run(0.4f);
+        Assert.True(m_walk.m_footR.isPlaying);
+        Assert.True(TPSController._state.m_motor.grounded);
+        Assert.InRange(m_player.transform.position.z, 3.5f, 5.1f);
+        Assert.InRange(m_cam.transform.position.z, m_player.transform.position.z - 4f, m_player.transform.position.z - 1f);
+
+        Host.SetAxis("Vertical", 0);
+        Host.SetAxis("Mouse X", 1);
+        Host.Run(0.9f);
+        Host.SetAxis("Mouse X", 0);
+        Host.Run(0.5f);
+        Assert.Equal(90f, m_player.transform.eulerAngles.y, 0);
+        Vector3 aim = TPSController._state.aimTarget.position - m_cam.transform.position;
+        Assert.True(aim.x > 8f, "the aim target lies ahead of the turned camera: " + aim);
+
+        Host.SetButton("Fire1", true);
+        Host.Run(0.1f);
+        Assert.True(TPSController._state.aim);
+        Assert.Equal(10, pistol.currentRounds);
+        Host.Run(0.5f);
+        Assert.InRange(pistol.currentRounds, 7, 9);
+        Assert.Equal("", string.Join("\n", Host.Exceptions) + string.Join("\n", Host.Log.FindAll(l => l.StartsWith("Error"))));
+    }
+
+    /// <summary>A 6 m wide target 12 m ahead of the player.</summary>
+    static Target TargetAhead()
+    {
+        GameObject go = new GameObject("target");
+        go.AddComponent<BoxCollider>().size = new Vector3(6, 6, 1);
+        go.transform.position = new Vector3(0, 2, 12);
+        return go.AddComponent<Target>();
+    }
+
+    [Fact]
+    public void WeaponsFireByModeAndRateReloadSwitchAndHolster()
+    {
+        Weapon pistol = null, rifle = null;
+        Target target = null;
+        PlayerScene(delegate
+        {
+            pistol = Gun(WeaponName.Pistol, WeaponType.SECONDARY, FireMode.SEMI_AUTO, 2, 5);
+            rifle = Gun(WeaponName.Rifle, WeaponType.PRIMARY, FireMode.FULL_AUTO, 30, 10);
+            m_tps.m_weaponManager.m_Weapons = new Weapon[] { pistol, rifle };
+            m_tps.m_weaponManager.m_weaponsSlots = new WeaponSlot[] { Slot(WeaponType.SECONDARY, 1, 1, pistol), Slot(WeaponType.PRIMARY, 2, 1, rifle) };
+            target = TargetAhead();
+        });
+        Assert.Same(pistol, m_tps.m_weaponManager.m_currentWeapon);
+        Assert.False(rifle.enabled);
+
+        // Semi-auto: one shot per press, however long it is held
+        Host.SetButton("Fire1", true);
+        Host.Run(1);
+        Assert.Equal(1, target.hits);
+        Assert.Equal(10f, target.damage);
+        Host.SetButton("Fire1", false);
+        Host.Frame();
+        Host.SetButton("Fire1", true);
+        Host.Run(0.3f);
+        Assert.Equal(2, target.hits);
+        Host.SetButton("Fire1", false);
+        // The emptied clip reloads over the reload clip's length
+        Assert.True(pistol.reloading);
+        Host.Run(0.5f);
+        Assert.True(pistol.reloading);
+        Host.Run(0.8f);
+        Assert.False(pistol.reloading);
+        Assert.Equal(2, pistol.currentRounds);
+
+        // Switching to the rifle: full auto at ten rounds a second
+        m_tps.m_weaponManager.ToggleWeapon();
+        Assert.Same(rifle, m_tps.m_weaponManager.m_currentWeapon);
+        Assert.False(pistol.enabled);
+        Host.SetButton("Fire1", true);
+        Host.Run(1);
+        Assert.InRange(target.hits - 2, 7, 10);
+        Assert.Equal(30 - (target.hits - 2), rifle.currentRounds);
+
+        // Holstered, nothing fires
+        m_tps.m_weaponManager.ToggleHolstering(true);
+        int hits = target.hits;
+        Host.Run(0.5f);
+        Assert.Equal(hits, target.hits);
+        Assert.False(rifle.enabled);
+        m_tps.m_weaponManager.ToggleHolstering(false);
+        Host.Run(0.5f);
+        Assert.True(target.hits > hits);
+    }
+
+    static WeaponPickup Pickup(WeaponName a_weapon, int a_ammo, float a_z)
+    {
+        GameObject go = new GameObject(a_weapon + "Pickup");
+        BoxCollider box = go.AddComponent<BoxCollider>();
+        box.isTrigger = true;
+        box.size = new Vector3(2, 2, 4);
+        go.transform.position = new Vector3(0, 1, a_z);
+        WeaponPickup pickup = go.AddComponent<WeaponPickup>();
+        pickup.pickupData = new WeaponPickupData { m_Id = a_weapon, m_Ammo = a_ammo };
+        return pickup;
+    }
+
+    [Fact]
+    public void PickupsAddAmmoToAHeldWeaponAndOfferANewOneTheHudShows()
+    {
+        Weapon pistol = null, shotgun = null;
+        WeaponPickup ammo = null, newGun = null;
+        PlayerScene(delegate
+        {
+            pistol = Gun(WeaponName.Pistol, WeaponType.SECONDARY, FireMode.SEMI_AUTO, 4, 5);
+            shotgun = Gun(WeaponName.Shotgun, WeaponType.PRIMARY, FireMode.SEMI_AUTO, 6, 2);
+            WeaponManager weapons = m_tps.m_weaponManager;
+            weapons.m_Weapons = new Weapon[] { pistol, shotgun };
+            weapons.m_weaponsSlots = new WeaponSlot[] { Slot(WeaponType.SECONDARY, 1, 1, pistol), Slot(WeaponType.PRIMARY, 2, 1) };
+            weapons.m_AutoChangeToWeaponOnPickup = AutoChangeOnPickupType.All;
+            weapons.m_pickupManager = m_player.AddComponent<PickupManager>();
+            weapons.hud = new GameObject("hud").AddComponent<HudWeapons>();
+            ammo = Pickup(WeaponName.Pistol, 8, 3);
+            newGun = Pickup(WeaponName.Shotgun, 12, 8);
+        });
+        Assert.Equal(3, pistol.totalClips);
+        Host.SetAxis("Vertical", 1);
+        Host.Run(0.4f);
+        // The held pistol takes the 8 rounds at once as two clips
+        Assert.True(ammo == null);
+        Assert.Equal(5, pistol.totalClips);
+        Assert.Contains("Label: Pistol 4", Host.GuiDrawn);
+
+        Host.Run(1.2f);
+        Host.SetAxis("Vertical", 0);
+        Host.Frame();
+        Assert.Contains("Label: Pick up Shotgun", Host.GuiDrawn);
+        Assert.Same(pistol, m_tps.m_weaponManager.m_currentWeapon);
+        Host.Key(KeyCode.O);
+        Host.Run(0.2f);
+        Assert.Same(shotgun, m_tps.m_weaponManager.m_currentWeapon);
+        Assert.True(shotgun.enabled);
+        Assert.False(pistol.enabled);
+        Assert.True(newGun == null);
+        Assert.Contains("Label: Shotgun 6", Host.GuiDrawn);
+        Assert.DoesNotContain("Label: Pick up Shotgun", Host.GuiDrawn);
+    }
+}
