@@ -134,6 +134,7 @@ public class AITests : HostTest
         Host.Run(5f);
         Assert.IsType<NormalAIState>(ac.m_currentState);
         Assert.True(ac.IsPlayerSpotted());
+        Assert.True(Vector3.Distance(ac.transform.position, player.transform.position) < 11f);   // closes in while firing
         Assert.Equal(0, ac.currentGrenadeCount);
         Assert.Single(Object.FindObjectsOfType(typeof(AIGrenade)));  // the thrown grenade
         Assert.True(player.GetComponent<HealthController>().health < 100f);
@@ -706,7 +707,7 @@ public class AITests : HostTest
             kicks.sylvesterPosition = new GameObject("kick spot").transform;
             kicks.sylvesterPosition.position = new Vector3(0f, 0f, 30f);
             kicks.barrel = Host.MakePrefab(barrel);
-            kicks.spawnPositionOrder = new[] { Child(sylvester, "left", new Vector3(-1f, 0.5f, -1f)), Child(sylvester, "right", new Vector3(1f, 0.5f, -1f)) };
+            kicks.spawnPositionOrder = new[] { Child(sylvester, "left", new Vector3(-0.4f, 0.5f, -1f)), Child(sylvester, "right", new Vector3(0.4f, 0.5f, -1f)) };
             kicks.m_parentSequence = new GameObject("barrel run").AddComponent<Lvl6_1_Seq16>();
             SylvesterZoomCameraProvider zoom = cam.gameObject.AddComponent<SylvesterZoomCameraProvider>();
             zoom.m_target = sylvester.transform;
@@ -737,6 +738,72 @@ public class AITests : HostTest
         jabbar.SendMessage("OnExplosionHit", new ExplosionDamage(50f, player, Vector3.zero, 1f, 1f));
         Host.Run(0.1f);
         Assert.Equal(0.25f, meter.renderer.material.GetFloat("_Cutoff"), 3);       // 150 of 200 left
+        Assert.Empty(Host.Exceptions);
+    }
+    [Fact]
+    public void ChainManagerRespawnsItsEnemyWhenATowerBlastKillsIt()
+    {
+        GameObject player = null;
+        Host.Scene(delegate
+        {
+            player = MakePlayer(new Vector3(0f, 0f, 200f));
+            AIController thug = MakeSoldier(player, Vector3.zero);
+            AI_ChainManager_Script chain = new GameObject("chain").AddComponent<AI_ChainManager_Script>();
+            chain.AiReffList = new[] { Host.MakePrefab(thug.gameObject) };
+            chain.spawnPointList = new[] { new GameObject("spawn") };
+            WayPointCollection path = new WayPointCollection();
+            path.wayPoitns = new List<Transform> { new GameObject("wp").transform };
+            chain.WPsetup = new[] { path };
+            chain.targetPoint = player.transform;
+            chain.player = player;
+            chain.aiHolder = chain.transform;
+        });
+        Host.Run(2.5f);
+        AIController first = (AIController)Object.FindObjectOfType(typeof(AIController));
+        Assert.NotNull(first);
+        Host.Scene(delegate
+        {
+            ExplosionForce tower = new GameObject("tower blast").AddComponent<ExplosionForce>();
+            tower.killOnExplosion = new[] { first.gameObject };
+        });
+        Host.Run(0.5f);
+        Assert.True(first == null);
+        Assert.Single(Object.FindObjectsOfType(typeof(AIController)));   // a fresh enemy took its place
+        Assert.Empty(Host.Exceptions);
+    }
+    [Fact]
+    public void SoldierOutOfRangeRunsToACoverPointAndTakesCover()
+    {
+        GameObject player = null;
+        AIController ac = null;
+        CoverObject wall = null;
+        Host.Scene(delegate
+        {
+            player = MakePlayer(new Vector3(8f, 0f, 28f));               // seen, but beyond firing range
+            ac = MakeSoldier(player, Vector3.zero);
+            ac.canTakeCover = true;
+            ac.coverPointLayer = 1 << 9;
+            GameObject point = new GameObject("cover point");
+            point.layer = 9;
+            point.transform.position = new Vector3(0f, 0f, 3f);
+            point.AddComponent<SphereCollider>().radius = 0.3f;
+            wall = new GameObject("low wall").AddComponent<CoverObject>();
+            wall.transform.position = new Vector3(0f, 0.6f, 4.2f);
+            wall.gameObject.AddComponent<BoxCollider>().size = new Vector3(2f, 1.2f, 0.6f);
+            CoverUser user = ac.gameObject.AddComponent<CoverUser>();
+            user.MoveToDistance = 3;
+            user.MoveToSpeed = 0.1f;
+            user.MovementSpeed = 1;
+            user.PopUpActionTime = user.PopSidewaysActionTime = 0.2f;
+            user.GenericPopDistance = 1;
+            user.AvailableAnimationSet = Assets.CoverSystem.CoverSystem.CoverUser.Enumerations.AvailableAnimationSet.NoAnimations;
+        });
+        typeof(Assets.CoverSystem.CoverSystem.CoverUser.Detection.CoverDetector).GetField("coverObjects", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, new[] { wall });
+        Host.Run(4f);
+        System.Console.WriteLine("DBG " + ac.m_currentState + " " + ac.transform.position + " inCover=" + ac.isInCover + " moving=" + ac.isMovingIntoCover + " " + string.Join("|", Host.Log.FindAll(l => !l.StartsWith("SYS"))));
+        foreach (var e in Host.Exceptions) System.Console.WriteLine("EXC " + e);
+        Assert.IsType<CoverAIState>(ac.m_currentState);
+        Assert.True(ac.isInCover);
         Assert.Empty(Host.Exceptions);
     }
 }

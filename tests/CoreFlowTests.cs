@@ -7,7 +7,7 @@ using Xunit;
 
 /// <summary>Game flow: boot and level moves, front-end screens, save data, menus, pause and end of level,
 /// fades and HUD, sequences, credits and the buy-full-version screen.</summary>
-public partial class CoreFlowTests : HostTest
+public class CoreFlowTests : HostTest, IDisposable
 {
     /// <summary>The build settings' level list; a level's levelId is its index here.</summary>
     static readonly string[] BuildLevels = { "0_Boot", "1_Splash", "2_UnitySplash", "3_Disclaimer", "3_IntroMovie",
@@ -25,6 +25,14 @@ public partial class CoreFlowTests : HostTest
         m_scenes["4_MainMenu_v6"] = delegate { MainMenu(false); };
         m_scenes["Shooting_v39"] = delegate { GameLevelScene("Shooting_v39", "6_2_Driving_v13"); };
         m_scenes["6_2_Driving_v13"] = delegate { GameLevelScene("6_2_Driving_v13", "8_Credits"); };
+    }
+
+    /// <summary>The volumes and the player state are statics: the next tests find them as they were.</summary>
+    public new void Dispose()
+    {
+        HypeSoundManager.BG_VOLUME = HypeSoundManager.SFX_VOLUME = 1f;
+        TPSController._state = null;
+        base.Dispose();
     }
 
     // ------------------------------------------------------------------ scenes
@@ -62,11 +70,10 @@ public partial class CoreFlowTests : HostTest
             gui.m_checkpointDisplayTime = 2f;
             m_gm.m_PauseUICamera = Child(go, "PauseUICamera").AddComponent<Camera>();
 
-            // Pause pages: 1 pause (resume, checkpoint, restart, options, quit), 2 options, 5 confirmation.
+            // Pause pages: 1 pause (resume, checkpoint, restart, options, quit) and 5 the confirmation.
             m_pause = new PageMenu(go, "PauseScreen", 9);
             PausePage pause = m_pause.Page<PausePage>(1, 1, 2, 3, 4, 5);
             pause.m_confirmationPage = m_pause.Page<GeneralConfirmationPage>(5, 1, 2);
-            m_pause.Page<PauseOptionsPage>(2, 1, 2, 3);
             PauseUIPageController ctrl = m_pause.Finish<PauseUIPageController>();
             ctrl.m_pageParent = ctrl.gameObject;
             ctrl.m_resumeButton = m_pause.Button(1, 1);
@@ -530,6 +537,116 @@ public partial class CoreFlowTests : HostTest
         Host.Run(3f + 5f + 1.6f);                           // 2 ends, 3 ends the level: fade to the next level
         Assert.Equal("6_2_Driving_v13", Application.loadedLevelName);
         Assert.Equal(new[] { "1 Start", "1 End", "2 Start", "2 Push", "4 Start", "4 End", "2 Pop", "2 End", "3 Start", "3 End" }, m_seqChanges);
+        NoExceptions();
+    }
+
+    // ------------------------------------------------------------------ 10. cutscene and quicktime sequences
+
+    /// <summary>A level's cutscene script: notes its events and moves on when the cutscene ends.</summary>
+    public class LevelCutscene : CutsceneSequence
+    {
+        public readonly List<int> m_events = new List<int>();
+        protected override void OnCutsceneEvent(int a_eventId) { m_events.Add(a_eventId); }
+        protected override void OnCutsceneEnd() { m_gmpyManager.SequenceResult(true); }
+        public override void SequenceStartFromScratch(UnityEngine.Object a_gameData) { }
+        public override void SequencePause() { }
+        public override void SequenceResume() { }
+        public override void TriggerSequenceEnd(bool a_result) { }
+    }
+
+    static Animation Actor(GameObject a_parent, string a_name, AnimationClip a_clip)
+    {
+        Animation anim = Child(a_parent, a_name).AddComponent<Animation>();
+        anim.AddClip(a_clip, a_clip.name);
+        return anim;
+    }
+
+    /// <summary>A level whose sequence 1 is a cutscene (one actor and the camera, an event at 0.5 s) and
+    /// sequence 2 a quicktime event (hold Space within 1 s: success leads through a 0.5 s transition to
+    /// end state 2, failure to end state 3), with the player's and the camera's provider controllers.</summary>
+    void SequenceKindsLevel()
+    {
+        TestLevelManager level = LevelObject<TestLevelManager>("Shooting_v39");
+        level.m_inputManager = level.gameObject.AddComponent<PCInputManager>();
+        GameObject player = Child(level.gameObject, "Player");
+        player.AddComponent<BoxCollider>();
+        player.AddComponent<Rigidbody>().isKinematic = true;
+        CarController pc = player.AddComponent<CarController>();
+        GameObject motor = Child(level.gameObject, "PlayerMotor");
+        motor.AddComponent<CharacterController>();
+        TPSController._state = new PlayerState { m_headLookController = player.AddComponent<HeadLookController>(), m_locomotion = player.AddComponent<LegAnimator>(), m_motor = motor.AddComponent<PlayerCharacterMotor>() };
+        CameraController cc = Child(level.gameObject, "GameCamera").AddComponent<CameraController>();
+        cc.m_gameCamera = cc.gameObject.AddComponent<Camera>();
+        cc.m_player = pc;
+        pc.m_camController = cc;
+        ProviderController providers = level.gameObject.AddComponent<ProviderController>();
+        providers.m_player = pc;
+        providers.m_camera = cc;
+        providers.m_DefaultPlayerProvider = player.AddComponent<DeathPlayerProvider>();
+        providers.m_DefaultCameraProvider = cc.gameObject.AddComponent<InactiveCameraProvider>();
+
+        GameplayManager gpm = level.gameObject.AddComponent<GameplayManager>();
+        gpm.m_Sequences = new Sequence[] { Seq<LevelCutscene>(level, 1), Seq<TestQTESequence>(level, 2) };
+        LevelCutscene cutscene = (LevelCutscene)gpm.m_Sequences[0].m_Sequence;
+        cutscene.m_type = CutsceneType.Multiple;
+        cutscene.m_CutsceneActors = new CutsceneActor[] { new CutsceneActor { m_ActorMotion = new AnimationClip { name = "talk" } } };
+        cutscene.m_CutsceneActors[0].m_Actor = Actor(cutscene.gameObject, "Actor", cutscene.m_CutsceneActors[0].m_ActorMotion).gameObject;
+        cutscene.m_Camera = new CutsceneCamera { m_ActorMotion = new AnimationClip { name = "pan" } };
+        cutscene.m_Camera.m_Actor = Actor(cutscene.gameObject, "CameraActor", cutscene.m_Camera.m_ActorMotion).gameObject;
+        cutscene.m_Camera.m_CameraParent = cutscene.m_Camera.m_Actor;
+        cutscene.m_CutsceneEvents = new CutsceneEvent[] { new CutsceneEvent { m_time = 0.5f, m_eventId = 7 } };
+        TPSCutsceneProvider hide = player.AddComponent<TPSCutsceneProvider>();
+        hide.playerRenderer = player.AddComponent<MeshRenderer>();
+        cutscene.m_cutscenePlayerProvider = hide;
+        cutscene.m_cutsceneCameraProvider = cc.gameObject.AddComponent<CutsceneCameraProvider>();
+
+        TestQTESequence qte = (TestQTESequence)gpm.m_Sequences[1].m_Sequence;
+        qte._player = new QuicktimeActor { m_actor = player, m_actorAnim = player.AddComponent<Animation>() };
+        qte._actors = new QuicktimeActor[0];
+        QuicktimeTransition win = new QuicktimeTransition { m_id = 1, m_time = 0.5f, _playerAnim = new AnimationClip { name = "kick" }, _actorAnim = new AnimationClip[0], _seqRef = qte };
+        QuicktimeTransition lose = new QuicktimeTransition { m_id = 2, m_time = 0.5f, _playerAnim = new AnimationClip { name = "fall" }, _actorAnim = new AnimationClip[0], _seqRef = qte };
+        qte.m_transitions = new QuicktimeTransition[] { win, lose };
+        qte.m_states = new QuicktimeState[]
+        {
+            new QuicktimeState { m_id = 1, m_type = QuicktimeStateType.Input, m_buttonToPress = KeyCode.Space, m_timeToWait = 1f, _success = 2, _successTransition = win, _failure = 3, _failureTransition = lose, _seqRef = qte },
+            new QuicktimeState { m_id = 2, m_type = QuicktimeStateType.End, _seqRef = qte },
+            new QuicktimeState { m_id = 3, m_type = QuicktimeStateType.End, _seqRef = qte },
+        };
+        qte.startState = qte.m_states[0];
+        GameObject trigger = Child(level.gameObject, "QTETrigger");
+        trigger.transform.position = new Vector3(20f, 0f, 0f);
+        trigger.AddComponent<BoxCollider>().isTrigger = true;
+        trigger.AddComponent<QTETrigger>().m_seqRef = qte;
+        gpm.sequenceListener += delegate(int id, GameplaySequenceChangeType type) { m_seqChanges.Add(id + " " + type); };
+    }
+
+    [Fact]
+    public void CutsceneAndQuicktimeSequencesPlayAndFinish()
+    {
+        m_scenes["Shooting_v39"] = SequenceKindsLevel;
+        Boot(6);
+        Host.Run(2.2f);                                     // the cutscene takes the player and the camera
+        CameraController cc = UnityEngine.Object.FindObjectOfType(typeof(CameraController)) as CameraController;
+        Assert.IsType<CutsceneCameraProvider>(cc.CurrentProvider);
+        Assert.False(GameObject.Find("Player").renderer.enabled);
+        LevelCutscene cutscene = UnityEngine.Object.FindObjectOfType(typeof(LevelCutscene)) as LevelCutscene;
+        Host.Run(1.2f);                                     // its 1 s clips end: defaults back, quicktime next
+        Assert.Equal(new[] { 7 }, cutscene.m_events);
+        Assert.IsType<InactiveCameraProvider>(cc.CurrentProvider);
+        Assert.True(GameObject.Find("Player").renderer.enabled);
+        Assert.Equal(2, CurrentSequence);
+
+        GameObject player = GameObject.Find("Player");
+        player.transform.position = new Vector3(20f, 0f, 0f);   // into the quicktime trigger
+        Host.Frame();
+        Host.KeyDown(KeyCode.Q);                            // start it
+        Host.Frame();
+        Host.KeyDown(KeyCode.Space);                        // and hold the prompt key
+        Host.Run(1.7f);
+        Assert.IsType<QTEPlayerProvider>(player.GetComponent<CarController>().CurrentProvider);
+        Assert.Contains("Entered transition : 1", Host.Log);
+        Assert.Equal("Entered state : 2", Host.Log.FindLast(l => l.StartsWith("Entered state")));
+        Assert.Equal(new[] { "1 Start", "1 End", "2 Start" }, m_seqChanges);
         NoExceptions();
     }
 

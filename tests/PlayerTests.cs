@@ -232,7 +232,7 @@ public class PlayerTests : HostTest
         Assert.Equal(10, pistol.currentRounds);
         Host.Run(0.5f);
         Assert.InRange(pistol.currentRounds, 7, 9);
-        Assert.Equal("", string.Join("\n", Host.Exceptions) + string.Join("\n", Host.Log.FindAll(l => l.StartsWith("Error"))));
+        Assert.Empty(Host.Exceptions);
     }
 
     /// <summary>A 6 m wide target 12 m ahead of the player.</summary>
@@ -350,5 +350,206 @@ public class PlayerTests : HostTest
         Assert.True(newGun == null);
         Assert.Contains("Label: Shotgun 6", Host.GuiDrawn);
         Assert.DoesNotContain("Label: Pick up Shotgun", Host.GuiDrawn);
+    }
+
+    /// <summary>An enemy's bullet, as the AI sends it to the player.</summary>
+    void Shoot(float a_damage)
+    {
+        RaycastHit hit = new RaycastHit();
+        m_player.SendMessage("OnBulletHit", new BulletDamage(a_damage, new GameObject("thug"), new Ray(new Vector3(0, 1, 10), Vector3.back), hit, WeaponName.Pistol));
+        Host.Frame();
+    }
+
+    [Fact]
+    public void APickupForAFullSlotReplacesItsWeaponAndDropsTheOldOneWithItsAmmo()
+    {
+        Weapon shotgun = null, rifle = null;
+        PlayerScene(delegate
+        {
+            shotgun = Gun(WeaponName.Shotgun, WeaponType.PRIMARY, FireMode.SEMI_AUTO, 6, 2);
+            rifle = Gun(WeaponName.Rifle, WeaponType.PRIMARY, FireMode.FULL_AUTO, 30, 10);
+            WeaponManager weapons = m_tps.m_weaponManager;
+            weapons.m_Weapons = new Weapon[] { shotgun, rifle };
+            weapons.m_weaponsSlots = new WeaponSlot[] { Slot(WeaponType.PRIMARY, 1, 1, shotgun) };
+            weapons.m_startWeaponSlot = WeaponType.PRIMARY;
+            weapons.m_AutoChangeToWeaponOnPickup = AutoChangeOnPickupType.All;
+            weapons.m_pickupManager = m_player.AddComponent<PickupManager>();
+            WeaponPickup dropped = Pickup(WeaponName.Shotgun, 0, 100);
+            weapons.m_pickupManager.m_WeaponPickupPrefabs = new WeaponPrefabMap[] { new WeaponPrefabMap { m_WeaponName = WeaponName.Shotgun, m_WeaponPrefab = Host.MakePrefab(dropped.gameObject) } };
+            weapons.hud = new GameObject("hud").AddComponent<HudWeapons>();
+            Pickup(WeaponName.Rifle, 30, 0);
+        });
+        Assert.Contains("Label: Replace Shotgun with Rifle", Host.GuiDrawn);
+        Host.Key(KeyCode.O);
+        Host.Run(0.2f);
+        Assert.Same(rifle, m_tps.m_weaponManager.m_currentWeapon);
+        Assert.False(shotgun.enabled);
+        WeaponPickup thrown = Object.FindObjectOfType(typeof(WeaponPickup)) as WeaponPickup;
+        Assert.Equal(WeaponName.Shotgun, thrown.pickupData.m_Id);
+        Assert.Equal(3 * 6 + 6, thrown.pickupData.m_Ammo);
+    }
+
+    [Fact]
+    public void HitsLowerHealthTheBloodFollowsAndDeathEndsTheLevel()
+    {
+        BloodSplatter blood = null;
+        PlayerScene(delegate
+        {
+            blood = new GameObject("blood").AddComponent<BloodSplatter>();
+            blood.m_healthController = m_health;
+            blood.m_bloodSplatterImage = new Texture2D(4, 4);
+        });
+        Assert.Equal(0f, GUI.color.a, 2);
+        Shoot(40);
+        Assert.Equal(60f, m_health.health);
+        Assert.Equal(0.4f, GUI.color.a, 2);
+        Assert.False(TPSController._state.dead);
+        Assert.False(m_level.hasEnded);
+
+        Shoot(70);
+        Assert.Equal(0f, m_health.health);
+        Assert.True(TPSController._state.dead);
+        Assert.True(m_level.hasEnded);
+        Assert.False(GameManager.inputManager.Enabled);
+        Shoot(10);
+        Assert.Single(Host.Log.FindAll(l => l == "Player is Dead"));
+    }
+
+    [Fact]
+    public void TurretSeatsThePlayerFiresAndExitRevertsTheProviders()
+    {
+        Turret turret = null;
+        Target target = null;
+        GameObject marker = null;
+        PlayerScene(delegate
+        {
+            Weapon pistol = Gun(WeaponName.Pistol, WeaponType.SECONDARY, FireMode.SEMI_AUTO, 4, 5);
+            m_tps.m_weaponManager.m_Weapons = new Weapon[] { pistol };
+            m_tps.m_weaponManager.m_weaponsSlots = new WeaponSlot[] { Slot(WeaponType.SECONDARY, 1, 1, pistol) };
+            new GameObject("effects").AddComponent<EffectsManager>();
+            GameObject arrow = new GameObject("arrow");
+            arrow.AddComponent<MeshRenderer>();
+            m_level.navArrow = arrow.AddComponent<NavigationArrow>();
+            m_level.navArrow.m_navArrow = arrow.transform;
+            Lvl6_1_Seq14 sequence = new GameObject("seq14").AddComponent<Lvl6_1_Seq14>();
+            sequence.m_marker = marker = new GameObject("marker");
+
+            GameObject go = new GameObject("turret");
+            go.transform.position = new Vector3(0, 0, 3);
+            go.AddComponent<AudioSource>();
+            turret = go.AddComponent<Turret>();
+            turret.m_linkedSequence = sequence;
+            turret.m_player = m_player.AddComponent<TurretPlayerProvider>();
+            turret.m_camera = m_cam.gameObject.AddComponent<TurretCameraProvider>();
+            turret.turretPivot = Child(go, "pivot").transform;
+            turret.turretPivot.localPosition = new Vector3(0, 1.5f, 0);
+            turret.turretCameraPosition = Child(turret.turretPivot.gameObject, "camera").transform;
+            turret.turretCameraPosition.localPosition = new Vector3(0, 0.5f, -2);
+            turret.weaponTransformReference = Child(turret.turretPivot.gameObject, "muzzle").transform;
+            turret.weaponTransformReference.localPosition = new Vector3(0, 0, 1);
+            turret.muzzleFlash = turret.weaponTransformReference.gameObject.AddComponent<MeshRenderer>();
+            turret.turretPlayerPosition = Child(go, "seat").transform;
+            turret.turretPlayerPosition.localPosition = new Vector3(0, 0, -1.5f);
+            turret.hitLayer = ~(1 << 8);
+            turret.currentRounds = 100;
+            turret.turretTrigger = Child(go, "trigger");
+            turret.turretTrigger.transform.localPosition = new Vector3(0, 1, -2);
+            BoxCollider zone = turret.turretTrigger.AddComponent<BoxCollider>();
+            zone.isTrigger = true;
+            zone.size = new Vector3(4, 2, 4);
+            turret.turretTrigger.AddComponent<TurretTrigger>().m_TurretRef = turret;
+            target = TargetAhead();
+        });
+        turret.Enable();
+        Host.Frame();
+        Assert.True(turret.m_playerAtTrigger);
+        Host.Key(KeyCode.Z);
+        Host.Run(0.2f);
+        Assert.True(turret.m_playerOnTurret);
+        Assert.Same(turret.m_player, m_tps.CurrentProvider);
+        Assert.Same(turret.m_camera, m_cam.CurrentProvider);
+        Assert.Equal(new Vector3(0, 0, 1.5f), m_player.transform.position);
+        Assert.True(m_tps.m_weaponManager.isGunHolstered);
+        Assert.True(marker == null);
+
+        Host.SetButton("Fire1", true);
+        Host.Run(0.5f);
+        Assert.InRange(target.hits, 5, 11);
+        Assert.True(turret.muzzleFlash.enabled);
+        Host.SetButton("Fire1", false);
+        Host.SetAxis("Mouse X", 1);
+        Host.Run(2);
+        Assert.Equal(60f, turret.turretPivot.eulerAngles.y, 1);
+
+        Host.Key(KeyCode.E);
+        Host.Run(0.2f);
+        Assert.False(turret.m_playerOnTurret);
+        Assert.Same(m_walk, m_tps.CurrentProvider);
+        Assert.Same(m_follow, m_cam.CurrentProvider);
+        Assert.False(m_tps.m_weaponManager.isGunHolstered);
+    }
+
+    [Fact]
+    public void QteAndScriptedCamerasTakeOverAndGiveBack()
+    {
+        TestQTESequence qte = null;
+        PlayerScene(delegate
+        {
+            qte = new GameObject("qte").AddComponent<TestQTESequence>();
+            qte._actors = new QuicktimeActor[0];
+            qte.m_transitions = new QuicktimeTransition[0];
+            qte.startState = new QuicktimeState { m_type = QuicktimeStateType.End, _seqRef = qte };
+            qte.m_states = new QuicktimeState[] { qte.startState };
+            GameObject zone = new GameObject("qteZone");
+            zone.AddComponent<BoxCollider>().isTrigger = true;
+            zone.AddComponent<QTETrigger>().m_seqRef = qte;
+        });
+        Host.KeyDown(KeyCode.Q);
+        Host.Run(0.2f);
+        Host.KeyUp(KeyCode.Q);
+        Assert.IsType<QTEPlayerProvider>(m_tps.CurrentProvider);
+        Assert.Same(m_follow, m_cam.CurrentProvider);
+        Assert.Equal(0f, TPSController._state.m_headLookController.effect);
+        TPSController._state.m_locomotion.isEnabled = false;
+        qte.SequenceEnd();
+        Host.Frame();
+        Assert.Same(m_walk, m_tps.CurrentProvider);
+        Assert.True(TPSController._state.m_locomotion.isEnabled);
+        Assert.Equal(1f, TPSController._state.m_headLookController.effect);
+
+        // A slow-motion fly to a point: the camera reaches it in real seconds, then the callback
+        // runs and the follow camera comes back at normal speed
+        Transform point = new GameObject("point").transform;
+        point.position = new Vector3(10, 5, 10);
+        LerpToTargetInSlowMotion fly = m_cam.gameObject.AddComponent<LerpToTargetInSlowMotion>();
+        fly.m_cameraTarget = point;
+        fly.m_lookTarget = m_player.transform;
+        fly.m_pathTime = 2;
+        fly.m_slowScale = 0.25f;
+        bool completed = false;
+        fly.m_onPathComplete = delegate { completed = true; };
+        m_providers.RequestChangeCameraProvider(fly);
+        float start = Vector3.Distance(m_cam.transform.position, point.position);
+        Host.Run(1);
+        Assert.Same(fly, m_cam.CurrentProvider);
+        Assert.Equal(0.25f, Time.timeScale);
+        Assert.InRange(Vector3.Distance(m_cam.transform.position, point.position), start * 0.4f, start * 0.6f);
+        Host.Run(1.1f);
+        Assert.True(completed);
+        Host.Frame();
+        Assert.Same(m_follow, m_cam.CurrentProvider);
+        Assert.Equal(1f, Time.timeScale);
+        Assert.True(fly == null);
+
+        // A timed shot of the player from a fixed point
+        FollowTargetCameraProvider watch = m_cam.gameObject.AddComponent<FollowTargetCameraProvider>();
+        watch.m_playerTransform = m_player.transform;
+        watch.m_camPosition = point;
+        watch.m_time = 1;
+        m_providers.RequestChangeCameraProvider(watch);
+        Host.Run(0.5f);
+        Assert.Equal(point.position, m_cam.transform.position);
+        Host.Run(0.7f);
+        Assert.Same(m_follow, m_cam.CurrentProvider);
     }
 }

@@ -34,7 +34,6 @@ public class VehicleLevelTests : HostTest
         return control;
     }
 
-
     /// <summary>
     /// What a level scene holds around its sequences: the game manager (fade and GUI children), and
     /// the level manager T with its gameplay manager (sequences listed under the given ids), a UI
@@ -136,6 +135,17 @@ public class VehicleLevelTests : HostTest
         marker._pickUpMarker = marker._thugCarMarker = marker._officePatrolMarker = Host.MakePrefab(new GameObject("marker"));
         marker.enabled = false;
         return marker;
+    }
+
+    static GUICounter Counter()
+    {
+        GameObject go = new GameObject("counter");
+        GUICounter counter = go.AddComponent<GUICounter>();
+        counter.m_guitext = go.AddComponent<GUIText>();
+        counter.m_timerAudio = go.AddComponent<AudioSource>();
+        counter.m_timerBG = new Texture2D(128, 58);
+        go.active = false;
+        return counter;
     }
 
     /// <summary>The player's car: a CarControl car with CarInput, CarVisuals (skid marks, smoke) and its engine SoundManager.</summary>
@@ -354,6 +364,25 @@ public class VehicleLevelTests : HostTest
         Assert.False(GameManager.inputManager.Enabled);
     }
 
+    [Fact]
+    public void Level6_2MissionTimerRunningOutEndsTheLevel()
+    {
+        LevelManager_6_2 level = null;
+        Host.Scene(delegate
+        {
+            Lvl6_2_Seq3 seq3 = Seq<Lvl6_2_Seq3>();
+            seq3.txtCounter = Counter(); seq3._marker = Markers(); seq3.tutMgr = Tutorials();
+            seq3.playerLoc = seq3._PickupObject = new GameObject("pickup").transform;
+            seq3.m_missionTime = 1f;
+            level = MakeLevel<LevelManager_6_2>(SimpleCar(), new[] { 3 }, seq3);
+        });
+        Begin(level, 3);
+        Host.Run(0.5f);
+        Assert.False(level.hasEnded);
+        Host.Run(1f);
+        Assert.True(level.hasEnded);
+    }
+
     [Theory]
     [InlineData(typeof(SpikeBusted))]
     [InlineData(typeof(CoverAreaTrigger))]
@@ -452,11 +481,56 @@ public class VehicleLevelTests : HostTest
     }
 
     [Fact]
-    public void TrucksAndTramsDriveFromTheFarEndAndTheLastTruckStartsAfterTheSlowMotionCut()
+    public void PoliceCarPursuesFromTheEscapeTriggerThenStopsToFireRocketsAndIsDroppedBehind()
+    {
+        GameObject player = null, zone = null;
+        Thug_CarControl cop = null;
+        Cop_Shooting gun = null;
+        Host.Scene(delegate
+        {
+            Ground();
+            player = SimpleCar();
+            player.transform.position = new Vector3(0f, 0.6f, 40f);
+            cop = BuildCar<Thug_CarControl>("cop", Vector3.zero);
+            AIFollowCop follow = cop.gameObject.AddComponent<AIFollowCop>();
+            follow.m_carControl = cop;
+            follow.target = new[] { Child(player.transform, "bumper") };
+            gun = cop.gameObject.AddComponent<Cop_Shooting>();
+            gun.aiFollowCop = follow;
+            gun.spawnPoint = Child(cop.transform, "gunner");
+            gun.thugAnimation = cop.gameObject.AddComponent<Animation>();
+            gun.thugAnimation.AddClip(new AnimationClip(), "Thug_DriveBazookaShoot_02");
+            gun.projectile = Host.MakePrefab(new GameObject("rpg"));
+            zone = new GameObject("escape");
+            zone.AddComponent<BoxCollider>().isTrigger = true;
+            zone.transform.position = new Vector3(0f, 0f, 200f);
+            EscapeCop escape = zone.AddComponent<EscapeCop>();
+            escape.m_CopCar = cop.gameObject;
+            escape.aiFollowCop = follow;
+            escape.cShooting = gun;
+        });
+        player.transform.position = zone.transform.position;
+        Host.Run(0.1f);
+        Assert.True(cop.GetComponent<AIFollowCop>()._isActive);
+        Host.Run(2f);
+        Assert.True(cop.m_Speed > 1f);
+        Assert.False(gun.m_isActive);
+        Host.Run(6.5f);
+        Assert.False(cop.GetComponent<AIFollowCop>()._isActive);
+        Assert.True(gun.m_isActive && gun.thugAnimation.IsPlaying("Thug_DriveBazookaShoot_02"));
+        Assert.True(GameObject.Find("rpg(Clone)") != null);
+        player.transform.position = new Vector3(0f, 0.6f, 1000f);
+        Host.Run(0.1f);
+        Assert.True(cop == null);
+    }
+
+    [Fact]
+    public void TrucksTramsAndTheJeepDriveTheirRoutesTheLastTruckStartsAfterTheSlowMotionCutAndOilMakesTheCarSlip()
     {
         CarControl car = null;
         LevelManager_6_4 level = null;
         AI_Truck lastTruck = null;
+        JeepMoveToHutController jeep = null;
         GameObject speedy = null, tramZone = null, lastZone = null, slick = null;
         Host.Scene(delegate
         {
@@ -503,6 +577,11 @@ public class VehicleLevelTests : HostTest
             oil.oilSlickSound = slick.AddComponent<AudioSource>();
             oil.slickForwardFriction = new CarFrictionCurve { grip = 10f, drift = 5f };
             oil.slickSidewaysFriction = new CarFrictionCurve { grip = 10f, drift = 5f };
+            jeep = new GameObject("jeep").AddComponent<JeepMoveToHutController>();
+            jeep.gameObject.AddComponent<Rigidbody>().useGravity = false;
+            jeep.wayPoints = new[] { new GameObject("bend"), new GameObject("hut") };
+            jeep.wayPoints[0].transform.position = new Vector3(-20f, 0f, 20f);
+            jeep.wayPoints[1].transform.position = new Vector3(-40f, 0f, 20f);
             level = MakeLevel<LevelManager_6_4>(car.gameObject, new int[0]);
         });
         Begin(level, 1);
@@ -515,6 +594,8 @@ public class VehicleLevelTests : HostTest
         Assert.False(spawnedTruck.start);
         Assert.True(Vector3.Distance(spawnedTram.transform.position, new Vector3(10f, 0f, 30f)) < 2f);
         Assert.Equal(spawnedTruck.m_truckIdle, spawnedTruck.m_TruckAudio.clip);
+        Assert.True(Vector3.Distance(jeep.transform.position, jeep.wayPoints[1].transform.position) <= 0.5f);
+        Assert.True(jeep.rigidbody.isKinematic);
 
         car.transform.position = lastZone.transform.position;
         Host.Frame(0.02f);
@@ -530,6 +611,134 @@ public class VehicleLevelTests : HostTest
         Host.Run(3.2f);
         Assert.Equal(800f, car.WheelRL.SidewaysWheelFriction.grip);
         Assert.Null(car.GetComponent<OilSlickCarBehavior>());
+    }
+
+    [Fact]
+    public void Level6_4CopChaseLegsRunFromTheCopSightingToTheRomaChase()
+    {
+        GameObject car = null;
+        LevelManager_6_4 level = null;
+        Thug_CarControl cop = null, roma = null;
+        SequenceTrigger[] triggers = new SequenceTrigger[4];
+        Host.Scene(delegate
+        {
+            Ground();
+            car = SimpleCar();
+            PickUpMarker marker = Markers();
+            TutorialMassageManager tut = Tutorials();
+            GameObject restart = new GameObject("restart");
+            cop = BuildCar<Thug_CarControl>("cop", new Vector3(20f, 0f, 0f));
+            cop.gameObject.AddComponent<AIFollowCop>().m_carControl = cop;
+            cop.GetComponent<AIFollowCop>().target = new[] { car.transform };
+            cop.gameObject.active = false;
+            roma = BuildCar<Thug_CarControl>("roma", new Vector3(-20f, 0f, 0f));
+            roma.gameObject.AddComponent<AIFollowCop>().m_carControl = roma;
+            roma.GetComponent<AIFollowCop>().target = new[] { car.transform };
+            roma.gameObject.active = false;
+
+            Lvl6_4_Seq5 seq5 = Seq<Lvl6_4_Seq5>();
+            seq5._marker = marker; seq5.tutMgr = tut; seq5.CopCar1 = cop.gameObject; seq5.m_restartPoint = restart;
+            seq5._PickupObject = new GameObject("pickup5").transform;
+            Lvl6_4_Seq6 seq6 = Seq<Lvl6_4_Seq6>();
+            seq6.tutMgr = tut;
+            Lvl6_4_Seq7 seq7 = Seq<Lvl6_4_Seq7>();
+            seq7._marker = marker; seq7.CopCar1 = cop.gameObject; seq7.m_restartPoint = restart;
+            seq7._PickupObject = new GameObject("pickup7").transform;
+            seq7.EvadeCops = new GameObject("evade");
+            seq7.disabledWaypoints = new GameObject("waypoints");
+            seq7.m_evadeCopCam = new GameObject("evadeCam").AddComponent<EvadeCopCam>();
+            seq7.m_evadeCopCam.sequence7 = seq7;
+            seq7.m_evadeCopCam.showCameraEffect = false;
+            seq7.m_evadeCopCam.m_cam1 = Child(seq7.m_evadeCopCam.transform, "cam1");
+            seq7.m_evadeCopCam.m_cam2 = Child(seq7.m_evadeCopCam.transform, "cam2");
+            Lvl6_4_Seq8 seq8 = Seq<Lvl6_4_Seq8>();
+            seq8._marker = marker; seq8.tutMgr = tut; seq8.m_restartPoint = restart;
+            seq8._PickupObject = new GameObject("pickup8").transform;
+            Lvl6_4_Seq9 seq9 = Seq<Lvl6_4_Seq9>();
+            seq9.tutMgr = tut;
+            Lvl6_4_Seq10 seq10 = Seq<Lvl6_4_Seq10>();
+            seq10._marker = marker; seq10.tutMgr = tut; seq10.m_roma = roma.gameObject; seq10.m_restartPoint = restart;
+            seq10._PickupObject = new GameObject("pickup10").transform;
+            seq10.m_disabledWaypoint = new GameObject("waypoint");
+            seq10.m_spikes = new GameObject("spikes").AddComponent<Spikes>();
+            seq10.txtCounter = Counter();
+            GameplaySequence[] legs = { seq5, seq7, seq8, seq10 };
+            for (int i = 0; i < 4; i++)
+                triggers[i] = Trigger(legs[i], new Vector3(0f, 0.6f, 40f * (i + 1)));
+            seq5.Trigger0 = triggers[0].gameObject;
+            seq5.Trigger1 = new GameObject("otherWay");
+            level = MakeLevel<LevelManager_6_4>(car, new[] { 5, 6, 7, 8, 9, 10 }, seq5, seq6, seq7, seq8, seq9, seq10);
+            level.tutMgr = tut;
+            level.m_GUI = new GameObject("gui");
+        });
+        Begin(level, 5);
+        Assert.True(cop.gameObject.active);
+        Enter(car, triggers[0]);
+        Assert.Equal(7, level.m_gameplayMgr.currentSequenceId);
+        Host.Run(1f);
+        Assert.True(cop.GetComponent<AIFollowCop>()._isActive && cop.m_Speed > 1f);
+
+        Enter(car, triggers[1]);
+        Assert.Equal(0.2f, Time.timeScale, 3);
+        Host.Run(6f);
+        Assert.Equal(1f, Time.timeScale);
+        Assert.True(cop == null);
+        Assert.Equal(8, level.m_gameplayMgr.currentSequenceId);
+
+        Enter(car, triggers[2]);
+        Assert.Equal(10, level.m_gameplayMgr.currentSequenceId);
+        Assert.True(roma.GetComponent<AIFollowCop>()._isActive);
+        Enter(car, triggers[3]);
+        Assert.Equal(-1, level.m_gameplayMgr.currentSequenceId);
+        Assert.False(level.hasEnded);
+    }
+
+    [Fact]
+    public void Level6_3PrisonStealthStepsEndAtTheirTriggersUntilTheGuardsCatchThePlayer()
+    {
+        GameObject player = null;
+        LevelManager_6_3 level = null;
+        Lvl6_3_Seq8 armed = null;
+        Basic_TRIGGER_Script[] ends = new Basic_TRIGGER_Script[3];
+        Host.Scene(delegate
+        {
+            player = TpsPlayer();
+            TutorialMassageManager tut = Tutorials();
+            CCTVcamStateManagerScript cams = new GameObject("cams").AddComponent<CCTVcamStateManagerScript>();
+            cams.CamList = new CCTVcamScript[0];
+            cams.camStatus = new CCTV_StatusMap { camList = new int[0] };
+            cams.gameObject.active = false;
+            Lvl6_3_Seq2 seq2 = Seq<Lvl6_3_Seq2>();
+            Lvl6_3_Seq3 seq3 = Seq<Lvl6_3_Seq3>();
+            seq3.tutorialManager = tut;
+            Lvl6_3_Seq4 seq4 = Seq<Lvl6_3_Seq4>();
+            Lvl6_3_Seq5 seq5 = Seq<Lvl6_3_Seq5>();
+            Lvl6_3_Seq6 seq6 = Seq<Lvl6_3_Seq6>();
+            Lvl6_3_Seq7 seq7 = Seq<Lvl6_3_Seq7>();
+            armed = Seq<Lvl6_3_Seq8>();
+            armed.tutorialManager = tut;
+            armed.camManager = cams;
+            armed.objectList = new ObjectStatusMap();
+            ends[0] = EndTrigger(seq3, player, new Vector3(0f, 0f, 20f));
+            ends[1] = EndTrigger(seq4, player, new Vector3(0f, 0f, 40f));
+            ends[2] = EndTrigger(seq5, player, new Vector3(0f, 0f, 60f));
+            level = MakeLevel<LevelManager_6_3>(player, new[] { 2, 3, 4, 5, 6, 7, 8 }, seq2, seq3, seq4, seq5, seq6, seq7, armed);
+        });
+        Begin(level, 2);
+        Assert.Equal(3, level.m_gameplayMgr.currentSequenceId);
+        Assert.False(GameManager.guiManager.Enabled);
+        Walk(player, ends[0]);
+        Assert.Equal(4, level.m_gameplayMgr.currentSequenceId);
+        Assert.False(GameManager.inputManager.Enabled);
+        Walk(player, ends[1]);
+        Walk(player, ends[2]);
+        Assert.Equal(8, level.m_gameplayMgr.currentSequenceId);
+        Assert.Equal(1, armed.objectList.red);
+        Assert.True(GameManager.inputManager.Enabled);
+
+        level.HandleOnIsCaught();
+        Assert.True(level.hasEnded);
+        Assert.False(armed.m_isActive);
     }
 
     [Fact]
@@ -661,5 +870,59 @@ public class VehicleLevelTests : HostTest
         Host.Run(5.1f);
         Assert.False(seq2.m_isActive);
         Assert.Equal(-1, level.m_gameplayMgr.currentSequenceId);
+    }
+
+    [Fact]
+    public void Level6_2PickupLegsLeadToTheChaseThroughTheCarsTriggers()
+    {
+        GameObject car = null;
+        LevelManager_6_2 level = null;
+        GUICounter counter = null;
+        GameObject chase = null;
+        Transform start = null;
+        SequenceTrigger[] triggers = new SequenceTrigger[5];
+        Host.Scene(delegate
+        {
+            car = SimpleCar();
+            counter = Counter();
+            PickUpMarker marker = Markers();
+            TutorialMassageManager tut = Tutorials();
+            start = new GameObject("restart").transform;
+            start.position = new Vector3(0f, 0f, -40f);
+            chase = new GameObject("chase");
+            chase.active = false;
+
+            Lvl6_2_Seq3 seq3 = Seq<Lvl6_2_Seq3>();
+            seq3.txtCounter = counter; seq3._marker = marker; seq3.tutMgr = tut; seq3.playerLoc = start;
+            Lvl6_2_Seq4 seq4 = Seq<Lvl6_2_Seq4>();
+            seq4.txtCounter = counter; seq4._marker = marker; seq4.tutMgr = tut; seq4.playerLoc = start;
+            Lvl6_2_Seq5 seq5 = Seq<Lvl6_2_Seq5>();
+            seq5.txtCounter = counter; seq5._marker = marker; seq5.tutMgr = tut; seq5.playerLoc = start;
+            Lvl6_2_Seq6 seq6 = Seq<Lvl6_2_Seq6>();
+            seq6.txtCounter = counter; seq6._marker = marker; seq6.tutMgr = tut; seq6.playerLoc = start;
+            Lvl6_2_Seq7 seq7 = Seq<Lvl6_2_Seq7>();
+            seq7.txtCounter = counter; seq7._marker = marker; seq7.tutMgr = tut; seq7.playerLoc = start;
+            seq7.chase = chase; seq7._ThugCarObject = new Transform[0];
+            GameplaySequence[] legs = { seq3, seq4, seq5, seq6, seq7 };
+            for (int i = 0; i < 5; i++)
+                triggers[i] = Trigger(legs[i], new Vector3(0f, 0f, 40f * (i + 1)));
+            seq3.triggerObject = triggers[0].gameObject; seq3._PickupObject = triggers[0].transform;
+            seq4.triggerObject = triggers[1].gameObject; seq4._PickupObject = triggers[1].transform;
+            seq5.triggerObject = triggers[2].gameObject; seq5._PickupObject = triggers[2].transform;
+            seq6.triggerObject = triggers[3].gameObject; seq6._PickupObject = triggers[3].transform;
+            seq7.triggerObject = triggers[4].gameObject; seq7._PickupObject = triggers[4].transform;
+            level = MakeLevel<LevelManager_6_2>(car, new[] { 3, 4, 5, 6, 7 }, legs);
+        });
+        Begin(level, 3);
+        Assert.Equal(start.position, car.transform.position);
+        for (int i = 0; i < 5; i++)
+        {
+            Assert.Equal(3 + i, level.m_gameplayMgr.currentSequenceId);
+            Enter(car, triggers[i]);
+            Assert.True(triggers[i] == null);
+        }
+        Assert.True(counter == null);
+        Assert.True(chase.active);
+        Assert.False(level.hasEnded);
     }
 }

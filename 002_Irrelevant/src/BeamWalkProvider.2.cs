@@ -51,7 +51,7 @@ public class BeamWalkProvider : PlayerProvider {
 	private AlignmentTracker tr;
 	//--------------------------------- SOUNDS ---------------------------------
 
-	void Awake()
+	void Start()
 	{
 		soundManager = (GameManager.levelManager as GameLevel).soundManager;
 		InitAnimations();

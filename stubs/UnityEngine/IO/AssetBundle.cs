@@ -81,6 +81,8 @@ namespace UnityEngine
         {
             GameObject go = new GameObject(name, false);
             go.m_isPrefab = true;
+            // A prefab of art holds its animation: a blank default clip.
+            go.AddComponent<Animation>().clip = new AnimationClip { name = name };
             return go;
         }
     }
