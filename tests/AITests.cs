@@ -777,6 +777,7 @@ public class AITests : HostTest
         GameObject player = null;
         AIController ac = null;
         CoverObject wall = null;
+        CoverUser user = null;
         Host.Scene(delegate
         {
             player = MakePlayer(new Vector3(8f, 0f, 28f));               // seen, but beyond firing range
@@ -787,23 +788,31 @@ public class AITests : HostTest
             point.layer = 9;
             point.transform.position = new Vector3(0f, 0f, 3f);
             point.AddComponent<SphereCollider>().radius = 0.3f;
+            GameObject ground = new GameObject("ground");
+            ground.transform.position = new Vector3(0f, -0.5f, 0f);
+            ground.AddComponent<BoxCollider>().size = new Vector3(40f, 1f, 40f);
             wall = new GameObject("low wall").AddComponent<CoverObject>();
             wall.transform.position = new Vector3(0f, 0.6f, 4.2f);
             wall.gameObject.AddComponent<BoxCollider>().size = new Vector3(2f, 1.2f, 0.6f);
-            CoverUser user = ac.gameObject.AddComponent<CoverUser>();
-            user.MoveToDistance = 3;
-            user.MoveToSpeed = 0.1f;
-            user.MovementSpeed = 1;
-            user.PopUpActionTime = user.PopSidewaysActionTime = 0.2f;
-            user.GenericPopDistance = 1;
-            user.AvailableAnimationSet = Assets.CoverSystem.CoverSystem.CoverUser.Enumerations.AvailableAnimationSet.NoAnimations;
+            user = ac.gameObject.AddComponent<CoverUser>();
         });
+        // the settings a level hands the cover package once it is awake
+        user.MoveToDistance = 3;
+        user.MoveToSpeed = 0.1f;
+        user.MovementSpeed = 1;
+        user.PopUpActionTime = user.PopSidewaysActionTime = 0.2f;
+        user.GenericPopDistance = 1;
+        user.AvailableAnimationSet = Assets.CoverSystem.CoverSystem.CoverUser.Enumerations.AvailableAnimationSet.NoAnimations;
         typeof(Assets.CoverSystem.CoverSystem.CoverUser.Detection.CoverDetector).GetField("coverObjects", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, new[] { wall });
         Host.Run(4f);
-        System.Console.WriteLine("DBG " + ac.m_currentState + " " + ac.transform.position + " inCover=" + ac.isInCover + " moving=" + ac.isMovingIntoCover + " " + string.Join("|", Host.Log.FindAll(l => !l.StartsWith("SYS"))));
-        foreach (var e in Host.Exceptions) System.Console.WriteLine("EXC " + e);
         Assert.IsType<CoverAIState>(ac.m_currentState);
-        Assert.True(ac.isInCover);
+        Assert.True(ac.isInCover && ac.isInHalfCoverMode);             // crouched behind the low wall
+
+        player.transform.position = new Vector3(18f, 0f, 14f);          // comes within range, past the wall
+        Host.Run(6f);
+        System.Console.WriteLine("DBG " + ac.transform.position + " inCover=" + ac.isInCover + " popped=" + ac.hasPopped + " " + player.GetComponent<HealthController>().health + string.Join("|", Host.Log.FindAll(l => !l.StartsWith("SYS"))));
+        foreach (var e in Host.Exceptions) System.Console.WriteLine("EXC " + e);
+        Assert.True(player.GetComponent<HealthController>().health < 100f);   // pops up and fires from cover
         Assert.Empty(Host.Exceptions);
     }
 }

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -120,17 +119,7 @@ public class CoreFlowTests : HostTest, IDisposable
     static Sequence Seq<T>(LevelManager a_level, int a_id) where T : GameSequence
     {
         GameObject go = Child(a_level.gameObject, "Sequence" + a_id);
-        return new Sequence { m_SequenceId = a_id, m_Sequence = Serialized(go.AddComponent<T>()), m_SequenceObj = go };
-    }
-
-    /// <summary>Unity's serializer gives a new component empty arrays, not null; the engine stand-in
-    /// leaves them null, so this does it.</summary>
-    static T Serialized<T>(T a_component) where T : Component
-    {
-        foreach (FieldInfo f in a_component.GetType().GetFields())
-            if (f.FieldType.IsArray && f.GetValue(a_component) == null)
-                f.SetValue(a_component, Array.CreateInstance(f.FieldType.GetElementType(), 0));
-        return a_component;
+        return new Sequence { m_SequenceId = a_id, m_Sequence = go.AddComponent<T>(), m_SequenceObj = go };
     }
 
     /// <summary>The main menu: pages 1 main (continue, story, options, link, quit), 2 options (sound,
@@ -563,7 +552,8 @@ public class CoreFlowTests : HostTest, IDisposable
 
     /// <summary>A level whose sequence 1 is a cutscene (one actor and the camera, an event at 0.5 s) and
     /// sequence 2 a quicktime event (hold Space within 1 s: success leads through a 0.5 s transition to
-    /// end state 2, failure to end state 3), with the player's and the camera's provider controllers.</summary>
+    /// end state 2, failure to end state 3), 3 and 4 comic panels (the level's intro and a later one) from
+    /// the level's CP bundle, with the player's and the camera's provider controllers.</summary>
     void SequenceKindsLevel()
     {
         TestLevelManager level = LevelObject<TestLevelManager>("Shooting_v39");
@@ -586,7 +576,7 @@ public class CoreFlowTests : HostTest, IDisposable
         providers.m_DefaultCameraProvider = cc.gameObject.AddComponent<InactiveCameraProvider>();
 
         GameplayManager gpm = level.gameObject.AddComponent<GameplayManager>();
-        gpm.m_Sequences = new Sequence[] { Seq<LevelCutscene>(level, 1), Seq<TestQTESequence>(level, 2) };
+        gpm.m_Sequences = new Sequence[] { Seq<LevelCutscene>(level, 1), Seq<TestQTESequence>(level, 2), Seq<Lvl6_2_Seq1>(level, 3), Seq<Lvl6_5_Seq2>(level, 4) };
         LevelCutscene cutscene = (LevelCutscene)gpm.m_Sequences[0].m_Sequence;
         cutscene.m_type = CutsceneType.Multiple;
         cutscene.m_CutsceneActors = new CutsceneActor[] { new CutsceneActor { m_ActorMotion = new AnimationClip { name = "talk" } } };
@@ -599,6 +589,21 @@ public class CoreFlowTests : HostTest, IDisposable
         hide.playerRenderer = player.AddComponent<MeshRenderer>();
         cutscene.m_cutscenePlayerProvider = hide;
         cutscene.m_cutsceneCameraProvider = cc.gameObject.AddComponent<CutsceneCameraProvider>();
+
+        Lvl6_2_Seq1 intro = (Lvl6_2_Seq1)gpm.m_Sequences[2].m_Sequence;
+        intro.comicPanelName = "Panel_Intro";
+        intro.ComicPannelAudio = intro.gameObject.AddComponent<AudioSource>();
+        intro.comicPanelAudioClip = new AudioClip();
+        Lvl6_5_Seq2 later = (Lvl6_5_Seq2)gpm.m_Sequences[3].m_Sequence;
+        later.comicPanelName = "Panel_Later";
+        later.m_comicPanelAudio = later.gameObject.AddComponent<AudioSource>();
+        ComicPanelCameraProvider panelCamera = cc.gameObject.AddComponent<ComicPanelCameraProvider>();
+        foreach (ComicPanelSequence panel in new ComicPanelSequence[] { intro, later })
+        {
+            panel.m_comicpanelPlayerProvider = hide;
+            panel.m_comicpanelCameraProvider = panelCamera;
+            panel.m_deleteSequenceScriptOnEnd = false;      // kept: its clean-up waits out a fade
+        }
 
         TestQTESequence qte = (TestQTESequence)gpm.m_Sequences[1].m_Sequence;
         qte._player = new QuicktimeActor { m_actor = player, m_actorAnim = player.AddComponent<Animation>() };
@@ -621,10 +626,14 @@ public class CoreFlowTests : HostTest, IDisposable
     }
 
     [Fact]
-    public void CutsceneAndQuicktimeSequencesPlayAndFinish()
+    public void CutsceneQuicktimeAndComicPanelSequencesPlayAndFinish()
     {
         m_scenes["Shooting_v39"] = SequenceKindsLevel;
+        Host.SetScreenSize(960, 640);                       // 3:2, a panel's x scale of 1.125
         Boot(6);
+        m_gm.m_gameLevels[5].CPAssetBundleName = "CP_Level1.unity3d";
+        File.WriteAllBytes(Path.Combine(DataPath, "CP_Level1.unity3d"), new byte[] { 1, 2, 3 });
+        LoadingProgress.m_savePath = "file://" + Application.persistentDataPath + "/";
         Host.Run(2.2f);                                     // the cutscene takes the player and the camera
         CameraController cc = UnityEngine.Object.FindObjectOfType(typeof(CameraController)) as CameraController;
         Assert.IsType<CutsceneCameraProvider>(cc.CurrentProvider);
@@ -646,7 +655,26 @@ public class CoreFlowTests : HostTest, IDisposable
         Assert.IsType<QTEPlayerProvider>(player.GetComponent<CarController>().CurrentProvider);
         Assert.Contains("Entered transition : 1", Host.Log);
         Assert.Equal("Entered state : 2", Host.Log.FindLast(l => l.StartsWith("Entered state")));
-        Assert.Equal(new[] { "1 Start", "1 End", "2 Start" }, m_seqChanges);
+
+        GameplayManager gpm = Current<GameLevel>().m_gameplayMgr;
+        gpm.SequenceBranch(3);                              // the comic panel: black while its bundle loads
+        Assert.NotNull(GameObject.Find("DeathBlack"));
+        Host.Frame();
+        Host.Frame();
+        GameObject panel = GameObject.Find("Panel_Intro(Clone)");
+        Assert.Null(GameObject.Find("DeathBlack"));
+        Assert.Equal(new Vector3(1.125f, 1.125f, 1f), panel.transform.localScale);
+        Assert.True(panel.animation.IsPlaying("Panel_Intro"));
+        Assert.IsType<ComicPanelCameraProvider>(cc.CurrentProvider);
+        Host.Run(1.1f + 1.6f);                              // its 1 s clip, then a fade's wait to clean up
+        Assert.True(panel == null);
+        Assert.IsType<InactiveCameraProvider>(cc.CurrentProvider);
+        gpm.SequenceBranch(4);
+        Host.Frame();
+        Host.Frame();
+        Host.Key(KeyCode.L);                                // L skips the panel
+        Host.Frame();
+        Assert.Equal(new[] { "1 Start", "1 End", "2 Start", "2 Push", "3 Start", "3 End", "2 Pop", "2 Push", "4 Start", "4 End", "2 Pop" }, m_seqChanges);
         NoExceptions();
     }
 

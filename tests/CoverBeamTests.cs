@@ -236,13 +236,19 @@ public class CoverBeamTests : HostTest
         Assert.InRange(m_player.transform.position.x, 0.5f, 1.5f);
         Assert.InRange(m_player.transform.position.z, 1.8f, 2.35f);
 
-        // Fire1 pops up over the half cover; the pistol fires only once popped out, and release goes back.
+        // Fire1 pops up over the half cover; the pistol fires only once popped out, the body turns with the
+        // camera, and release goes back.
         Host.SetButton("Fire1", true);
         Host.Run(1);
         Assert.True(m_cover.poppedOutCover);
         Assert.Equal(PopDirection.Up, m_cover.popDirection);
         Assert.Equal(2f, TPSController._state.m_controller.height, 3);
         Assert.InRange(m_gun.currentRounds, 0, 11);
+        float yaw = m_player.transform.eulerAngles.y;
+        Host.SetAxis("Mouse X", 1);
+        Host.Run(0.5f);
+        Host.SetAxis("Mouse X", 0);
+        Assert.InRange(Mathf.Repeat(m_player.transform.eulerAngles.y - yaw + 180, 360) - 180, 30, 70);
         Host.SetButton("Fire1", false);
         Host.Run(1);
         Assert.False(m_cover.poppedOutCover || m_gun.fire);

@@ -551,5 +551,21 @@ public class PlayerTests : HostTest
         Assert.Equal(point.position, m_cam.transform.position);
         Host.Run(0.7f);
         Assert.Same(m_follow, m_cam.CurrentProvider);
+
+        // A flight along a path of nodes, facing the player, then back to the follow camera
+        iTweenPath path = new GameObject("path").AddComponent<iTweenPath>();
+        path.nodes.Add(new Vector3(0, 5, 0));
+        path.nodes.Add(new Vector3(0, 5, 20));
+        iTweenPathCameraProvider flight = m_cam.gameObject.AddComponent<iTweenPathCameraProvider>();
+        flight.m_path = path;
+        flight.m_lookTarget = m_player.transform;
+        flight.m_pathTime = 2;
+        m_providers.RequestChangeCameraProvider(flight);
+        Host.Run(1.5f);
+        Assert.Same(flight, m_cam.CurrentProvider);
+        Assert.Equal(5f, m_cam.transform.position.y, 3);
+        Assert.InRange(m_cam.transform.position.z, 1f, 19f);
+        Host.Run(1f);
+        Assert.Same(m_follow, m_cam.CurrentProvider);
     }
 }

@@ -6,7 +6,12 @@ using UnityEngine;
 /// </summary>
 [System.Serializable]
 public class LocomotionAnimationGroup {
+	public AnimationClip run;
 	public AnimationClip idle;
+	public AnimationClip crouch;
+	public AnimationClip crouchIdle;
+	public AnimationClip jump;
+	public AnimationClip slide;
 	public AnimationClip walkF;
 	public AnimationClip runF;
 	public AnimationClip walkB;

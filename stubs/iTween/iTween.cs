@@ -1,6 +1,7 @@
 // Stand-in for the iTween tweening library, written for this project: the calls this game makes
 // (MoveTo, RotateTo, LookTo, LookUpdate, Stop, Count, Hash), each tween a component on the moved
-// object that eases it to its target over the given time and then sends "oncomplete".
+// object that eases it to its target, or along its "path" of nodes, over the given time and then
+// sends "oncomplete".
 using System.Collections;
 using UnityEngine;
 
@@ -11,6 +12,7 @@ public class iTween : MonoBehaviour
 	Hashtable m_args;
 	bool m_rotate;
 	Vector3 m_from, m_to;
+	Vector3[] m_path;
 	float m_time, m_elapsed;
 	EaseType m_ease;
 	bool m_realTime;
@@ -33,7 +35,17 @@ public class iTween : MonoBehaviour
 
 	public static void MoveTo(GameObject target, Hashtable args)
 	{
-		Launch(target, args, false).m_to = PointOf(args["position"]);
+		iTween tween = Launch(target, args, false);
+		if (args.Contains("path"))
+		{
+			Vector3[] nodes = (Vector3[])args["path"];
+			tween.m_path = new Vector3[nodes.Length + 1];
+			tween.m_path[0] = tween.m_from;
+			nodes.CopyTo(tween.m_path, 1);
+			tween.m_to = nodes[nodes.Length - 1];
+		}
+		else
+			tween.m_to = PointOf(args["position"]);
 	}
 
 	public static void RotateTo(GameObject target, Vector3 rotation, float time)
@@ -128,7 +140,7 @@ public class iTween : MonoBehaviour
 			transform.eulerAngles = new Vector3(Mathf.LerpAngle(m_from.x, m_to.x, e), Mathf.LerpAngle(m_from.y, m_to.y, e), Mathf.LerpAngle(m_from.z, m_to.z, e));
 		else
 		{
-			transform.position = Vector3.Lerp(m_from, m_to, e);
+			transform.position = m_path != null ? PathPoint(e) : Vector3.Lerp(m_from, m_to, e);
 			if (m_args.Contains("looktarget"))
 				transform.LookAt(PointOf(m_args["looktarget"]));
 		}
@@ -141,6 +153,21 @@ public class iTween : MonoBehaviour
 				receiver.SendMessage((string)m_args["oncomplete"], SendMessageOptions.DontRequireReceiver);
 			}
 		}
+	}
+
+	/// <summary>The point at fraction f of the path's length, on straight segments between its nodes.</summary>
+	Vector3 PathPoint(float f)
+	{
+		float length = 0f;
+		for (int i = 1; i < m_path.Length; i++) length += Vector3.Distance(m_path[i - 1], m_path[i]);
+		float left = f * length;
+		for (int i = 1; i < m_path.Length; i++)
+		{
+			float segment = Vector3.Distance(m_path[i - 1], m_path[i]);
+			if (left <= segment && segment > 0f) return Vector3.Lerp(m_path[i - 1], m_path[i], left / segment);
+			left -= segment;
+		}
+		return m_to;
 	}
 
 	void Finish()
