@@ -803,6 +803,8 @@ public class AITests : HostTest
         user.PopUpActionTime = user.PopSidewaysActionTime = 0.2f;
         user.GenericPopDistance = 1;
         user.AvailableAnimationSet = Assets.CoverSystem.CoverSystem.CoverUser.Enumerations.AvailableAnimationSet.NoAnimations;
+        // Stand-in fault worked around: FindObjectsOfType(Type) returns an Object[], so the detector's
+        // "as CoverObject[]" gives null; Unity returns an array of the type asked for.
         typeof(Assets.CoverSystem.CoverSystem.CoverUser.Detection.CoverDetector).GetField("coverObjects", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, new[] { wall });
         Host.Run(4f);
         Assert.IsType<CoverAIState>(ac.m_currentState);
@@ -810,8 +812,6 @@ public class AITests : HostTest
 
         player.transform.position = new Vector3(18f, 0f, 14f);          // comes within range, past the wall
         Host.Run(6f);
-        System.Console.WriteLine("DBG " + ac.transform.position + " inCover=" + ac.isInCover + " popped=" + ac.hasPopped + " " + player.GetComponent<HealthController>().health + string.Join("|", Host.Log.FindAll(l => !l.StartsWith("SYS"))));
-        foreach (var e in Host.Exceptions) System.Console.WriteLine("EXC " + e);
         Assert.True(player.GetComponent<HealthController>().health < 100f);   // pops up and fires from cover
         Assert.Empty(Host.Exceptions);
     }

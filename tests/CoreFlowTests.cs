@@ -666,7 +666,9 @@ public class CoreFlowTests : HostTest, IDisposable
         Assert.Equal(new Vector3(1.125f, 1.125f, 1f), panel.transform.localScale);
         Assert.True(panel.animation.IsPlaying("Panel_Intro"));
         Assert.IsType<ComicPanelCameraProvider>(cc.CurrentProvider);
-        Host.Run(1.1f + 1.6f);                              // its 1 s clip, then a fade's wait to clean up
+        Host.Run(0.9f);
+        Assert.Equal(3, CurrentSequence);
+        Host.Run(0.2f + 1.6f);                              // its 1 s clip ends, then a fade's wait to clean up
         Assert.True(panel == null);
         Assert.IsType<InactiveCameraProvider>(cc.CurrentProvider);
         gpm.SequenceBranch(4);

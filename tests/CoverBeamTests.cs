@@ -170,6 +170,8 @@ public class CoverBeamTests : HostTest
     /// default one; pushing the stick toward the wall walks the player up to it and into cover.</summary>
     void EnterCover(float a_wallHeight)
     {
+        // The detectors keep the cover objects of the scene they were first built in.
+        CoverDetector.ResetCoverObjectsCache();
         LoadLevelWithPlayer(Vector3.zero, delegate(GameObject a_player, GameObject a_camera)
         {
             m_wall = Box("Wall", new Vector3(0, a_wallHeight / 2, 3), new Vector3(6, a_wallHeight, 0.6f)).gameObject.AddComponent<CoverObject>();
@@ -207,9 +209,6 @@ public class CoverBeamTests : HostTest
         m_user.PopSidewaysActionTime = 0.2f;
         m_user.GenericPopDistance = 1;
         m_user.AvailableAnimationSet = AvailableAnimationSet.NoAnimations;
-        // Stand-in fault worked around: FindObjectsOfType(Type) returns an Object[], so the detectors'
-        // "as CoverObject[]" gives null; Unity returns an array of the type asked for.
-        typeof(CoverDetector).GetField("coverObjects", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, new[] { m_wall });
 
         Host.SetAxis("Vertical", 1);
         Host.Run(2);

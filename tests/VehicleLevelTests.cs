@@ -2,8 +2,17 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>Issue 5, ai-B: the player car, chases, traffic and set pieces, and the level sequences.</summary>
-public class VehicleLevelTests : HostTest
+public class VehicleLevelTests : HostTest, System.IDisposable
 {
+    /// <summary>The game's statics these tests set: the player state and the driving input.</summary>
+    public new void Dispose()
+    {
+        TPSController._state = null;
+        InputTpsDriving.isAccelPressed = false;
+        InputTpsDriving.steering = 0f;
+        base.Dispose();
+    }
+
     static void Ground()
     {
         GameObject ground = new GameObject("ground");
@@ -234,36 +243,28 @@ public class VehicleLevelTests : HostTest
         CarVisuals visuals = car.GetComponent<CarVisuals>();
         SoundManager sound = car.GetComponent<SoundManager>();
         Skidmarks marks = visuals.m_skidmarks;
-        try
-        {
-            Host.Run(0.5f);
-            Assert.Equal(1000f, sound.currentRPM, 1);
-            Vector2 accelButton = new Vector2(Screen.width - 100f, 60f);
-            Host.Touch(0, accelButton, TouchPhase.Began);
-            Host.Frame();
-            Host.Touch(0, accelButton, TouchPhase.Stationary);
-            Host.Run(3f);
+        Host.Run(0.5f);
+        Assert.Equal(1000f, sound.currentRPM, 1);
+        Vector2 accelButton = new Vector2(Screen.width - 100f, 60f);
+        Host.Touch(0, accelButton, TouchPhase.Began);
+        Host.Frame();
+        Host.Touch(0, accelButton, TouchPhase.Stationary);
+        Host.Run(3f);
 
-            Assert.True(car.m_Speed > 5f && car.transform.position.z > 5f);
-            Assert.True(car.GetComponent<CarInput>().speedForward > 5f);
-            Assert.True(sound.currentRPM > 2000f);
-            Assert.True(sound.m_midAudio.pitch > sound.m_speedPitch.Evaluate(2000f));
-            Assert.NotEqual(0f, visuals.MeshRL.localEulerAngles.x);
-            Assert.Equal(0, marks.numMarks);
+        Assert.True(car.m_Speed > 5f && car.transform.position.z > 5f);
+        Assert.True(car.GetComponent<CarInput>().speedForward > 5f);
+        Assert.True(sound.currentRPM > 2000f);
+        Assert.True(sound.m_midAudio.pitch > sound.m_speedPitch.Evaluate(2000f));
+        Assert.NotEqual(0f, visuals.MeshRL.localEulerAngles.x);
+        Assert.Equal(0, marks.numMarks);
 
-            Host.SetAcceleration(new Vector3(0f, -1f, 0f));
-            Host.Run(1f);
-            Assert.Equal(35f, car.getSteerL(), 1);
-            Assert.Equal(35f, visuals.PivotFL.localEulerAngles.y, 1);
-            Assert.True(car.transform.eulerAngles.y > 20f);
-            Assert.True(marks.numMarks > 0 && visuals.isSkidding);
-            Assert.True(sound.m_skidSource.isPlaying);
-        }
-        finally
-        {
-            InputTpsDriving.isAccelPressed = false;
-            InputTpsDriving.steering = 0f;
-        }
+        Host.SetAcceleration(new Vector3(0f, -1f, 0f));
+        Host.Run(1f);
+        Assert.Equal(35f, car.getSteerL(), 1);
+        Assert.Equal(35f, visuals.PivotFL.localEulerAngles.y, 1);
+        Assert.True(car.transform.eulerAngles.y > 20f);
+        Assert.True(marks.numMarks > 0 && visuals.isSkidding);
+        Assert.True(sound.m_skidSource.isPlaying);
     }
 
     [Fact]

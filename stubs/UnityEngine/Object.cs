@@ -97,7 +97,10 @@ namespace UnityEngine
                 foreach (Component c in Host.LiveComponents)
                     if (type.IsInstanceOfType(c) && c.gameObject.activeSelf) found.Add(c);
             }
-            return found.ToArray();
+            // Unity's array has the element type asked for, so callers may cast it (as CoverObject[]).
+            Object[] typed = (Object[])Array.CreateInstance(type, found.Count);
+            found.CopyTo(typed);
+            return typed;
         }
 
         /// <summary>Called on a clone made by Instantiate once its fields are copied (engine components deep-copy their state here).</summary>
