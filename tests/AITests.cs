@@ -778,6 +778,7 @@ public class AITests : HostTest
         AIController ac = null;
         CoverObject wall = null;
         CoverUser user = null;
+        Assets.CoverSystem.CoverSystem.CoverUser.Detection.CoverDetector.ResetCoverObjectsCache();
         Host.Scene(delegate
         {
             player = MakePlayer(new Vector3(8f, 0f, 28f));               // seen, but beyond firing range
@@ -803,9 +804,6 @@ public class AITests : HostTest
         user.PopUpActionTime = user.PopSidewaysActionTime = 0.2f;
         user.GenericPopDistance = 1;
         user.AvailableAnimationSet = Assets.CoverSystem.CoverSystem.CoverUser.Enumerations.AvailableAnimationSet.NoAnimations;
-        // Stand-in fault worked around: FindObjectsOfType(Type) returns an Object[], so the detector's
-        // "as CoverObject[]" gives null; Unity returns an array of the type asked for.
-        typeof(Assets.CoverSystem.CoverSystem.CoverUser.Detection.CoverDetector).GetField("coverObjects", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, new[] { wall });
         Host.Run(4f);
         Assert.IsType<CoverAIState>(ac.m_currentState);
         Assert.True(ac.isInCover && ac.isInHalfCoverMode);             // crouched behind the low wall

@@ -120,14 +120,14 @@ public class VehicleLevelTests : HostTest, System.IDisposable
         return car;
     }
 
-    /// <summary>Driven into a trigger box: the car stands in it for a physics step or two.</summary>
-    static void Enter(GameObject a_car, SequenceTrigger a_trigger)
+    /// <summary>Into a trigger box: the car or player stands in it for a few physics steps.</summary>
+    static void Enter(GameObject a_body, Component a_trigger)
     {
-        a_car.transform.position = a_trigger.transform.position;
+        a_body.transform.position = a_trigger.transform.position;
         Host.Run(0.1f);
     }
 
-    /// <summary>The level's tutorial messages (queued only, none shown) and markers (placed over objects).</summary>
+    /// <summary>The level's tutorial messages, queued only (none is shown).</summary>
     static TutorialMassageManager Tutorials()
     {
         TutorialMassageManager tut = new GameObject("tutorials").AddComponent<TutorialMassageManager>();
@@ -138,6 +138,7 @@ public class VehicleLevelTests : HostTest, System.IDisposable
         return tut;
     }
 
+    /// <summary>Objective markers, placed over their objects.</summary>
     static PickUpMarker Markers()
     {
         PickUpMarker marker = new GameObject("markers").AddComponent<PickUpMarker>();
@@ -146,6 +147,7 @@ public class VehicleLevelTests : HostTest, System.IDisposable
         return marker;
     }
 
+    /// <summary>The mission timer, hidden until a sequence shows it.</summary>
     static GUICounter Counter()
     {
         GameObject go = new GameObject("counter");
@@ -212,12 +214,6 @@ public class VehicleLevelTests : HostTest, System.IDisposable
         trigger.endSequence = true;
         trigger.objectToEnable = trigger.objectToDisable = new GameObject[0];
         return trigger;
-    }
-
-    static void Walk(GameObject a_player, Basic_TRIGGER_Script a_trigger)
-    {
-        a_player.transform.position = a_trigger.transform.position;
-        Host.Run(0.1f);
     }
 
     static Transform Child(Transform parent, string name)
@@ -728,11 +724,11 @@ public class VehicleLevelTests : HostTest, System.IDisposable
         Begin(level, 2);
         Assert.Equal(3, level.m_gameplayMgr.currentSequenceId);
         Assert.False(GameManager.guiManager.Enabled);
-        Walk(player, ends[0]);
+        Enter(player, ends[0]);
         Assert.Equal(4, level.m_gameplayMgr.currentSequenceId);
         Assert.False(GameManager.inputManager.Enabled);
-        Walk(player, ends[1]);
-        Walk(player, ends[2]);
+        Enter(player, ends[1]);
+        Enter(player, ends[2]);
         Assert.Equal(8, level.m_gameplayMgr.currentSequenceId);
         Assert.Equal(1, armed.objectList.red);
         Assert.True(GameManager.inputManager.Enabled);
@@ -761,9 +757,9 @@ public class VehicleLevelTests : HostTest, System.IDisposable
         });
         Begin(level, 3);
         Assert.True(GameManager.inputManager.Enabled && GameManager.guiManager.Enabled);
-        Walk(player, ends[0]);
+        Enter(player, ends[0]);
         Assert.Equal(4, level.m_gameplayMgr.currentSequenceId);
-        Walk(player, ends[1]);
+        Enter(player, ends[1]);
         Assert.Equal(5, level.m_gameplayMgr.currentSequenceId);
         level.SendMessage("OnFallingFromBeam");
         Assert.True(level.hasEnded);
@@ -800,10 +796,10 @@ public class VehicleLevelTests : HostTest, System.IDisposable
         Begin(level, 10);
         Assert.True(door == null);
         Assert.True(jabbar.active);
-        Walk(player, ends[0]);
+        Enter(player, ends[0]);
         Assert.Equal(11, level.m_gameplayMgr.currentSequenceId);
-        Walk(player, ends[1]);
-        Walk(player, ends[2]);
+        Enter(player, ends[1]);
+        Enter(player, ends[2]);
         Assert.Equal(-1, level.m_gameplayMgr.currentSequenceId);
         Assert.False(level.hasEnded);
 
