@@ -568,4 +568,91 @@ public class PlayerTests : HostTest
         Host.Run(1f);
         Assert.Same(m_follow, m_cam.CurrentProvider);
     }
+
+    /// <summary>
+    /// Level 6-1's run of scripted cameras as its sequences request them: a cutscene on a camera
+    /// parent, the slow-motion kick circled by the rotate-around camera, then the jeep ride; each
+    /// gives the camera back to the follow camera (the first two wait 1 s before the next starts).
+    /// </summary>
+    [Fact]
+    public void CutsceneRotateAroundAndJeepCamerasTakeOverAndGiveBack()
+    {
+        Lvl6_1_Seq6 cutscene = null; Lvl6_1_Seq17 kick = null; Lvl6_1_Seq5 jeep = null;
+        PlayerScene(delegate
+        {
+            GameObject[] seqs = { Child(m_level.gameObject, "Seq1"), Child(m_level.gameObject, "Seq2"), Child(m_level.gameObject, "Seq3") };
+            cutscene = seqs[0].AddComponent<Lvl6_1_Seq6>();
+            kick = seqs[1].AddComponent<Lvl6_1_Seq17>();
+            jeep = seqs[2].AddComponent<Lvl6_1_Seq5>();
+            m_level.GetComponent<GameplayManager>().m_Sequences = new Sequence[] {
+                new Sequence { m_SequenceId = 1, m_Sequence = cutscene, m_SequenceObj = seqs[0] },
+                new Sequence { m_SequenceId = 2, m_Sequence = kick, m_SequenceObj = seqs[1] },
+                new Sequence { m_SequenceId = 3, m_Sequence = jeep, m_SequenceObj = seqs[2] } };
+            cutscene.m_endWaitTime = kick.m_endWaitTime = 1;
+            Renderer body = m_player.AddComponent<MeshRenderer>();
+
+            cutscene.m_jeepOff = seqs[0].AddComponent<AudioSource>();
+            GameObject actor = Child(seqs[0], "actor");
+            cutscene.m_CutsceneActors = new CutsceneActor[] { new CutsceneActor { m_Actor = actor, m_ActorMotion = Clip(actor.AddComponent<Animation>(), "drive") } };
+            cutscene.m_Camera = new CutsceneCamera { m_CameraParent = Child(seqs[0], "camParent") };
+            cutscene.m_Camera.m_CameraParent.transform.position = new Vector3(5, 0, 5);
+            cutscene.m_PositionOffset = new Vector3(0, 2, -4);
+            cutscene.m_CameraFOV = 40;
+            cutscene.m_cutscenePlayerProvider = m_player.AddComponent<TPSCutsceneProvider>();
+            ((TPSCutsceneProvider)cutscene.m_cutscenePlayerProvider).playerRenderer = body;
+            cutscene.m_cutsceneCameraProvider = m_cam.gameObject.AddComponent<CutsceneCameraProvider>();
+
+            kick.m_sylvester = Child(seqs[1], "sylvester");
+            Clip(kick.m_sylvester.AddComponent<Animation>(), "kick");
+            kick.m_kickAnim = Clip(m_player.animation, "kick");
+            Transform bone = m_player.transform;
+            foreach (string name in "Main_J/Root/Hips/R_UpLeg/R_Leg/R_Foot/R_ToeBase".Split('/')) bone = Child(bone.gameObject, name).transform;
+            kick.m_bgSource = seqs[1].AddComponent<AudioSource>();
+            kick.m_bgClipName = "kickBG";
+            kick.camProvider = m_cam.gameObject.AddComponent<RotateAroundDonKickingSylvester>();
+            kick.camProvider.m_playerTransform = m_player.transform;
+            kick.camProvider.m_offset = Vector3.up;
+
+            jeep.m_jeepCamRef = m_cam.gameObject.AddComponent<JeepCameraProvider>();
+            jeep.m_jeepCamRef.target = Child(seqs[2], "jeep").transform;
+            jeep.m_jeepCamRef.target.position = new Vector3(0, 1, 10);
+            jeep.m_jeepCamRef.lookTarget = Child(seqs[2], "look").transform;
+            jeep.m_jeepPlayerRef = m_player.AddComponent<JeepPlayerProvider>();
+            jeep.m_jeepPlayerRef.playerRenderer = body;
+            jeep.m_gateLeftPivot = Child(seqs[2], "gateL").transform;
+            jeep.m_gateRightPivot = Child(seqs[2], "gateR").transform;
+        });
+        // The kick's music is loaded by path from the Resources folder
+        Host.AddResource("kickBG", new AudioClip());
+        m_level.m_gameplayMgr.StartGameplay(null);
+        Transform camT = m_cam.transform;
+        Host.Run(0.5f);
+        Assert.IsType<CutsceneCameraProvider>(m_cam.CurrentProvider);
+        Assert.Equal(new Vector3(5, 2, 1), camT.position);
+        Assert.Equal(40f, m_cam.m_gameCamera.fov);
+        Host.Run(1);
+        Assert.Same(m_follow, m_cam.CurrentProvider);
+        Assert.Null(camT.parent);
+        Assert.Equal(60f, m_cam.m_gameCamera.fov);
+
+        Host.Run(1);
+        Assert.Same(kick.camProvider, m_cam.CurrentProvider);
+        Vector3 centre = m_player.transform.position + Vector3.up;
+        Vector3 before = camT.position - centre;
+        Host.Frame();
+        Assert.InRange(Vector3.Angle(camT.forward, centre - camT.position), 0f, 1f);
+        Assert.True(Vector3.Angle(new Vector3(before.x, 0, before.z), new Vector3(camT.position.x - centre.x, 0, camT.position.z - centre.z)) > 0.1f);
+        Host.Run(1.5f);
+        Assert.Same(m_follow, m_cam.CurrentProvider);
+        Assert.Equal(1f, Time.timeScale);
+
+        Host.Run(2);
+        Assert.Same(jeep.m_jeepCamRef, m_cam.CurrentProvider);
+        Assert.False(m_player.renderer.enabled);
+        Assert.InRange(Vector3.Distance(camT.position + camT.forward, jeep.m_jeepCamRef.target.position), 0f, 0.1f);
+        jeep.TriggerSequenceEnd(true);
+        Host.Frame();
+        Assert.Same(m_follow, m_cam.CurrentProvider);
+        Assert.True(m_player.renderer.enabled);
+    }
 }

@@ -1,5 +1,5 @@
-// Stand-in for the Unity engine (UnityEngine): the host API that feeds input, the screen, GUI
-// sliders and download redirects to the game.
+// Stand-in for the Unity engine (UnityEngine): the host API that feeds input, the screen and GUI
+// sliders to the game.
 //
 // Input given here takes effect from the next frame (Host.Frame). Each call is one step on its key,
 // button, axis, finger or mouse button 0; the steps of one of them play one per frame in call order
@@ -11,8 +11,6 @@ namespace UnityEngine
 {
     public static partial class Host
     {
-        internal static readonly List<KeyValuePair<string, string>> s_urlRewrites = new List<KeyValuePair<string, string>>();
-
         /// <summary>Holds the key down from the next frame (GetKeyDown true in that frame only) until KeyUp.</summary>
         public static void KeyDown(KeyCode key) { Input.Schedule("key " + key, () => Input.SetKeyHeld(key, true)); }
 
@@ -74,30 +72,10 @@ namespace UnityEngine
         /// (0-based, in call order across the whole pass) returns value, clamped to its range; once only.</summary>
         public static void SetSliderValue(int index, float value) { GUI.s_sliderNext[index] = value; }
 
+        /// <summary>Puts an asset in the game's Resources folder: Resources.Load(path) returns it.</summary>
+        public static void AddResource(string path, Object asset) { Resources.Register(path, asset); }
+
         /// <summary>What the last OnGUI pass drew, in order: "Button: text", "Label: text", "Texture: name".</summary>
         public static IList<string> GuiDrawn { get { return GUI.s_drawn.AsReadOnly(); } }
-
-        /// <summary>Makes WWW fetch URLs starting with fromPrefix from toPrefix instead (e.g. the game's
-        /// bundle server from a local test server). The environment variable UNITY_WWW_REWRITE does the
-        /// same at start: "fromPrefix=toPrefix", several separated by ';'.</summary>
-        public static void RewriteUrl(string fromPrefix, string toPrefix)
-        {
-            s_urlRewrites.Add(new KeyValuePair<string, string>(fromPrefix, toPrefix));
-        }
-
-        internal static string RewrittenUrl(string url)
-        {
-            List<KeyValuePair<string, string>> rules = new List<KeyValuePair<string, string>>(s_urlRewrites);
-            string env = Environment.GetEnvironmentVariable("UNITY_WWW_REWRITE");
-            if (!string.IsNullOrEmpty(env))
-                foreach (string rule in env.Split(';'))
-                {
-                    int eq = rule.IndexOf('=');
-                    if (eq > 0) rules.Add(new KeyValuePair<string, string>(rule.Substring(0, eq), rule.Substring(eq + 1)));
-                }
-            foreach (KeyValuePair<string, string> r in rules)
-                if (url.StartsWith(r.Key, StringComparison.Ordinal)) return r.Value + url.Substring(r.Key.Length);
-            return url;
-        }
     }
 }

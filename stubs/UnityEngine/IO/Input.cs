@@ -212,7 +212,7 @@ namespace UnityEngine
         /// <summary>Frame end: nothing to drop (the frame's state stays readable until the next BeginFrame).</summary>
         internal static void EndFrame() { }
 
-        /// <summary>Clears all input and queued host input, and resets Screen, GUI and the WWW URL rewrites (all the IO area's statics).</summary>
+        /// <summary>Clears all input and queued host input, and resets Screen and GUI (all the IO area's statics).</summary>
         internal static void Reset()
         {
             s_keys.Clear(); s_prevKeys.Clear();
@@ -227,7 +227,6 @@ namespace UnityEngine
             deviceOrientation = DeviceOrientation.Unknown;
             Screen.Reset();
             GUI.Reset();
-            Host.s_urlRewrites.Clear();
         }
     }
 }

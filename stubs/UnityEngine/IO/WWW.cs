@@ -28,7 +28,7 @@ namespace UnityEngine
         {
             m_url = url;
             m_cached = cached;
-            string target = Host.RewrittenUrl(url ?? "");
+            string target = url ?? "";
             if (target.StartsWith("file://", StringComparison.OrdinalIgnoreCase)) ReadFile(Uri.UnescapeDataString(target.Substring(7)));
             else if (target.StartsWith("http://", StringComparison.OrdinalIgnoreCase) || target.StartsWith("https://", StringComparison.OrdinalIgnoreCase))
                 Task.Run(() => Download(target, m_cancel.Token));

@@ -8,7 +8,8 @@ namespace UnityEngine
     /// Load returns the asset registered under the path (Register), or else a blank placeholder made
     /// once per path: a 64x64 clear Texture2D named after the path's last part. A texture because the
     /// game's live callers cast the result to Texture2D (the tutorial managers); its one AudioClip
-    /// caller (PlaySoundAndDestroy's path overload, never called) would need its clip registered.
+    /// caller (PlaySoundAndDestroy's path overload, through HypeSoundManager.PlayAndDestroy) needs its
+    /// clip given with Host.AddResource, as a scene's Resources folder would hold it.
     /// </summary>
     public static class Resources
     {
