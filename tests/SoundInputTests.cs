@@ -134,6 +134,24 @@ public class SoundInputTests : HostTest, IDisposable
         Drag(uiCamera, new Vector3(0f, 3f, 0f), new Vector3(1f, 3f, 0f));
         Assert.Equal(0.25f, HypeSoundManager.BG_VOLUME, 2);
         Assert.Equal(0.25f, music.volume, 2);
+
+        // The older on-screen sound page: its two GUILayout sliders (effects first, then music)
+        SoundScreenSlider screen = null;
+        Host.Scene(() =>
+        {
+            screen = new GameObject("SoundScreen").AddComponent<SoundScreenSlider>();
+            screen.SfxTexture = screen.FxTexture = new Texture2D(64, 32);
+            screen.sfxTest = Source("sfxPreview");
+            screen.bgTest = Source("bgPreview");
+        });
+        Host.Frame();
+        Host.SetSliderValue(0, 0.5f);
+        Host.SetSliderValue(1, 0.6f);
+        Host.Run(0.2f);
+        Assert.Equal(0.5f, HypeSoundManager.SFX_VOLUME, 2);
+        Assert.Equal(0.6f, music.volume, 2);
+        screen.enabled = false;
+        Assert.Equal(0.5f, sfx.volume, 2);
     }
 
     static Transform Knob(string tag, float y)
