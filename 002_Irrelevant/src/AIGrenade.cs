@@ -103,8 +103,6 @@ public class AIGrenade : MonoBehaviour {
 		if(thisTransform.position.y < minY) {
 			Destroy(this.gameObject);
 		}
-		// timer starts at zero, so if no sound set it, the grenade is never destroyed by this
-		// branch.
 		if(exploded && timer > 0) {
 			timer -= Time.deltaTime;
 			

@@ -1,4 +1,4 @@
 /// <summary>
-/// Kind of a sequence entry, one per GameSequence script kind.
+/// Kind of a sequence entry.
 /// </summary>
-public enum GameSequenceType { Gameplay, TPSGameplay, Cutscene, ComicPanel, Quicktime, Movie };
+public enum GameSequenceType { };

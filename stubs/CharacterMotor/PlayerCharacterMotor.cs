@@ -1,4 +1,4 @@
-// Stand-in for the standard assets' CharacterMotor script (as PlayerCharacterMotor), written for
+// Stand-in for the stock CharacterMotor script (as PlayerCharacterMotor), written for
 // this project: moves the CharacterController with per-axis speed caps, acceleration, gravity and
 // jump.
 using UnityEngine;

@@ -1,4 +1,4 @@
-// Stand-in for the Pro image effect DepthOfField34, written for this project. Nothing is rendered,
+// Stand-in for the image effect DepthOfField34, written for this project. Nothing is rendered,
 // so the effect is a component the game only switches on and off.
 using UnityEngine;
 

@@ -1,4 +1,4 @@
-// Stand-in for the Locomotion System's AlignmentTracker, written for this project.
+// Stand-in for the locomotion library's AlignmentTracker, written for this project.
 using UnityEngine;
 
 /// <summary>Tracks the character's velocity each frame and keeps a smoothed copy.</summary>

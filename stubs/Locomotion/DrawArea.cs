@@ -1,4 +1,4 @@
-// Stand-in for the Locomotion System's DrawArea, written for this project.
+// Stand-in for the locomotion library's DrawArea, written for this project.
 using UnityEngine;
 
 /// <summary>Maps canvas coordinates into a screen area and draws lines there.</summary>

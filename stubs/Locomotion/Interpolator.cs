@@ -1,4 +1,4 @@
-// Stand-in for the Locomotion System's Interpolator base class, written for this project.
+// Stand-in for the locomotion library's Interpolator base class, written for this project.
 
 /// <summary>Turns a query point into one weight per sample point.</summary>
 public abstract class Interpolator

@@ -1,4 +1,4 @@
-// Stand-in for the Locomotion System's LegAnimator, written for this project. The leg IK is not
+// Stand-in for the locomotion library's LegAnimator, written for this project. The leg IK is not
 // rebuilt; only the switch the game turns on and off is kept.
 using UnityEngine;
 

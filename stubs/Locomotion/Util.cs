@@ -1,4 +1,4 @@
-// Stand-in for the Locomotion System's Util helpers, written for this project.
+// Stand-in for the locomotion library's Util helpers, written for this project.
 using UnityEngine;
 
 public class Util

@@ -1,4 +1,4 @@
-// Stand-in for the Standard Assets camera script SmoothLookAt, written for this project: damps the
+// Stand-in for the stock camera script SmoothLookAt, written for this project: damps the
 // rotation toward the target each frame.
 using UnityEngine;
 
