@@ -50,15 +50,10 @@ public class AITests : HostTest
         };
         Host.Scene(delegate
         {
-            GameManager gm = new GameObject("GameManager").AddComponent<GameManager>();
+            GameManager gm = NewGameManager(0.1f);
             gm.m_gameLevels = new[] { level };
             gm.m_StartLevel = 1;
-            gm.m_isEnableAd = false;
             gm.m_liteVersion = false;
-            gm.m_levelStartDelay = 0.1f;
-            Child(gm.gameObject, "FadeManager", Vector3.zero).AddComponent<FadeManager>();
-            Child(gm.gameObject, "SaveManager", Vector3.zero).AddComponent<SaveManager>();
-            Child(gm.gameObject, "GUIManager", Vector3.zero).AddComponent<GUIManager>().m_checkpointText = new Texture2D(64, 32);
         });
         Host.Run(0.2f);
         return lvl;

@@ -51,8 +51,9 @@ public class CoreFlowTests : HostTest, IDisposable
         Host.LevelLoader = delegate(int i, string name) { Action make; if (m_scenes.TryGetValue(name, out make)) make(); };
         Host.Scene(delegate
         {
-            GameObject go = new GameObject("GameManager");
-            m_gm = go.AddComponent<GameManager>();
+            m_gm = NewGameManager(2f);
+            m_gm.m_isEnableAd = true;
+            GameObject go = m_gm.gameObject;
             Level[] levels = new Level[BuildLevels.Length - 1];
             for (int i = 1; i < BuildLevels.Length; i++)
                 levels[i - 1] = new Level { levelName = BuildLevels[i], levelId = i, levelType = i == 6 || i == 7 ? LevelType.Game : LevelType.Menu };
@@ -61,12 +62,7 @@ public class CoreFlowTests : HostTest, IDisposable
             m_gm.m_StartLevel = a_startLevel;
             m_gm.m_MainMenuLevelName = "4_MainMenu_v6";
             m_gm.m_LoadingLevelName = "5_Loading";
-            m_gm.m_adAdapter = Child(go, "AdAdapter");
-            Child(go, "FadeManager").AddComponent<FadeManager>();
-            Child(go, "SaveManager").AddComponent<SaveManager>();
-            GUIManager gui = Child(go, "GUIManager").AddComponent<GUIManager>();
-            gui.m_checkpointText = new Texture2D(128, 64) { name = "checkpoint" };
-            gui.m_checkpointDisplayTime = 2f;
+            go.GetComponentInChildren<GUIManager>().m_checkpointDisplayTime = 2f;
             m_gm.m_PauseUICamera = Child(go, "PauseUICamera").AddComponent<Camera>();
 
             // Pause pages: 1 pause (resume, checkpoint, restart, options, quit) and 5 the confirmation.

@@ -60,15 +60,10 @@ public class CoverBeamTests : HostTest
         };
         Host.Scene(delegate
         {
-            GameManager gm = new GameObject("GameManager").AddComponent<GameManager>();
+            GameManager gm = NewGameManager(1e6f);
             gm.m_gameLevels = new[] { new Level { levelId = 0, levelName = "Boot" }, new Level { levelId = 1, levelName = "6_5" } };
             gm.m_StartLevel = 1;
-            gm.m_isEnableAd = false;
             gm.m_liteVersion = false;
-            gm.m_levelStartDelay = 1e6f;
-            Child<FadeManager>(gm.gameObject, "Fade");
-            Child<SaveManager>(gm.gameObject, "Save");
-            Child<GUIManager>(gm.gameObject, "GUI").m_checkpointText = new Texture2D(64, 32);
         });
         Host.Frame();
         Host.Frame();

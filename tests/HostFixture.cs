@@ -19,6 +19,26 @@ public abstract class HostTest : IDisposable
         Host.Reset();
     }
 
+    /// <summary>The first scene's GameManager object with its FadeManager, SaveManager and GUIManager
+    /// children and an ad adapter, ads off. Call it inside Host.Scene and set what the test needs.</summary>
+    protected static GameManager NewGameManager(float a_levelStartDelay)
+    {
+        GameObject go = new GameObject("GameManager");
+        GameManager gm = go.AddComponent<GameManager>();
+        gm.m_isEnableAd = false;
+        gm.m_levelStartDelay = a_levelStartDelay;
+        gm.m_adAdapter = new GameObject("AdAdapter");
+        gm.m_adAdapter.transform.parent = go.transform;
+        foreach (Type manager in new[] { typeof(FadeManager), typeof(SaveManager), typeof(GUIManager) })
+        {
+            GameObject child = new GameObject(manager.Name);
+            child.transform.parent = go.transform;
+            child.AddComponent(manager);
+        }
+        go.GetComponentInChildren<GUIManager>().m_checkpointText = new Texture2D(128, 64) { name = "checkpoint" };
+        return gm;
+    }
+
     public void Dispose()
     {
         Host.Reset();

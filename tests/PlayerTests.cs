@@ -89,14 +89,7 @@ public class PlayerTests : HostTest
     {
         Host.Scene(delegate
         {
-            GameObject gm = new GameObject("GameManager");
-            GameManager manager = gm.AddComponent<GameManager>();
-            manager.m_isEnableAd = false;
-            manager.m_adAdapter = new GameObject("ads");
-            manager.m_levelStartDelay = 1e6f;
-            Child(gm, "fade").AddComponent<FadeManager>();
-            Child(gm, "save").AddComponent<SaveManager>();
-            Child(gm, "gui").AddComponent<GUIManager>().m_checkpointText = new Texture2D(64, 32);
+            NewGameManager(1e6f);
 
             GameObject floor = new GameObject("floor");
             floor.AddComponent<BoxCollider>().size = new Vector3(200, 1, 200);

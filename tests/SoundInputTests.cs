@@ -38,26 +38,14 @@ public class SoundInputTests : HostTest, IDisposable
         Host.LevelLoader = (i, name) => loader(name);
         Host.Scene(() =>
         {
-            gm = new GameObject("GameManager").AddComponent<GameManager>();
+            gm = NewGameManager(0.1f);
             gm.m_gameLevels = levels;
             gm.m_StartLevel = 1;
-            gm.m_isEnableAd = false;
             gm.m_liteVersion = false;
-            gm.m_levelStartDelay = 0.1f;
-            Child<FadeManager>(gm.gameObject);
-            Child<SaveManager>(gm.gameObject);
-            Child<GUIManager>(gm.gameObject).m_checkpointText = new Texture2D(64, 32);
             if (setup != null) setup(gm);
         });
         Host.Run(0.2f);
         return gm;
-    }
-
-    static T Child<T>(GameObject parent) where T : Component
-    {
-        GameObject go = new GameObject(typeof(T).Name);
-        go.transform.parent = parent.transform;
-        return go.AddComponent<T>();
     }
 
     static Level NewLevel(string name, LevelType type = LevelType.Game)

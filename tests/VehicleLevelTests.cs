@@ -50,15 +50,7 @@ public class VehicleLevelTests : HostTest, System.IDisposable
     /// </summary>
     static T MakeLevel<T>(GameObject a_player, int[] a_ids, params GameSequence[] a_sequences) where T : GameLevel
     {
-        GameObject gm = new GameObject("GameManager");
-        GameManager manager = gm.AddComponent<GameManager>();
-        manager.m_isEnableAd = false;
-        manager.m_adAdapter = new GameObject("ads");
-        manager.m_levelStartDelay = 1e6f;
-        Child(gm.transform, "fade").gameObject.AddComponent<FadeManager>();
-        Child(gm.transform, "save").gameObject.AddComponent<SaveManager>();
-        GUIManager gui = Child(gm.transform, "gui").gameObject.AddComponent<GUIManager>();
-        gui.m_checkpointText = new Texture2D(64, 32);
+        NewGameManager(1e6f);
 
         GameObject lvl = new GameObject("Level");
         GameplayManager gameplay = lvl.AddComponent<GameplayManager>();
