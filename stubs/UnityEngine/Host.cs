@@ -35,7 +35,7 @@ namespace UnityEngine
         static readonly List<Routine> s_routines = new List<Routine>();
         static readonly List<Invocation> s_invokes = new List<Invocation>();
         static readonly List<KeyValuePair<Object, float>> s_destroyQueue = new List<KeyValuePair<Object, float>>();
-        static readonly Dictionary<string, MethodInfo> s_methods = new Dictionary<string, MethodInfo>();
+        static readonly Dictionary<Type, Dictionary<string, MethodInfo>> s_methods = new Dictionary<Type, Dictionary<string, MethodInfo>>();
         static readonly Dictionary<string, Type> s_types = new Dictionary<string, Type>();
         static List<MonoBehaviour> s_pendingAwake;
         static float s_fixedAccumulator;
@@ -334,9 +334,10 @@ namespace UnityEngine
 
         static MethodInfo FindMethod(Type type, string name)
         {
-            string key = type.FullName + "::" + name;
+            Dictionary<string, MethodInfo> byName;
+            if (!s_methods.TryGetValue(type, out byName)) s_methods[type] = byName = new Dictionary<string, MethodInfo>();
             MethodInfo found;
-            if (s_methods.TryGetValue(key, out found)) return found;
+            if (byName.TryGetValue(name, out found)) return found;
             for (Type t = type; t != null && t != typeof(MonoBehaviour) && found == null; t = t.BaseType)
             {
                 MethodInfo zero = null;
@@ -349,7 +350,7 @@ namespace UnityEngine
                 }
                 if (found == null) found = zero;
             }
-            s_methods[key] = found;
+            byName[name] = found;
             return found;
         }
 
@@ -588,7 +589,7 @@ namespace UnityEngine
             if (source == null)
             {
                 Object copy = (Object)typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(original, null);
-                copy.m_id = new Object().m_id;
+                copy.m_id = Object.NewId();
                 copy.name = original.name + "(Clone)";
                 copy.AfterClone();
                 return copy;

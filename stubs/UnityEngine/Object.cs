@@ -9,7 +9,7 @@ namespace UnityEngine
     {
         static int s_nextId = 1;
         internal bool m_destroyed;
-        internal int m_id = s_nextId++;
+        internal int m_id = NewId();
         string m_name = "";
 
         public virtual string name
@@ -19,6 +19,8 @@ namespace UnityEngine
         }
 
         public int GetInstanceID() { return m_id; }
+
+        internal static int NewId() { return s_nextId++; }
 
         static bool IsNull(Object o) { return ReferenceEquals(o, null) || o.m_destroyed; }
 

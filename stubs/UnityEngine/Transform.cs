@@ -187,8 +187,6 @@ namespace UnityEngine
             foreach (Transform child in m_children.ToArray()) child.parent = null;
         }
 
-        internal override void AfterClone() { }
-
         internal void CopyLocal(Transform source)
         {
             m_localPosition = source.m_localPosition;
