@@ -59,14 +59,6 @@ public class AITests : HostTest
         return lvl;
     }
 
-    static AnimationClip Clip(Animation anim, string name)
-    {
-        AnimationClip c = new AnimationClip();
-        c.name = name;
-        anim.AddClip(c, name);
-        return c;
-    }
-
     /// <summary>A thug as a level lays it out: body, animations with AIAnimations, TargetPoint and muzzle.</summary>
     static AIController MakeSoldier(GameObject player, Vector3 pos, params Vector3[] waypoints)
     {

@@ -36,13 +36,6 @@ public class CoreFlowTests : HostTest, IDisposable
 
     // ------------------------------------------------------------------ scenes
 
-    static GameObject Child(GameObject parent, string name)
-    {
-        GameObject go = new GameObject(name);
-        if (parent != null) go.transform.parent = parent.transform;
-        return go;
-    }
-
     /// <summary>The first scene: the GameManager with its level table, ad adapter, pause screen and its
     /// FadeManager, SaveManager, GUIManager children. Loading the start level begins at the first frame.</summary>
     void Boot(int a_startLevel)

@@ -16,14 +16,6 @@ public class CoverBeamTests : HostTest
     WeaponManager m_weapons;
     Weapon m_gun;
 
-    static AnimationClip Clip(Animation a_anim, string a_name)
-    {
-        AnimationClip clip = new AnimationClip();
-        clip.name = a_name;
-        a_anim.AddClip(clip, a_name);
-        return clip;
-    }
-
     static T Child<T>(GameObject a_parent, string a_name) where T : Component
     {
         GameObject go = new GameObject(a_name);

@@ -24,21 +24,6 @@ public class PlayerTests : HostTest
     HealthController m_health;
     LevelManager_6_1 m_level;
 
-    static GameObject Child(GameObject a_parent, string a_name)
-    {
-        GameObject go = new GameObject(a_name);
-        go.transform.parent = a_parent.transform;
-        return go;
-    }
-
-    static AnimationClip Clip(Animation a_anim, string a_name)
-    {
-        AnimationClip clip = new AnimationClip();
-        clip.name = a_name;
-        a_anim.AddClip(clip, a_name);
-        return clip;
-    }
-
     /// <summary>A raycast weapon (its own audio, no trail) on a child of the player.</summary>
     Weapon Gun(WeaponName a_name, WeaponType a_type, FireMode a_mode, int a_clip, float a_rate)
     {
