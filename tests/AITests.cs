@@ -190,6 +190,7 @@ public class AITests : HostTest
             rocket.radius = 5f;
             rocket.m_explosionMask = -1;
             rocket.m_explosionSound = new AudioClip();
+            new GameObject("thrown").AddComponent<GrenadeExplode>().explosionPrefab = Host.MakePrefab(new GameObject("boom")).AddComponent<Light>().transform;
         });
         cam.Initialize(null, null);
         GameObject.Find("barrel").SendMessage("OnBulletHit", new BulletDamage(10f, player, new Ray(), new RaycastHit(), WeaponName.Pistol));
@@ -205,6 +206,10 @@ public class AITests : HostTest
         Host.Run(2f);
         Assert.Null(GameObject.Find("grenade"));                          // gone once its blast sound ended
         Assert.Empty(Host.Exceptions);
+        Host.Run(1f);
+        Assert.Single(Object.FindObjectsOfType(typeof(Light)));            // the thrown prop blew up once after 3 s
+        Host.Run(1.5f);
+        Assert.Null(GameObject.Find("thrown"));
     }
     /// <summary>The camera rig of a shooting level: the game camera's controller and the provider switch.</summary>
     static CameraController CameraRig()

@@ -91,14 +91,15 @@ public class CoreFlowTests : HostTest, IDisposable
     }
 
     /// <summary>A game level: GameLevel with PC input and a GameplayManager whose sequences are
-    /// 1 (2 s), 2 (checkpoint, saved, 5 s), 3 (level end, 5 s), and 4 (2 s) for branching.</summary>
+    /// 1 (2 s), 2 (checkpoint, saved, 5 s), 3 (level end, 5 s), and for branching 4 (2 s) and 5 (a
+    /// cutscene with no actors, which ends inside its start).</summary>
     TestLevelManager GameLevelScene(string a_name, string a_next)
     {
         TestLevelManager level = LevelObject<TestLevelManager>(a_name);
         level.m_nextLevel = a_next;
         level.m_inputManager = level.gameObject.AddComponent<PCInputManager>();
         GameplayManager gpm = level.gameObject.AddComponent<GameplayManager>();
-        gpm.m_Sequences = new Sequence[] { Seq<Lvl1_Seq1>(level, 1), Seq<Lvl1_Seq2>(level, 2), Seq<Lvl1_Seq2>(level, 3), Seq<Lvl1_Seq1>(level, 4) };
+        gpm.m_Sequences = new Sequence[] { Seq<Lvl1_Seq1>(level, 1), Seq<Lvl1_Seq2>(level, 2), Seq<Lvl1_Seq2>(level, 3), Seq<Lvl1_Seq1>(level, 4), Seq<LevelCutscene>(level, 5) };
         gpm.m_Sequences[1].m_Sequence.m_isCheckpoint = gpm.m_Sequences[1].m_Sequence.m_isSaveable = true;
         gpm.m_Sequences[2].m_Sequence.m_isLevelEndSequence = true;
         gpm.sequenceListener += delegate(int id, GameplaySequenceChangeType type) { m_seqChanges.Add(id + " " + type); };
@@ -238,9 +239,12 @@ public class CoreFlowTests : HostTest, IDisposable
     [Fact]
     public void BootLoadsStartLevelAndMovesFadeLoadAndHandOverLevelData()
     {
+        GlowScript bloom = null;
+        m_scenes["Shooting_v39"] += delegate { EffectsManager fx = new GameObject("Effects").AddComponent<EffectsManager>(); fx.m_bloom = bloom = fx.gameObject.AddComponent<GlowScript>(); };
         Boot(6);
         Host.Run(2.2f);
         Assert.Equal("Shooting_v39", Application.loadedLevelName);
+        Assert.True(bloom == null);   // the level's EffectsManager removed its bloom
         Assert.NotNull(GameManager.fadeManager);
         Assert.NotNull(GameManager.saveManager);
         Assert.NotNull(GameManager.guiManager);
@@ -512,9 +516,10 @@ public class CoreFlowTests : HostTest, IDisposable
         gpm.SequenceBranch(4);                              // 2 waits while branch 4 runs 2 s
         Host.Run(2.1f);
         Assert.Equal(2, gpm.currentSequenceId);
+        gpm.SequenceBranch(5);                              // 5 ends inside its start: 2 resumes
         Host.Run(3f + 5f + 1.6f);                           // 2 ends, 3 ends the level: fade to the next level
         Assert.Equal("6_2_Driving_v13", Application.loadedLevelName);
-        Assert.Equal(new[] { "1 Start", "1 End", "2 Start", "2 Push", "4 Start", "4 End", "2 Pop", "2 End", "3 Start", "3 End" }, m_seqChanges);
+        Assert.Equal(new[] { "1 Start", "1 End", "2 Start", "2 Push", "4 Start", "4 End", "2 Pop", "2 Push", "5 Start", "5 End", "2 Pop", "2 End", "3 Start", "3 End" }, m_seqChanges);
         NoExceptions();
     }
 

@@ -275,6 +275,12 @@ public class PlayerTests : HostTest
         m_tps.m_weaponManager.ToggleHolstering(false);
         Host.Run(0.5f);
         Assert.True(target.hits > hits);
+        // Holstering while aiming throws nothing; a redraw keeps the clips; one T press switches once
+        Assert.Empty(Host.Exceptions);
+        Assert.Equal(3, rifle.totalClips);
+        Host.Key(KeyCode.T);
+        Host.Run(0.2f);
+        Assert.Same(pistol, m_tps.m_weaponManager.m_currentWeapon);
     }
 
     static WeaponPickup Pickup(WeaponName a_weapon, int a_ammo, float a_z)
@@ -465,6 +471,10 @@ public class PlayerTests : HostTest
         Assert.Same(m_walk, m_tps.CurrentProvider);
         Assert.Same(m_follow, m_cam.CurrentProvider);
         Assert.False(m_tps.m_weaponManager.isGunHolstered);
+        // Away from the destroyed trigger, Z does not seat the player again
+        Host.Key(KeyCode.Z);
+        Host.Run(0.2f);
+        Assert.False(turret.m_playerOnTurret);
     }
 
     [Fact]

@@ -160,12 +160,13 @@ public class SoundInputTests : HostTest, IDisposable
         Host.Run(0.2f);
     }
 
-    /// <summary>Messages the triggers and sequences send to the level, and the source that must be the
-    /// background track after each (the one before it mixed out and stopped).</summary>
+    /// <summary>Messages the triggers and sequences send to the level (or, for an area, to the music
+    /// manager), and the source that must be the background track after each (the one before it mixed
+    /// out and stopped).</summary>
     [Theory]
-    [InlineData("LevelManager_6_1", "PlayNonShooting=m_NonShootingLoop PlayShooting=m_ShootingLoop")]
+    [InlineData("LevelManager_6_1", "PlayNonShooting=m_NonShootingLoop PlayShooting=m_ShootingLoop PlayNonShooting=m_NonShootingLoop PlayShooting=m_ShootingLoop PlayShooting=m_ShootingLoop")]
     [InlineData("LevelManager_6_2", "PlayDriving=m_DrivingLoop PlayChasing=m_ChasingLoop")]
-    [InlineData("LevelManager_6_3", "PlayStealthBGM=m_bgSource")]
+    [InlineData("LevelManager_6_3", "PlayStealthBGM=m_bgSource EnterBagArea=m_bagAreaSource ExitBagArea=m_bgSource EnterVialArea=m_vialAreaSource")]
     [InlineData("LevelManager_6_4", "PlayDrive1=m_DrivingLoop1 PlayChase1=m_ChasingLoop1")]
     [InlineData("LevelManager_6_5", "PlayChasing1=m_ChasingLoop1 BeamWalkStart=m_BeamWalkLoop BeamWalkEnd=m_ChasingLoop1")]
     [InlineData("LevelManager_6_6", "PlayShooting1=Shooting1Source PlayLasers=LasersSource")]
@@ -194,7 +195,7 @@ public class SoundInputTests : HostTest, IDisposable
         foreach (string step in steps.Split(' '))
         {
             string[] pair = step.Split('=');
-            GameManager.levelManager.SendMessage(pair[0]);
+            (lvlType.GetMethod(pair[0]) != null ? GameManager.levelManager : bgm).SendMessage(pair[0]);
             Host.Run(0.8f);
             AudioSource track = (AudioSource)bgm.GetType().GetField(pair[1]).GetValue(bgm);
             Assert.Same(track, sound.m_bgSource);
@@ -301,9 +302,18 @@ public class SoundInputTests : HostTest, IDisposable
         Assert.True(pc.getButtonDown(GameButton.Pause));
         Assert.Equal(new Vector2(1f, 0f), pc.getAxis(GameJoystick.Movement));
         Assert.True(ps3.getButton(GameButton.Jump) && ps3.getButton(GameButton.Turret) && ps3.getButton(GameButton.Fire1));
+        Assert.True(ps3.getButtonDown(GameButton.Jump) && ps3.getButtonDown(GameButton.Fire1));
         foreach (GameButton button in Enum.GetValues(typeof(GameButton)))
             Assert.False(blank.getButton(button) || blank.getButtonDown(button) || blank.getButtonUp(button));
         Assert.Equal(Vector2.zero, blank.getAxis(GameJoystick.Movement));
+
+        // Held on: no second press; let go: the release frame.
+        Host.Frame();
+        Assert.False(ps3.getButtonDown(GameButton.Jump) || ps3.getButtonDown(GameButton.Fire1) || ps3.getButtonUp(GameButton.Fire1));
+        Host.KeyUp(KeyCode.JoystickButton0);
+        Host.SetAxis("PS3R2", 0f);
+        Host.Frame();
+        Assert.True(ps3.getButtonUp(GameButton.Jump) && ps3.getButtonUp(GameButton.Fire1));
     }
 
     /// <summary>A small bundle server on this machine: it answers every path with the path's bytes.</summary>

@@ -10,6 +10,7 @@ public class VehicleLevelTests : HostTest, System.IDisposable
         TPSController._state = null;
         InputTpsDriving.isAccelPressed = false;
         InputTpsDriving.steering = 0f;
+        InputTpsDriving.SetstearingXY = InputTpsDriving.SetstearingXYNew = Vector2.zero;
         base.Dispose();
     }
 
@@ -227,6 +228,8 @@ public class VehicleLevelTests : HostTest, System.IDisposable
             iosInputDrivingNew_v1 touch = new GameObject("input").AddComponent<iosInputDrivingNew_v1>();
             GUITexture button = touch.gameObject.AddComponent<GUITexture>();
             touch.AccelTexture = touch.DecelTexture = touch.PausedTexture = touch.mHornTexture = button;
+            iosInputDrivingNew stick = touch.gameObject.AddComponent<iosInputDrivingNew>();
+            stick.StearingTexture = stick.acceldecelTexture = stick.mHornTexture = stick.mBrakeTexture = button;
         });
         CarVisuals visuals = car.GetComponent<CarVisuals>();
         SoundManager sound = car.GetComponent<SoundManager>();
@@ -253,6 +256,12 @@ public class VehicleLevelTests : HostTest, System.IDisposable
         Assert.True(car.transform.eulerAngles.y > 20f);
         Assert.True(marks.numMarks > 0 && visuals.isSkidding);
         Assert.True(sound.m_skidSource.isPlaying);
+
+        Host.SetAcceleration(Vector3.zero);                              // level tilt, the steering stick pulled full left
+        Host.Touch(1, new Vector2(120f, 12f), TouchPhase.Began);
+        Host.Touch(1, new Vector2(0f, 12f), TouchPhase.Moved);
+        Host.Run(0.2f);
+        Assert.Equal(-35f, car.getSteerL(), 1);
     }
 
     [Fact]
@@ -315,6 +324,9 @@ public class VehicleLevelTests : HostTest, System.IDisposable
         Assert.True(thug == null);
         AIFollowThug respawned = spawned.GetComponentInChildren<AIFollowThug>();
         Assert.Equal(player.transform, respawned.target[0]);
+        respawned._isActive = true;                                      // it sees the player: its own car drives
+        Host.Frame();
+        Assert.Equal(1f, respawned.GetComponent<Thug_CarControl>().motorInput);
     }
 
     [Fact]

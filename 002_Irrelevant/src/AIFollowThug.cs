@@ -18,6 +18,11 @@ public class AIFollowThug : MonoBehaviour
 
 	private int m_currentTarget;
 
+	void Start()
+	{
+		m_carControl = GetComponent<Thug_CarControl>();
+	}
+
 	void FixedUpdate()
 	{
 		if(!_isActive)

@@ -89,7 +89,7 @@ public class BGMManager_L3 : MonoBehaviour
             return; // we're already here
         }
 
-        if (m_state == BGState_L3.None)
+        if (m_state == BGState_L3.Stealth)
             StopCoroutine("fadeAndLoadNewTrack");
 
         // Cancels the vial exit ending so it cannot start a stealth track after the bag track is
@@ -146,7 +146,7 @@ public class BGMManager_L3 : MonoBehaviour
             return; // we're already here
         }
 
-        if (m_state == BGState_L3.None)
+        if (m_state == BGState_L3.Stealth)
             StopCoroutine("fadeAndLoadNewTrack");
 
         if (exitingBagArea)

@@ -60,6 +60,7 @@ public class BGMManager_L1 : MonoBehaviour
 			if(m_playState == BGPlayState.Cueing)
 				StopCoroutine("CrossFadeInNonShooting");
 				
+			m_ShootingLoop.loop = true;
 			soundManager.BG_MixInTrack(m_ShootingLoop);
 				
 			m_state = BGState_L1.Shooting;

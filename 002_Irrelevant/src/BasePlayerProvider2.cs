@@ -172,7 +172,7 @@ public class BasePlayerProvider2 : PlayerProvider
 		else if (aimingTimer <= 0)
 		{
 			// Unlike the first provider, this one also blocks fire while hurt.
-			_state.fire = fire && _state.m_weaponManager.m_currentWeapon.FreeToShoot && 
+			_state.fire = fire && !_state.m_weaponManager.isGunHolstered && _state.m_weaponManager.m_currentWeapon.FreeToShoot && 
 				!_state.dead && !_state.inAir && !_state.holstering && !_state.unholstering && !_state.hurt;
 		}
 		else

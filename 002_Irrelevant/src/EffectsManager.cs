@@ -35,9 +35,13 @@ public class EffectsManager : MonoBehaviour
 	void  Awake()
 	{
 		m_effectsManager = this;
+		handleBloomSetup();
+	}
+
+	void Start()
+	{
 		// Throws if the level manager is not a GameLevel, since the cast then yields null.
 		soundManager = (GameManager.levelManager as GameLevel).soundManager;
-		handleBloomSetup();
 	}
 	
 	//bloom setup

@@ -170,8 +170,8 @@ public class GameplayManager : MonoBehaviour
 
     /// <summary>
     /// The order matters: the sequence is set current and activated, its optional start delay
-    /// passes, then it is initialized and started before the checkpoint is captured, so the saved
-    /// data reflects its starting state.
+    /// passes, then it is initialized, marked active and reported, and started before the
+    /// checkpoint is captured, so the saved data reflects its starting state.
     /// </summary>
     IEnumerator HandleStartSequence(Sequence a_sequence, SequenceData a_seqData = null)
     {
@@ -198,11 +198,18 @@ public class GameplayManager : MonoBehaviour
             }
 
             m_currentSequence.m_Sequence.SequenceInitialize(this);
-            m_currentSequence.m_Sequence.SequenceStart(a_seqData);
             m_currentSequence.m_Sequence.m_isActive = true;
             if (sequenceListener != null)
             {
                 sequenceListener(m_currentSequence.m_SequenceId, GameplaySequenceChangeType.Start);
+            }
+            m_currentSequence.m_Sequence.SequenceStart(a_seqData);
+
+            // A sequence that reported its result inside SequenceStart has ended (and the next one
+            // may already be current), so nothing more is done for it.
+            if (!a_sequence.m_Sequence.m_isActive)
+            {
+                yield break;
             }
 
             if (m_currentSequence.m_Sequence.m_isCheckpoint)

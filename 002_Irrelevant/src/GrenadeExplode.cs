@@ -16,9 +16,6 @@ public class GrenadeExplode : MonoBehaviour
 	void Start()
 	{
 		creationTime = Time.time;
-	
-		// Removes only this component, two seconds after Start.
-		Destroy(this, 2f);
 	}
 	
 	void Update()
@@ -27,6 +24,7 @@ public class GrenadeExplode : MonoBehaviour
 		{
 			Destroy(gameObject, 2f);
 			Instantiate(explosionPrefab, transform.position, Quaternion.identity);
+			enabled = false;
 		}
 	}
 }

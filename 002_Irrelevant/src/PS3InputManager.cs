@@ -4,9 +4,21 @@ using UnityEngine;
 /// Implementation of InputManager for Playstation 3
 /// </summary>
 public class PS3InputManager : InputManager {
+	// The trigger axes as read in this frame's Update and in the frame before, so Down and Up can
+	// tell the frame a trigger crosses 0.
+	float m_R2, m_lastR2, m_L2, m_lastL2;
+
     public override void Initialize ()
 	{
 		Enabled = true;
+	}
+
+	void Update()
+	{
+		m_lastR2 = m_R2;
+		m_lastL2 = m_L2;
+		m_R2 = Input.GetAxis("PS3R2");
+		m_L2 = Input.GetAxis("PS3L2");
 	}
 	
 	public override Vector2 getAxis(GameJoystick axisName)
@@ -81,8 +93,7 @@ public class PS3InputManager : InputManager {
 	}
 	
 	/// <summary>
-	/// Every entry here reads the held state, so this returns the same as getButton, true on every
-	/// frame the control is down.
+	/// True only on the frame the control goes down (a trigger on the frame it crosses 0).
 	/// </summary>
 	public override bool getButtonDown(GameButton buttonName)
 	{
@@ -93,41 +104,41 @@ public class PS3InputManager : InputManager {
 		switch(buttonName)
 		{
 			case GameButton.Fire1 :
-				ret = (Input.GetAxis("PS3R2") > 0);
+				ret = (m_R2 > 0 && m_lastR2 <= 0);
 				break;
 			case GameButton.Pause :
-				ret = Input.GetKey(KeyCode.JoystickButton7);
+				ret = Input.GetKeyDown(KeyCode.JoystickButton7);
 				break;
 			case GameButton.Jump :
-				ret = Input.GetKey(KeyCode.JoystickButton0);
+				ret = Input.GetKeyDown(KeyCode.JoystickButton0);
 				break;
 			case GameButton.Crouch :
-				ret = Input.GetKey(KeyCode.JoystickButton1);
+				ret = Input.GetKeyDown(KeyCode.JoystickButton1);
 				break;
 			case GameButton.Turret :
-				ret = Input.GetKey(KeyCode.JoystickButton0);
+				ret = Input.GetKeyDown(KeyCode.JoystickButton0);
 				break;
 			case GameButton.WeaponToggle :
-				ret = Input.GetKey(KeyCode.JoystickButton3);
+				ret = Input.GetKeyDown(KeyCode.JoystickButton3);
 				break;
 			case GameButton.Accel :
-				ret = (Input.GetAxis("PS3R2") > 0);
+				ret = (m_R2 > 0 && m_lastR2 <= 0);
 				break;
 			case GameButton.Reverse :
-				ret = (Input.GetAxis("PS3L2") > 0);
+				ret = (m_L2 > 0 && m_lastL2 <= 0);
 				break;
 			case GameButton.Horn :
-				ret = Input.GetKey(KeyCode.JoystickButton8);
+				ret = Input.GetKeyDown(KeyCode.JoystickButton8);
 				break;
 			case GameButton.Reset :
-				ret = Input.GetKey(KeyCode.JoystickButton6);
+				ret = Input.GetKeyDown(KeyCode.JoystickButton6);
 				break;
 		}
 		return ret;
 	}
 	
 	/// <summary>
-	/// This also returns the held state, so it is true while the control is down, not on release.
+	/// True only on the frame the control is released (a trigger on the frame it falls back to 0).
 	/// </summary>
 	public override bool getButtonUp(GameButton buttonName)
 	{
@@ -137,34 +148,34 @@ public class PS3InputManager : InputManager {
 		switch(buttonName)
 		{
 			case GameButton.Fire1 :
-				ret = (Input.GetAxis("PS3R2") > 0);
+				ret = (m_R2 <= 0 && m_lastR2 > 0);
 				break;
 			case GameButton.Pause :
-				ret = Input.GetKey(KeyCode.JoystickButton7);
+				ret = Input.GetKeyUp(KeyCode.JoystickButton7);
 				break;
 			case GameButton.Jump :
-				ret = Input.GetKey(KeyCode.JoystickButton0);
+				ret = Input.GetKeyUp(KeyCode.JoystickButton0);
 				break;
 			case GameButton.Crouch :
-				ret = Input.GetKey(KeyCode.JoystickButton1);
+				ret = Input.GetKeyUp(KeyCode.JoystickButton1);
 				break;
 			case GameButton.Turret :
-				ret = Input.GetKey(KeyCode.JoystickButton0);
+				ret = Input.GetKeyUp(KeyCode.JoystickButton0);
 				break;
 			case GameButton.WeaponToggle :
-				ret = Input.GetKey(KeyCode.JoystickButton3);
+				ret = Input.GetKeyUp(KeyCode.JoystickButton3);
 				break;
 			case GameButton.Accel :
-				ret = (Input.GetAxis("PS3R2") > 0);
+				ret = (m_R2 <= 0 && m_lastR2 > 0);
 				break;
 			case GameButton.Reverse :
-				ret = (Input.GetAxis("PS3L2") > 0);
+				ret = (m_L2 <= 0 && m_lastL2 > 0);
 				break;
 			case GameButton.Horn :
-				ret = Input.GetKey(KeyCode.JoystickButton8);
+				ret = Input.GetKeyUp(KeyCode.JoystickButton8);
 				break;
 			case GameButton.Reset :
-				ret = Input.GetKey(KeyCode.JoystickButton6);
+				ret = Input.GetKeyUp(KeyCode.JoystickButton6);
 				break;
 		}
 		return ret;

@@ -154,6 +154,7 @@ public class Turret : MonoBehaviour
 				if (ProviderController.providerControl.RequestRevertToDefaultProvider())
 				{
 					m_playerOnTurret = false;
+					m_playerAtTrigger = false;
 				}
 			}
 		}

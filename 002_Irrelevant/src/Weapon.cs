@@ -182,10 +182,11 @@ public class Weapon : MonoBehaviour
 		// infinite delay.
 		shootDelay = 1.0f / fireRate;
 		cBurst = burstRate;
-		// Each enable takes one clip and fills the magazine, so re-enabling the weapon lowers
-		// totalClips by one each time.
-		totalClips--;	
-		currentRounds = clipSize;
+		// Only an empty magazine takes one clip on enable, and only while a clip is left.
+		if (currentRounds <= 0 && totalClips > 0)	{
+			totalClips--;	
+			currentRounds = clipSize;
+		}
 		
 		// The reload lasts 0.15 seconds longer than its animation clip.
 		reloadTime = weaponAnims.m_reload.m_animClip.length + 0.15f;

@@ -114,10 +114,6 @@ public class WeaponManager : MonoBehaviour {
 				}
 			}
 			
-			if(Input.GetKeyUp(KeyCode.T)){
-				toggleWeaponSlot();
-			}
-			
 			// The HUD ammo entry is indexed by the weapon name's enum value, so hud.ammoRemaining
 			// must have room for every WeaponName.
 			if(hud != null){
