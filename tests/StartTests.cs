@@ -23,7 +23,7 @@ public class StartTests : HostTest, IDisposable
     static void DragKnob(string a_tag, float a_part)
     {
         string[] from = Point("'" + a_tag + "' volume 1").Split(' '), to = Point("'" + a_tag + "' volume 0").Split(' ');
-        float x = float.Parse(from[0]) + a_part * (float.Parse(to[0]) - float.Parse(from[0]));
+        int x = (int)(int.Parse(from[0]) + a_part * (int.Parse(to[0]) - int.Parse(from[0])));
         Program.Command("drag " + from[0] + " " + from[1] + " " + x + " " + from[1]);
     }
 
