@@ -27,9 +27,10 @@ public class StartTests : HostTest, IDisposable
         Program.Command("drag " + from[0] + " " + from[1] + " " + x + " " + from[1]);
     }
 
-    static void TapButton(string a_label)
+    /// <summary>Taps the button with a_label (on a_page when labels repeat) and waits for the page to turn.</summary>
+    static void TapButton(string a_label, string a_page = "")
     {
-        Program.Command("tap " + Point("button '" + a_label + "'"));
+        Program.Command("tap " + Point(a_page + "button '" + a_label + "'"));
         Program.Command("wait 1.2");
     }
 
@@ -67,10 +68,8 @@ public class StartTests : HostTest, IDisposable
         Assert.Equal(0.25f, HypeSoundManager.BG_VOLUME, 0.01f);
         Assert.Equal(HypeSoundManager.BG_VOLUME, music.volume);
 
-        Program.Command("tap " + Point("page 3: button 'Back'"));
-        Program.Command("wait 1.2");
-        Program.Command("tap " + Point("MenuPages page 2: button 'Back'"));
-        Program.Command("wait 1.2");
+        TapButton("Back", "MenuPages page 3: ");
+        TapButton("Back", "MenuPages page 2: ");
         TapButton("Quit");
         TapButton("No");
         Assert.False(Host.QuitRequested);
