@@ -93,7 +93,7 @@ namespace UnityEngine
 
         // ---------------------------------------------------------------- host API
 
-        /// <summary>Destroys every object and resets time, input, physics and the level list.</summary>
+        /// <summary>Destroys every object and resets time, the random sequence, input, physics and the level list.</summary>
         public static void Reset()
         {
             foreach (GameObject go in s_objects.ToArray()) if (!go.m_destroyed && go.transform.parent == null) DestroyNow(go);
@@ -113,6 +113,7 @@ namespace UnityEngine
             Log.Clear();
             Exceptions.Clear();
             Time.Reset();
+            Random.Reset(0);
             Input.Reset();
             PhysicsWorld.Reset();
             MediaStatics.Reset();

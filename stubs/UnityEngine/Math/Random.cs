@@ -5,7 +5,10 @@ namespace UnityEngine
 {
     public static class Random
     {
-        private static readonly System.Random s_Random = new System.Random();
+        private static System.Random s_Random = new System.Random();
+
+        // Host.Reset starts the sequence again from a fixed seed, so each test sees the same draws.
+        internal static void Reset(int seed) { s_Random = new System.Random(seed); }
 
         // 0..1 with both ends included.
         public static float value
