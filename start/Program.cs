@@ -118,6 +118,8 @@ public static class Program
         main.m_optionsButton = pages.Button(1, 2);
         main.m_moreGamesButton = pages.Button(1, 3);
         main.m_quitButton = pages.Button(1, 4);
+        // The buttons stand in one row, so they keep their height when a save shows the continue button.
+        main.playButtonState = main.optionsButtonState = main.moreGamesButtonState = main.quitButtonState = new Vector2(4f, 4f);
         main.confirmationPage = pages.Page<GeneralConfirmationPage>(10, null, "No", "Yes");
         MainMenuStoryPage story = pages.Page<MainMenuStoryPage>(7, null, "Level 1", "Level 2", "Level 3", "Level 4", "Level 5", "Level 6");
         story.m_levelButtons = new UIPageButton[6];

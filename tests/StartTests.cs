@@ -51,6 +51,14 @@ public class StartTests : HostTest, IDisposable
         Assert.True(File.Exists(Path.Combine(DataPath, "Don2AutoSaveFile.save")));
         Assert.Equal(1, GameManager.saveManager.unlockedLevel);
         Assert.Equal("Shooting_v39", GameManager.saveManager.GetGameSaveData().m_levelName);
+
+        // With the save present, the next run's menu buttons still answer at their logged points.
+        Host.Reset();
+        Program.Boot();
+        Program.Command("wait 20");
+        TapButton("Options");
+        Program.Command("wait 2");
+        Assert.Equal(0.0, Math.Round(((MainMenuOptionsPage)UnityEngine.Object.FindObjectOfType(typeof(MainMenuOptionsPage))).transform.eulerAngles.y));
     }
 
     [Fact]
