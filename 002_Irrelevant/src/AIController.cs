@@ -141,8 +141,7 @@ public class AIController : MonoBehaviour {
 	public int maxMissChance;
 	
 	/// <summary>
-	/// Never assigned here, so it stays 0. For THUG2 the custom distance branch therefore cannot be
-	/// taken, and the defaults are used.
+	/// Never assigned here, so it stays 0, and THUG2 then keeps its default maximum distance.
 	/// </summary>
 	private float maxMaximumDistance;
 	
@@ -589,7 +588,9 @@ public class AIController : MonoBehaviour {
 			Debug.LogError("Please Select an Initial State for the AI");
 		}
 		
-		m_currentState.Enter(this);
+		if (m_currentState != null) {
+			m_currentState.Enter(this);
+		}
 		isShooting = false;
 		
 		// Permanent cover makes sense only if the enemy may take cover at all.
@@ -807,13 +808,13 @@ public class AIController : MonoBehaviour {
 					fieldOfView = 180;
 				}				
 				
-				// All four custom distances must be positive, or all four defaults are used
-				// together.
-				if (maxViewDistance > 0 && maxAttackingDistance > 0 && maxMinimalDistance > 0 && maxMaximumDistance > 0) {
+				// The three custom distances must be positive, or all four defaults are used
+				// together. The maximum distance keeps its default unless it is positive.
+				if (maxViewDistance > 0 && maxAttackingDistance > 0 && maxMinimalDistance > 0) {
 					viewDistance = maxViewDistance;
 					attakingDistance = maxAttackingDistance;
 					minimalDistance = maxMinimalDistance;
-					maximumDistance = maxMaximumDistance;
+					maximumDistance = maxMaximumDistance > 0 ? maxMaximumDistance : 19;
 				} else {
 					viewDistance = 100;
 					attakingDistance = 80;
@@ -1082,7 +1083,9 @@ public class AIController : MonoBehaviour {
 				{
 					SetTargetProperties();
 				}
-				m_currentState.Execute(this);
+				if (m_currentState != null) {
+					m_currentState.Execute(this);
+				}
 			}
 		}
 		else
@@ -1112,9 +1115,7 @@ public class AIController : MonoBehaviour {
 			if(spawnRagdoll != null) {
 				GameObject ragdoll=(GameObject)Instantiate(spawnRagdoll, gameObject.transform.position, gameObject.transform.rotation);
 				TELSALIA.AnimUtilities.CopyTransformsRecurse(transform, ragdoll.transform, Vector3.zero);
-				// killingHit is set only when health drops strictly below zero. A kill that lands
-				// exactly on 0, including a head shot, leaves it null, and the ragdoll gets no
-				// push.
+				// killingHit is set when a hit drops health to zero or below.
 				if(killingHit != null) {
 					if(killingHit.damageType == DamageType.Bullet){
 						if(!isGuard) {
@@ -1495,9 +1496,8 @@ public class AIController : MonoBehaviour {
 				} else {
 					IncrementWayPoint();
 					if(chaseWaitingMaxTime > 0) {
-						// The wait is gated on chaseWaitingMaxTime but drawn from waitingMaxTime,
-						// which stays 0, so the wait lasts zero seconds.
-						StartCoroutine(Wait(UnityEngine.Random.Range(0.0f,waitingMaxTime)));				
+						// The wait lasts a random time of up to chaseWaitingMaxTime.
+						StartCoroutine(Wait(UnityEngine.Random.Range(0.0f,chaseWaitingMaxTime)));				
 					}
 				}
 				if(isWaiting == true) {
@@ -1586,10 +1586,9 @@ public class AIController : MonoBehaviour {
 			 ClearWaypoints();
 			}
 			
-			RotateTo(waypoints[currentWaypoint].position);
-			CheckBarredWay(waypoints[currentWaypoint].position);
-				
 			if (waypoints.Count > currentWaypoint) {
+				RotateTo(waypoints[currentWaypoint].position);
+				CheckBarredWay(waypoints[currentWaypoint].position);
 				Vector3 waypointVector = waypoints[currentWaypoint].position;
 				
 				if(willWaypointRun == true)
@@ -1863,12 +1862,16 @@ public class AIController : MonoBehaviour {
          	m_animation.Stop(fightAltAnimation);
         }
 		
-		// These four clips are indexed without the empty-name check used elsewhere, so they must
-		// exist on the Animation component.
-		m_animation[fightAnimation].wrapMode = WrapMode.Loop;
+		// The walk-aim and idle-aim clips are indexed without the empty-name check used elsewhere,
+		// so they must exist on the Animation component.
+		if(fightAnimation != String.Empty && m_animation[fightAnimation]) {
+			m_animation[fightAnimation].wrapMode = WrapMode.Loop;
+		}
 		m_animation[walkAimAnimation].wrapMode = WrapMode.Loop;
 		m_animation[idleAimAnimation].wrapMode = WrapMode.Loop;
-		m_animation[reverseRunAnimation].wrapMode = WrapMode.Loop;
+		if(reverseRunAnimation != String.Empty && m_animation[reverseRunAnimation]) {
+			m_animation[reverseRunAnimation].wrapMode = WrapMode.Loop;
+		}
 		
 		if(fightAnimation != String.Empty && m_animation[fightAnimation]) {
 			m_animation[fightAnimation].layer = 1;
@@ -2102,8 +2105,8 @@ public class AIController : MonoBehaviour {
 				if (IsSomethingBetween(myTargetPointPosition, waypointVectorRight2, out distanceToSmthRight2))
 				{
 					// When both probes are blocked, the one whose obstacle lies farther away is
-					// kept. If the first probe was blocked but the second is clear, newWaypoint
-					// stays at Vector3.zero.
+					// kept. If the first probe was blocked but the second is clear, the second
+					// is used.
 					if (distanceToSmthRight > distanceToSmthRight2)
 					{
 						newWaypoint = waypointVectorRight;
@@ -2112,6 +2115,8 @@ public class AIController : MonoBehaviour {
 					{
 						newWaypoint = waypointVectorRight2;
 					}
+				} else {
+					newWaypoint = waypointVectorRight2;
 				}
 				DestroyObject(wpRObject2);
 			} else {
@@ -2165,6 +2170,8 @@ public class AIController : MonoBehaviour {
 					{
 						newWaypointRight = waypointVectorRight2;
 					}
+				} else {
+					newWaypointRight = waypointVectorRight2;
 				}
 				DestroyObject(wpRObject2);
 			} else {
@@ -2205,9 +2212,9 @@ public class AIController : MonoBehaviour {
 		pauseShooting = true;
 		pauseMovement = true;
 		
-		// The integer Random.Range excludes its upper bound, so the index falls in [0, Count - 2],
+		// The integer Random.Range excludes its upper bound, so the index falls in [0, Count - 1],
 		// and is 0 with a single clip.
-		rIndex = UnityEngine.Random.Range(0, ImpactAnimations.Count - 1);
+		rIndex = UnityEngine.Random.Range(0, ImpactAnimations.Count);
 		
 		if(ImpactAnimations.Count != 0) {
 			for (int i = 0; i < ImpactAnimations.Count; i++) {
@@ -2234,21 +2241,23 @@ public class AIController : MonoBehaviour {
 		}
 		
 		// Being shot lowers the tactical factor by a quarter, so 100 becomes 75. It also widens
-		// sight to 360 degrees at 50 units, with attack distance 30. Only the unsquared distances
-		// change here.
+		// sight to 360 degrees and to at least 50 units, with attack distance at least 30; a
+		// longer range is kept. The squared distances are updated to match.
 		currentTacticalFactor = currentTacticalFactor * 0.75f;
 		fieldOfView = 360;
 		halfFieldOfView = 180;
-		viewDistance = 50;
-		attakingDistance = 30;
-		if (currentHealth < 0) {
+		viewDistance = Mathf.Max(viewDistance, 50);
+		attakingDistance = Mathf.Max(attakingDistance, 30);
+		sqrViewDistance = viewDistance * viewDistance;
+		sqrAttakingDistance = attakingDistance * attakingDistance;
+		if (currentHealth <= 0) {
 			killingHit = bullet;
 		}
 	}
 	
 	private void OnExplosionHit (ExplosionDamage explosionHit) {
 		currentHealth = currentHealth - explosionHit.damage;
-		if (currentHealth < 0) {
+		if (currentHealth <= 0) {
 			killingHit = explosionHit;
 		}
 	}
@@ -2365,6 +2374,9 @@ public class AIController : MonoBehaviour {
 					} else {
 						targetProps.freeSight = true;
 					}
+				} else {
+					isPlayerSpotted = false;
+					targetProps.freeSight = false;
 				}
 				
 				if (targetProps.freeSight) {
