@@ -62,7 +62,7 @@ public class AIOptimizer_L1 : MonoBehaviour {
 		}
 		else
 		{
-			Destroy(sylAIsOptimized);
+			Destroy(sylAIObjectsOptimized);
 		}
 		
 	}
