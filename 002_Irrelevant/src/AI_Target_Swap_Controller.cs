@@ -54,7 +54,7 @@ public class AI_Target_Swap_Controller : MonoBehaviour {
 				}
 			}
 		}
-		if (distanceList.Count > 0) {
+		if (distanceList.Count > 0 && closestIndex >= 0) {
 			distanceList.Sort();
 			targetPoint = targetList[closestIndex >= 0 ? closestIndex : 0];
 			isFindClosestOne = true;
