@@ -118,8 +118,13 @@ public class AdWhirlAdapter : MonoBehaviour
 
     void OnApplicationPause(bool paused)
     {
-        AdWhirlBinding.rotateToOrientation(Input.deviceOrientation);
+        DeviceOrientation orientation = Input.deviceOrientation;
+        if (orientation == DeviceOrientation.FaceUp || orientation == DeviceOrientation.FaceDown)
+        {
+            orientation = DeviceOrientation.LandscapeLeft;
+        }
+        AdWhirlBinding.rotateToOrientation(orientation);
         // Casts the device orientation to a screen orientation.
-        Screen.orientation = (ScreenOrientation)Input.deviceOrientation;
+        Screen.orientation = (ScreenOrientation)orientation;
     }
 }
