@@ -115,7 +115,7 @@ public class Ai_Shoot_Reload : MonoBehaviour
 	    // Reload starts per cycle.
 	    if (!isShooting && !isReloading)
 	    {
-	        if (count == 0)
+	        if (count <= 0)
 	        {
 	            StartCoroutine(Reload());
 	        }
