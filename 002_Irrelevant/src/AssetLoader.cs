@@ -121,7 +121,7 @@ public class AssetLoader : MenuLevel
     private void DownloadResult(bool a_result)
     {
         //setup error message
-        hasError = a_result;
+        hasError = !a_result;
 
         msgDownloading.SetActiveRecursively(false);
 
