@@ -15,6 +15,7 @@ public class BalanceWalk : PlayerProvider
 		public override void Initialize (PlayerController a_player, CameraController a_camera)
 		{
 				base.Initialize (a_player, a_camera);
+				_state = TPSController._state;
 		}
 
 		public override void DeInitialize ()
