@@ -23,6 +23,7 @@ public class BarrelExplosion_Trigger : MonoBehaviour
  		if (!isActive)
  			return;
         
+        isActive = false;
         ExplosionDamage();
 		ExecuteTrigger();
 		PlayExplosionSound();
