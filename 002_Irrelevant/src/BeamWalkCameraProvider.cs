@@ -362,7 +362,7 @@ public class BeamWalkCameraProvider : CameraProvider
 
             cShakePos = Mathf.Lerp(minShake, maxShake, t);
 
-            cMaxShake = maxShake;
+            cMaxShake = cShakePos;
 
             shake = true;
         }    
