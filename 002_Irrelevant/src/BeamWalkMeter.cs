@@ -11,10 +11,10 @@ public class BeamWalkMeter : MonoBehaviour {
     private Rect textureRect;
     private Vector2 pivotPoint;
     /// <summary>
-    /// Read when the object is created, so a later change of resolution is not picked up.
+    /// Read in Start, so a later change of resolution is not picked up.
     /// </summary>
-    float screenWidthHalf = Screen.width / 2f;
-    float screenHeightHalf = Screen.height / 2f;
+    float screenWidthHalf;
+    float screenHeightHalf;
     
     public BeamWalkProvider beamWalkPlayer;    
     
@@ -25,6 +25,9 @@ public class BeamWalkMeter : MonoBehaviour {
 	
 	void Start () {
 
+        screenWidthHalf = Screen.width / 2f;
+        screenHeightHalf = Screen.height / 2f;
+
         float UI_SCALE = GameManager.guiManager.UI_SCALE;
 
         pivotPoint = new Vector2(screenWidthHalf, screenHeightHalf);
@@ -34,10 +37,15 @@ public class BeamWalkMeter : MonoBehaviour {
         // centre + (20, 20) with size 120x60.
         textureRect = new Rect(screenWidthHalf + (damagePointer.width / 6) / UI_SCALE, screenHeightHalf + (damagePointer.height / 3) / UI_SCALE, damagePointer.width / UI_SCALE, damagePointer.height / UI_SCALE);
         
-        // The handler is never removed, so the GUI manager keeps a reference to this object.
+        // The handler is removed again in OnDestroy.
         GameManager.guiManager.DrawGUI += DrawGUI;
 	
 	}
+
+    void OnDestroy()
+    {
+        GameManager.guiManager.DrawGUI -= DrawGUI;
+    }
 
     void Update()
     {
