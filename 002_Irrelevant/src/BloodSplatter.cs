@@ -28,7 +28,7 @@ public class BloodSplatter : MonoBehaviour {
     {
         // Sized once in Awake, so a later change of screen resolution is not followed.
         pixel = new Rect(0, 0, Screen.width, Screen.height);
-        _currentBeat = Time.time;
+        _currentBeat = 0f;
     }
 
     void Update()
