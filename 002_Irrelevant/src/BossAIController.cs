@@ -606,8 +606,7 @@ public class BossAIController : MonoBehaviour
                 Vector3 distance = targetPosition - myTargetPointPosition;
                 float distanceSqr = distance.sqrMagnitude;
 
-                // If the target is beyond view distance, freeSight keeps its previous value rather
-                // than being cleared.
+                // If the target is beyond view distance, sight is cleared.
                 if (distanceSqr <= sqrViewDistance)
                 {
                     // Yes we can check to see if we can see the target
@@ -631,6 +630,11 @@ public class BossAIController : MonoBehaviour
                     {
                         targetProps.freeSight = true;
                     }
+                }
+                else
+                {
+                    isPlayerSpotted = false;
+                    targetProps.freeSight = false;
                 }
 
                 if (targetProps.freeSight)
@@ -839,9 +843,9 @@ public class BossAIController : MonoBehaviour
     /// </param>
     public void ApplyDamage(float val)
     {
-        // Health is scaled by 1/4.4 before mapping onto 100 to 0, so full cutoff needs 440 health;
-        // for example 220 health gives 50, a cutoff of 0.5.
-        val /= 4.4f; 
+        // Health is scaled onto 100 by the starting health before mapping onto 100 to 0; for
+        // example half of the starting health gives 50, a cutoff of 0.5.
+        val = val * 100f / (maxHealth > 0 ? maxHealth : 100f); 
 
         // The cutoff is clamped to at least 0.04 so the meter never reaches a fully zero cutoff.
         healthMeter.renderer.material.SetFloat("_Cutoff", Mathf.Clamp(Mathf.InverseLerp(100, 0, val), .04f, 1));
