@@ -99,7 +99,8 @@ public class BossBarrelExplosionTrigger : MonoBehaviour
        	ExplosionDamage red = new ExplosionDamage(damage, gameObject, transform.position,Random.Range(minPower, maxPower), radius, false);
 		// apply damage if explosion is touching these objects
 		for (int i = 0; i < hitIntoObjects.Length; i++)
-			hitIntoObjects[i].collider.gameObject.SendMessage ("OnExplosionHit",red,SendMessageOptions.DontRequireReceiver);
+			if(hitIntoObjects[i].collider.gameObject != gameObject)
+				hitIntoObjects[i].collider.gameObject.SendMessage ("OnExplosionHit",red,SendMessageOptions.DontRequireReceiver);
 	}
 	
 	void PlayExplosionSound()
