@@ -221,9 +221,9 @@ public class BossTurret : MonoBehaviour
 	  	if(m_BulletTrail)
 	  	{
 			GameObject gObject = (GameObject)Instantiate(m_BulletTrail, weaponTransformReference.position, weaponTransformReference.rotation);
-			// The velocity uses the unnormalized aim vector, so the trail's speed scales with the
-			// distance to the target.
-			gObject.SendMessage("FireBulletProper", new VelocityAndTime(visualBulletEnd * m_BulletSpeed, d/m_BulletSpeed),SendMessageOptions.DontRequireReceiver);
+			// The velocity uses the normalized aim vector, so the trail moves at m_BulletSpeed
+			// and covers distance d.
+			gObject.SendMessage("FireBulletProper", new VelocityAndTime(visualBulletEnd.normalized * m_BulletSpeed, d/m_BulletSpeed),SendMessageOptions.DontRequireReceiver);
 			
     	}
 	}
