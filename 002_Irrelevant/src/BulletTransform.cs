@@ -10,6 +10,7 @@ public class BulletTransform : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
+		AI_Shoot = GetComponent<Ai_Shoot_Reload>();
 	}
 	
 	// Update is called once per frame
@@ -17,7 +18,7 @@ public class BulletTransform : MonoBehaviour {
 
 		if(AI_Shoot.isShooting)
 		{
-			GameObject trill = Instantiate(bulletTrill, GameObject.Find("Shot_Gun").transform.position, Quaternion.identity) as GameObject;
+			Transform trill = Instantiate(bulletTrill, GameObject.Find("Shot_Gun").transform.position, Quaternion.identity) as Transform;
 			trill.transform.Translate(Vector3.forward*10);
 		}
 	}
