@@ -54,6 +54,7 @@ public class WheelVisualData
     /// wheelVelocity expressed in the pivot's local axes: z is rolling speed, x is sideways speed.
     /// </summary>
     public Vector3 groundSpeed = Vector3.zero;
+    public bool skidding = false;
 }
 
 public class CarVisuals : MonoBehaviour
@@ -146,6 +147,7 @@ public class CarVisuals : MonoBehaviour
         grounded |= DoWheelVisuals(m_Car.WheelFR, MeshFR, PivotFR, m_wheelData[(int)WheelIndices.FR]);
         grounded |= DoWheelVisuals(m_Car.WheelRL, MeshRL, PivotRL, m_wheelData[(int)WheelIndices.RL]);
         grounded |= DoWheelVisuals(m_Car.WheelRR, MeshRR, PivotRR, m_wheelData[(int)WheelIndices.RR]);
+        isSkidding = m_wheelData.Any(w => w.skidding);
 
         float l_steerAngleLeft = m_Car.getSteerL();
         float l_steerAngleRight = m_Car.getSteerR();
@@ -272,15 +274,15 @@ public class CarVisuals : MonoBehaviour
                     // Scales opacity by suspension load. Force 5000 against spring 10000 halves
                     // it, and the result is clamped to 0..1.
                     wheelData.lastSkidmark = m_skidmarks.AddSkidMark(skidPos, l_GroundHit.normal, l_skidmarkIntensity * Mathf.Clamp01(l_GroundHit.force / l_Collider.suspensionSpring.spring), skidmarksWidth, wheelData.lastSkidmark);
-                    // isSkidding and skidIntensity are shared by all wheels, so after Update they
-                    // hold the result of the last wheel that reached this step.
-                    isSkidding = true;
+                    // skidIntensity is shared by all wheels, so after Update it holds the result
+                    // of the last wheel that skidded. isSkidding is set in Update from every wheel.
+                    wheelData.skidding = true;
                     skidIntensity = l_skidmarkIntensity * Mathf.Clamp01(l_GroundHit.force / l_Collider.suspensionSpring.spring);
                 }
                 
                 else
                 {
-                    isSkidding = false;
+                    wheelData.skidding = false;
                     wheelData.lastSkidmark = -1;
                 }
 
@@ -391,7 +393,7 @@ public class CarVisuals : MonoBehaviour
             // rpm * 360 / 60 = rpm * 6 degrees per second.
             Graphic.transform.Rotate (l_Collider.rpm * 6f * Time.deltaTime, 0, 0);
             wheelData.lastSkidmark = -1;
-            isSkidding = false;
+            wheelData.skidding = false;
             if(!IsSkidmarkOptimized)
             {
                 wheelData.skidSmokeTime = Time.time;
