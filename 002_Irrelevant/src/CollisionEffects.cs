@@ -12,6 +12,7 @@ public class CollisionEffects : MonoBehaviour
     public GameObject body;
 
     private Component emitter;
+    private bool hasExploded = false;
 
     public GameObject explosion;
     public AudioClip m_explosionSound;
@@ -41,9 +42,12 @@ public class CollisionEffects : MonoBehaviour
      */
     void OnCollisionEnter(Collision collisionInfo)
     {
+        if (hasExploded)
+            return;
+        hasExploded = true;
 
         ExplosionDamage();
-        // OnCollisionEnter has no guard, so a second contact within the 0.2 s delay sends the
+        // The flag above keeps a second contact within the 0.2 s delay from sending the
         // damage again.
         StartCoroutine(End());
     }
