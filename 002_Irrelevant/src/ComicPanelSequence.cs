@@ -60,6 +60,18 @@ public abstract class ComicPanelSequence : GameSequence
 		WWW assetBundleWWW = WWW.LoadFromCacheOrDownload(LoadingProgress.m_savePath + currentLevelDataBundleName, GameManager.gameManager.m_appVersion);
 		yield return assetBundleWWW;
 		
+		if (assetBundleWWW.error != null || assetBundleWWW.assetBundle == null)
+		{
+			TELSALIA.Utilities.AssertError("Comic panel bundle failed to load! Skipping & moving to next sequence.");
+			assetBundleWWW.Dispose();
+			GameManager.fadeManager.HideBlackScreen();
+			// Ends the way a finished panel does (the subclass picks the next step); a sequence
+			// that already reported its result is left alone.
+			if (m_isActive)
+				OnComicPanelEnd();
+			yield break;
+		}
+		
 		comicPanelBundle = assetBundleWWW.assetBundle;
 		assetBundleWWW.Dispose();
 		assetBundleWWW = null;
