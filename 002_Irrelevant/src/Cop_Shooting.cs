@@ -41,7 +41,7 @@ public class Cop_Shooting : MonoBehaviour {
 				// Overwrites the inspector value every frame, so the target follows whatever the
 				// AI currently chases.
 				PlayerCar=aiFollowCop.target[0].transform.parent;	
-				Vector3 pVelocity=PlayerCar.rigidbody.velocity*Time.time;
+				Vector3 pVelocity=PlayerCar.rigidbody.velocity*Time.deltaTime;
 				Vector3 pPos=pVelocity+PlayerCar.position;
 				Vector3 forward=pPos-spawnPoint.position;
 										
