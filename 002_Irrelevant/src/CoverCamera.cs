@@ -97,6 +97,7 @@ public class CoverCamera : MonoBehaviour
 
         Owner.OnMovingToCover += (a, b) =>
             {
+                OtherCameraControllers.ForEach(behaviour => behaviour.enabled = false);
                 cameraEnabled = true;
                 movingToCover = true;
             };
