@@ -419,7 +419,7 @@ public class CoverCameraProvider : CameraProvider
 		cShakeTimes=0;
 		
 		cShakePos=Mathf.Lerp(minShake,maxShake,hitDistance);
-		cMaxShake=maxShake;
+		cMaxShake=cShakePos;
 		
 		shake=true;
 	}
