@@ -476,7 +476,7 @@ public class CoverPlayerProvider : PlayerProvider {
 					
 					if(_state.fire)
 					{
-						animation.Play(currentCoverAnims.m_ShootR.name, AnimationPlayMode.Mix);
+						animation.Play(currentCoverAnims.m_ShootU.name, AnimationPlayMode.Mix);
 					}
 				}
 			}
@@ -559,7 +559,7 @@ public class CoverPlayerProvider : PlayerProvider {
 	{
 		if(clip != null)
 		{
-			// Base cover clips use layer 104 and shoot clips use layer 11. In legacy Animation a
+			// Base cover clips use layer 104 and shoot clips use layer 105. In legacy Animation a
 			// higher layer gets weight first.
 			animation[clip.name].layer = 104;
 			animation[clip.name].wrapMode = wrapMode;
@@ -576,7 +576,7 @@ public class CoverPlayerProvider : PlayerProvider {
 			animation[clip.name].AddMixingTransform(transform.Find("Main_J/Root/Spine1"));
 			animation[clip.name].blendMode = AnimationBlendMode.Additive;
 			animation[clip.name].wrapMode = WrapMode.Once;
-			animation[clip.name].layer = 11;
+			animation[clip.name].layer = 105;
 			// Time is reset to 0 so each Play with Mix starts the shot from the beginning.
 			animation[clip.name].time = 0.0f;
 			animation[clip.name].speed = 1.0f;
@@ -698,7 +698,7 @@ public class CoverPlayerProvider : PlayerProvider {
 		Debug.Log("Entering Cover : " + Time.time);
 		enteringCover = true;
 
-		if(coverMode == CoverMode.Half)
+		if(e.CoverMode == CoverMode.Half)
 		{
 			currentCoverAnims = halfCoverAnims;
 		}else{
@@ -712,8 +712,8 @@ public class CoverPlayerProvider : PlayerProvider {
 		enteringCover = false;
 		inCover = true;
 		_state.inCover = true;
-		// coverMode is set from the event here. The entering handler runs earlier and uses the
-		// mode from the previous cover.
+		// coverMode is set from the event here. The entering handler runs earlier and reads the
+		// mode from its own event.
 		coverMode = e.CoverMode;
 
 		if(coverMode == CoverMode.Half)
