@@ -77,10 +77,10 @@ public class CoverUserAnimationController : BaseCoverUserController
                 break;
 
             case (CoverMode.Half):
-                // An exact upward pop in half cover reuses the Full sideways clip.
+                // An exact upward pop in half cover plays the pop-up clip.
                 if (poppingFromCoverEventArgs.Direction.y == 1)
                 {
-                    PlayAnimation(PoppingSidewaysAnimations.FullAnimation);
+                    PlayAnimation(PoppingUpAnimation);
                 }
                 else
                 {
