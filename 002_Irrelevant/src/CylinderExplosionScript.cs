@@ -28,6 +28,7 @@ public class CylinderExplosionScript : MonoBehaviour
 	{
 		if(!isActive) return;
 			
+		isActive = false;
 		ExplosionDamage();	
 		ExecuteTrigger();
 		PlayExplosionSound();
@@ -81,6 +82,7 @@ public class CylinderExplosionScript : MonoBehaviour
 			// After the first simulated explosion isActive is false, so this returns on every
 			// later frame.
 			if(!isActive) return;
+				isActive = false;
 				ExplosionDamage();	
 				ExecuteTrigger();
 		}
