@@ -76,6 +76,8 @@ public class DamagePointer : MonoBehaviour {
 			return;	
 		}
 		
+		Color oldGuiColor = GUI.color;
+		Matrix4x4 oldGuiMatrix = GUI.matrix;
 		Color guiColor = GUI.color;
 		// Alpha goes from 1 toward 0 as the remaining lifetime runs out.
 		guiColor.a = m_lifeTime / m_timeToLive;
@@ -86,5 +88,7 @@ public class DamagePointer : MonoBehaviour {
 
 		GUIUtility.RotateAroundPivot(m_angle,pivotPoint);
 		GUI.DrawTexture(textureRect,damagePointer);
+		GUI.matrix = oldGuiMatrix;
+		GUI.color = oldGuiColor;
 	}
 }
