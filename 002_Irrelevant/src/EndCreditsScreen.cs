@@ -47,7 +47,7 @@ public class EndCreditsScreen : MenuLevel
 			
 			// Finishing the roll uses the same exit path as a touch, so both are guarded by
 			// exiting.
-			if( m_cameraRoll.creditsFinished )
+			else if( m_cameraRoll.creditsFinished )
 				Skip();
 		}
 	}
