@@ -40,6 +40,7 @@ public class FadeManager : MonoBehaviour
 	bool isActive = false;
 	FadeType m_currentFadeType;
 	bool queuedFade = false;
+	OnFadeCompleteHandler m_queuedFadeHandler;
 	Color color;
 	public bool isFading{
 		get{ 
@@ -68,6 +69,8 @@ public class FadeManager : MonoBehaviour
 			}
 			
 			queuedFade = true;
+			m_queuedFadeHandler = a_handler;
+			return;
 		}
 		
 		// The fader camera and texture are built lazily and kept until a fade out ends with
@@ -90,7 +93,7 @@ public class FadeManager : MonoBehaviour
 			// the scene beneath visible.
 			Camera cam = m_fadeObject.AddComponent<Camera>();
 			cam.depth = 90;
-			cam.cullingMask = 1 << (int)m_fadeLayer;
+			cam.cullingMask = m_fadeLayer.value;
 			cam.clearFlags = CameraClearFlags.Depth;
 			
 			m_fadeTexture = m_fadeObject.AddComponent<GUITexture>() as GUITexture;
@@ -137,6 +140,7 @@ public class FadeManager : MonoBehaviour
 	{
 		isActive = false;
 		queuedFade = false;
+		m_state = FadeState.NoFade;
 		
 		Destroy(m_fadeTexture);
 		Destroy (m_fadeObject);
@@ -198,6 +202,10 @@ public class FadeManager : MonoBehaviour
 				{
 					m_currentFadeHandler(FadeType.FadeIn);
 				}
+				if(queuedFade)
+				{
+					handleQueuedRequest();
+				}
 				
 			}
 		}
@@ -241,7 +249,7 @@ public class FadeManager : MonoBehaviour
 	
 	/// <summary>
 	/// With nothing queued the fader is destroyed; otherwise the opposite fade starts from the
-	/// matching alpha.
+	/// matching alpha, with the handler given when it was queued.
 	/// </summary>
 	void handleQueuedRequest()
 	{
@@ -267,6 +275,8 @@ public class FadeManager : MonoBehaviour
 			_time = 0;
 			isActive = true;
 			queuedFade = false;
+			m_currentFadeHandler = m_queuedFadeHandler;
+			m_queuedFadeHandler = null;
 		}
 	}
 	
