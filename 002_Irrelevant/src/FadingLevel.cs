@@ -31,7 +31,7 @@ public class FadingLevel : MonoBehaviour{
     /// </summary>
     public void FadeLoadLevel(int level, Color color, float fadeLength) 
     {
-        Texture2D fadeTexture = new Texture2D(1, 1, TextureFormat.Alpha8, false);          //Create a new texture 1x1
+        Texture2D fadeTexture = new Texture2D(1, 1, TextureFormat.ARGB32, false);          //Create a new texture 1x1
         fadeTexture.SetPixel(1, 1, color);                                                 //Make the texture the same colour as color
         fadeTexture.Apply();
         GameObject levelFader = new GameObject();
@@ -51,7 +51,7 @@ public class FadingLevel : MonoBehaviour{
     //3.for full white
     public void FaderInGame(Color color, float fadeLength, int fadeMode)
     {
-        Texture2D fadeTexture = new Texture2D(1, 1, TextureFormat.Alpha8, false);          //Create a new texture 1x1
+        Texture2D fadeTexture = new Texture2D(1, 1, TextureFormat.ARGB32, false);          //Create a new texture 1x1
         fadeTexture.SetPixel(1, 1, color);                                                 //Make the texture the same colour as color
         fadeTexture.Apply();
         GameObject whiteEffect = new GameObject();
