@@ -81,9 +81,10 @@ public class GUIDamage : MonoBehaviour
 		}
 	
 		// Among colliders without a rigidbody, only those tagged Walls set relSpeed. Any other
-		// such collider leaves relSpeed at its value from the previous hit.
+		// such collider sets relSpeed to 0 and causes no damage.
 		if(collision.rigidbody==null)
 		{
+			relSpeed = 0.0f;
 			if(collision.gameObject.tag == "Walls")
 			{
 				
