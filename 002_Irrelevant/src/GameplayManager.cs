@@ -195,6 +195,11 @@ public class GameplayManager : MonoBehaviour
             if (delayTime != 0)
             {
                 yield return new WaitForSeconds(delayTime);
+
+                if (!m_gameplayActive)
+                {
+                    yield break;
+                }
             }
 
             m_currentSequence.m_Sequence.SequenceInitialize(this);
@@ -358,6 +363,11 @@ public class GameplayManager : MonoBehaviour
             {
 
                 yield return new WaitForSeconds(delayTime);
+
+                if (!m_gameplayActive)
+                {
+                    yield break;
+                }
             }
 
                 if (!m_currentSequence.m_Sequence.m_isLevelEndSequence)
