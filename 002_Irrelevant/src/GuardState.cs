@@ -23,8 +23,7 @@ public class GuardState : State {
 	public override void Enter(AIController ac)
 	{
 		Debug.Log("Entering Guard State");
-		// Listener is added on every Enter and never removed in Exit, so re-entering adds another
-		// subscription.
+		// Listener is added on every Enter and removed again in Exit.
 		Messenger<Vector3>.AddListener("MayAlertAI", MayAlertAI);
 		TSC = ac.GetComponent<AI_Target_Swap_Controller>();
 		camComponent = ac.GetComponent<CamMoveOnCaughtbyGuardScript>();
@@ -69,6 +68,7 @@ public class GuardState : State {
 	public override void Exit(AIController ac)
 	{
 		Debug.Log("Exiting Guard State");
+		Messenger<Vector3>.RemoveListener("MayAlertAI", MayAlertAI);
 	}
 
 	void Attack(AIController ac)
@@ -119,6 +119,7 @@ public class GuardState : State {
 				ac.showFlash();
 				ac.m_weaponAudioSource.Play();
 				willShootTimer = 0.0f;	
+				isShootingTimer = 0.0f;
 				
 							
 				GameObject[] Alarm;
@@ -139,9 +140,9 @@ public class GuardState : State {
 				if(camSpanOnCaught == false)
 				{
 					camSpanOnCaught = true;
-					// p is the same transform as myTargetPoint, so this moves the guard's own
-					// target point 2 units forward.
-					Transform p = ac.myTargetPoint;
+					// p is a separate transform placed 2 units in front of the guard's
+					// target point.
+					Transform p = new GameObject("GuardCameraPoint").transform;
 					p.position = ac.myTargetPoint.position + (ac.myTargetPoint.forward * 2);
 					p.forward = ac.target.forward;
 					camComponent.SpanCameraToGuard(p, ac.myTargetPoint);
