@@ -232,9 +232,9 @@ namespace Irrelevant.Assets.CoverSystem.CoverUser.Components.Entering.Interfaces
 
             desiredEntryPosition = EnsurePointWithinBounds(targetCoverObject, desiredEntryPosition);
 
-            // Started as a separate coroutine, so this enumerator ends before the user actually
-            // reaches cover.
-            StartCoroutine(EnterCover(targetCoverObject, desiredEntryPosition));
+            // Waits on the entry coroutine, so this enumerator ends once the user has entered
+            // cover.
+            yield return StartCoroutine(EnterCover(targetCoverObject, desiredEntryPosition));
         }
 
         public IEnumerator EnterCoverInFront()
@@ -556,7 +556,7 @@ namespace Irrelevant.Assets.CoverSystem.CoverUser.Components.Entering.Interfaces
             else
             {
                 var directionWithOnlyXZ = new Vector3(direction.x, 0.0f, direction.z);
-                CapsuleCollider.gameObject.transform.Translate(directionWithOnlyXZ * MoveToSpeed);
+                CapsuleCollider.gameObject.transform.Translate(directionWithOnlyXZ * MoveToSpeed, Space.World);
             }
 
             var directionRotation = Quaternion.LookRotation(directionXZ, Vector3.up);
