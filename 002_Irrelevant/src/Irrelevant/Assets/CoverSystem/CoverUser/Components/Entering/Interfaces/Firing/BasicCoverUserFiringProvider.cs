@@ -259,9 +259,9 @@ namespace Irrelevant.Assets.CoverSystem.CoverUser.Components.Entering.Interfaces
 			while(CoverUser.gameObject.MultipleiTweensActive())
 				yield return new WaitForFixedUpdate();
 
-			// A zero saved position is the reset marker from a previous return, so nothing is
-			// done. A cover point at the world origin is skipped the same way.
-			if(originalCoverPosition == Vector3.zero)
+			// If a previous return already finished, the user is no longer popped out, so nothing
+			// is done.
+			if(!CurrentlyPoppedOutOfCover)
 				yield break;
 
 			// The cover mode is detected again because the stance behind cover may differ from the
@@ -300,12 +300,12 @@ namespace Irrelevant.Assets.CoverSystem.CoverUser.Components.Entering.Interfaces
 			CurrentlyPoppedOutOfCover = false;
 			CurrentlyGlancingInCover = false;
 			ActionDirection = Vector2.zero;
-			// The saved pose is cleared before OnFinishedMovingBackIntoCover, so that event always
-			// reports Vector3.zero as the position.
+			// The saved pose is cleared after OnFinishedMovingBackIntoCover, so that event reports
+			// the cover position returned to.
+			OnFinishedMovingBackIntoCover(CoverUser, new MovingBackToCoverArgs(CoverUser, CoverUser.EnteredCoverObject, CoverUser.CurrentCoverMode, originalCoverPosition));
+
 			originalCoverPosition = Vector3.zero;
 			originalCoverRotation = Quaternion.identity;
-
-			OnFinishedMovingBackIntoCover(CoverUser, new MovingBackToCoverArgs(CoverUser, CoverUser.EnteredCoverObject, CoverUser.CurrentCoverMode, originalCoverPosition));
 		}
 		#endregion
 
