@@ -95,9 +95,9 @@ namespace Irrelevant.Assets.CoverSystem.CoverUser.Components.Entering.Interfaces
 		{
 			if (CoverUser.InCover)
 			{
-				// CeilToInt maps any positive input to 1 and inputs from -1 up to 0 to 0. For
-				// example, 0.2 gives 1 and -0.5 gives 0, which stops movement.
-				int roundedMovementDirection = Mathf.CeilToInt(movementDirection);
+				// Math.Sign maps any positive input to 1, any negative input to -1 and 0 to 0. For
+				// example, 0.2 gives 1 and -0.5 gives -1. Only 0 stops movement.
+				int roundedMovementDirection = Math.Sign(movementDirection);
 
 				if (roundedMovementDirection == 0)
 				{
@@ -175,7 +175,7 @@ namespace Irrelevant.Assets.CoverSystem.CoverUser.Components.Entering.Interfaces
 			if (CharacterController != null)
 				CharacterController.SimpleMove(directionToMove);
 			else 
-				CapsuleCollider.gameObject.transform.Translate(directionToMove);
+				CapsuleCollider.gameObject.transform.Translate(directionToMove, Space.World);
 		}
 
 		private IEnumerator StopCoverUserMovement()
