@@ -76,6 +76,11 @@ namespace UnityEngine
             return (int)Math.Floor(f);
         }
 
+        public static int RoundToInt(float f)
+        {
+            return (int)Math.Round(f, MidpointRounding.ToEven);
+        }
+
         public static float Clamp(float value, float min, float max)
         {
             if (value < min)
@@ -129,6 +134,16 @@ namespace UnityEngine
                 delta -= 360f;
             }
             return a + delta * Clamp01(t);
+        }
+
+        public static float DeltaAngle(float current, float target)
+        {
+            float delta = Repeat(target - current, 360f);
+            if (delta > 180f)
+            {
+                delta -= 360f;
+            }
+            return delta;
         }
 
         public static float MoveTowards(float current, float target, float maxDelta)

@@ -25,9 +25,9 @@ namespace Irrelevant.Assets.CoverSystem.CoverUser.Extensions
                 Vector3 positionVector = coverUser.transform.position;
                 Vector3 floorPosition = new Vector3(positionVector.x, coverUser.collider.bounds.min.y, positionVector.z);
                 // The gap from the pivot to the collider's bottom. Example: pivot at y 1, bottom
-                // at y 0 gives 1, so the offset is 0.5 above the hit point.
+                // at y 0 gives 1, so the offset is 1 above the hit point.
                 float distance = Vector3.Distance(positionVector, floorPosition);
-                Vector3 offset = Vector3.up * distance / 2;
+                Vector3 offset = Vector3.up * distance;
                 return (hit.point + offset).y;
             }
             return coverUser.transform.position.y;
@@ -76,9 +76,9 @@ namespace Irrelevant.Assets.CoverSystem.CoverUser.Extensions
             Quaternion desiredRotation, 
             float speed)
         {
-            // Both yaws are rounded to whole degrees; a target at 359.6 rounds to 360 while the
-            // current angle wraps to 0, so the loop can run forever.
-            while (Convert.ToInt32(coverUser.transform.rotation.eulerAngles.y) != Convert.ToInt32(desiredRotation.eulerAngles.y))
+            // The wrapped difference between both yaws is rounded to whole degrees, so a target
+            // near 0 or 360 still ends the loop.
+            while (Mathf.RoundToInt(Mathf.DeltaAngle(coverUser.transform.rotation.eulerAngles.y, desiredRotation.eulerAngles.y)) != 0)
             {
                 // Lerp by deltaTime * speed slows as it gets closer, so how long the turn takes
                 // depends on how wide the turn is.
