@@ -142,12 +142,14 @@ public class L5_AI_Controller : MonoBehaviour
 		//Check and initialize parameters refering to the editor
 		if (maxFieldOfView > 0)
 		{
-			// Only values from 180 to 360 are taken. A positive value below 180 or above 360
-			// leaves fieldOfView at zero, so halfFieldOfView is zero and the player is only
-			// spotted when dead ahead.
+			// Only values from 180 to 360 are taken; any other positive value falls back to 180.
 			if (maxFieldOfView >= 180.0f && maxFieldOfView <= 360)
 			{
 				fieldOfView = maxFieldOfView;
+			}
+			else
+			{
+				fieldOfView = 180.0f;
 			}
 		}
 		else
@@ -462,8 +464,8 @@ public class L5_AI_Controller : MonoBehaviour
 					
 					float sqrDist = view.sqrMagnitude;
 					
-					// Beyond view distance freeSight is not touched, so a target seen earlier
-					// stays "free" until a linecast is blocked.
+					// Beyond view distance sight is cleared, so a target seen earlier
+					// is no longer "free".
 					if (sqrDist <= sqrViewDistance) {
 						// A hit counts as visible only when it is the player object itself.
 						// Hitting any other collider on collidableLayers blocks sight and clears
@@ -480,6 +482,9 @@ public class L5_AI_Controller : MonoBehaviour
 						} else {
 							targetProps.freeSight = true;
 						}
+					} else {
+						isPlayerSpotted = false;
+						targetProps.freeSight = false;
 					}
 					
 					if(targetProps.freeSight) {
@@ -547,9 +552,9 @@ public class L5_AI_Controller : MonoBehaviour
 		fieldOfView = 360f;
 		halfFieldOfView = 180f;
 		
-		// A hit that brings health to exactly 0 kills the soldier without storing killingHit, so
-		// the ragdoll then gets no force.
-		if (currentHealth < 0) {
+		// A hit that brings health to 0 or below stores killingHit, so
+		// the ragdoll then gets its force.
+		if (currentHealth <= 0) {
 			killingHit = bullet;
 		}
 	}
@@ -564,7 +569,7 @@ public class L5_AI_Controller : MonoBehaviour
 	{
 		currentHealth -= explosionhit.damage;
 		
-		if (currentHealth < 0) {
+		if (currentHealth <= 0) {
 			killingHit = explosionhit;
 		}
 	}
