@@ -128,6 +128,7 @@ public class LoadingProgress : LevelManager
 		else
 		{
 			Debug.Log("Error loading file : " + m_download.error);
+			m_download.Dispose();
 			// On failure the load never continues; only the error and options are shown.
 			msgErrorLoading.active = true;
 			msgEndOptions.SetActiveRecursively(true);
