@@ -139,16 +139,16 @@ public class LocomotionTest : MonoBehaviour{
 			this.leftWeight = Mathf.Abs(sideMovement);
 		}
 
-		// Idle fades only against forward motion, so walking backward or sideways still keeps some
+		// Idle fades against horizontal motion in any direction, so any walk or strafe removes the
 		// idle weight.
-		this.idleWeight = Mathf.Clamp01(1.0f - Mathf.Abs(frontWeight));
+		this.idleWeight = Mathf.Clamp01(1.0f - (Mathf.Abs(forwardMovement) + Mathf.Abs(sideMovement)));
 
 		base.animation[this.animSet.walkF.name].weight = this.frontWeight;
 		base.animation[this.animSet.walkB.name].weight = this.backWeight;
-		// The strafe weights are applied crossed: rightWeight drives strafeL and leftWeight drives
-		// strafeR.
-		base.animation[this.animSet.strafeL.name].weight = this.rightWeight;
-		base.animation[this.animSet.strafeR.name].weight = this.leftWeight;
+		// The strafe weights are applied directly: rightWeight drives strafeR and leftWeight drives
+		// strafeL.
+		base.animation[this.animSet.strafeL.name].weight = this.leftWeight;
+		base.animation[this.animSet.strafeR.name].weight = this.rightWeight;
 		base.animation[this.animSet.idle.name].weight = this.idleWeight;
 		
     }
