@@ -89,6 +89,7 @@ public class Lvl6_1_Seq1 : TPSGameplaySequence
 	
 	public override void  SequenceEnd ()
 	{
+		MonoBehaviour.Destroy ( m_fadeTexture.texture );
 		MonoBehaviour.Destroy ( m_fadeTexture );
 		MonoBehaviour.Destroy( m_fadeObject );
 	}
