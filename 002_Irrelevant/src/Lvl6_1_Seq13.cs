@@ -94,7 +94,7 @@ public class Lvl6_1_Seq13 : TPSGameplaySequence
 		yield return 0;
 	}
 	
-	// destroys mesh colliders in order to optimize performance
+	// disables mesh colliders in order to optimize performance
 	// because collision detection of mesh colliders is slow and the ground environment has 
 	// a lot of meshes
 	private IEnumerator DisableMeshColliders()
@@ -104,7 +104,7 @@ public class Lvl6_1_Seq13 : TPSGameplaySequence
 			Collider[] colliders = m_objectWithMeshColliders.GetComponentsInChildren<Collider>();
 			foreach ( Collider childCollider in colliders  )
 			{
-				MonoBehaviour.Destroy( childCollider  );
+				childCollider.enabled = false;
 			}
 		}
 		yield return 0;
