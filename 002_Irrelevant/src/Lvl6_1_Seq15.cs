@@ -78,9 +78,10 @@ public class Lvl6_1_Seq15 : TPSGameplaySequence {
     public override void SequenceEnd() {
 
         (GameManager.levelManager as LevelManager_6_1).navArrow.removeTarget();
-        // Adds m_GateRotationAngle on top of whatever the Update loop already turned, in the
-        // opposite sense to its steps.
-        m_gateLeftPivot.Rotate(Vector3.up, m_GateRotationAngle);
+        // Turns the gate by whatever the Update loop has not yet turned, in the same sense as its
+        // steps, so it ends fully opened.
+        m_gateLeftPivot.Rotate(Vector3.up, m_currentRotation - m_GateRotationAngle);
+        m_currentRotation = m_GateRotationAngle;
     }
 
     public override void SequencePause() {
