@@ -41,9 +41,9 @@ public class MenuController : MonoBehaviour {
 	// Update is called once per frame
 	void Update () 
     {	
-		// Runs on every frame the button is held, so a single long press can start the same
-		// coroutine on several frames.
-		if(Input.GetMouseButton(0))
+		// Runs on every frame the button is held, but no new coroutine starts while a
+		// transition is still running.
+		if(Input.GetMouseButton(0) && !isTransitioning)
 		{      
             // The else-if chain means only the first true flag is used if more than one is ever
             // set.
@@ -132,7 +132,7 @@ public class MenuController : MonoBehaviour {
 	
 	/// <summary>
 	/// Every transition waits 0.8 s before swapping screens; the menu flags change only after the
-	/// wait, so input keeps going to the old screen until then.
+	/// wait, and input is ignored until then.
 	/// </summary>
 	IEnumerator StoryMode()
 	{
@@ -145,6 +145,7 @@ public class MenuController : MonoBehaviour {
 		m_StoryMenu.animation.Play("On");
 		m_isMainMenu = false;
 		m_isStoryMenu = true;
+		isTransitioning = false;
 	}
 	/// <summary>
 	/// Only waits and logs; the menu state does not change.
@@ -154,6 +155,7 @@ public class MenuController : MonoBehaviour {
 		isTransitioning = true;
 		yield return new WaitForSeconds(.8f);
 		Debug.Log("SurvivalMode button is clicked.... : ");
+		isTransitioning = false;
 	}
 	IEnumerator Option()
 	{
@@ -164,12 +166,14 @@ public class MenuController : MonoBehaviour {
 		m_isMainMenu = false;
 		m_isOptionMenu = true;
 		Debug.Log("Option Mode button is clicked.... : ");
+		isTransitioning = false;
 	}
 	IEnumerator MoreGame()
 	{
 		isTransitioning = true;
 		yield return new WaitForSeconds(.8f);
 		Debug.Log("MoreGame Mode button is clicked.... : ");
+		isTransitioning = false;
 	}
 	/// <summary>
 	/// Clears the option flag before setting the control flag so the option buttons stop answering.
@@ -183,12 +187,14 @@ public class MenuController : MonoBehaviour {
 		m_OptionMenu.animation.Play("Next");
 		m_ControlMenu.animation.Play("On");
         Debug.Log("OptionControl Mode button is clicked.... : ");
+		isTransitioning = false;
 	}
 	IEnumerator OptionCredit()
 	{
 		isTransitioning = true;
 		yield return new WaitForSeconds(.8f);
 		Debug.Log("OptionCredit Mode button is clicked.... : ");
+		isTransitioning = false;
 	}		
 	IEnumerator OptionSound()
 	{
@@ -199,6 +205,7 @@ public class MenuController : MonoBehaviour {
 		m_OptionMenu.animation.Play("Next");
 		m_SoundMenu.animation.Play("On");
 		Debug.Log("OptionSound Mode butto#region for Option Menun is clicked.... : ");
+		isTransitioning = false;
 	}
 	
 	#region for Option Menu
@@ -207,6 +214,7 @@ public class MenuController : MonoBehaviour {
 		isTransitioning = true;
 		yield return new WaitForSeconds(.8f);
 		m_OptionMenu.animation.Play("Return");
+		isTransitioning = false;
 		m_MainMenu.animation.Play("Back");
 		m_isOptionMenu = false;
 		m_isMainMenu = true;
@@ -218,6 +226,7 @@ public class MenuController : MonoBehaviour {
 		isTransitioning = true;
 		yield return new WaitForSeconds(.8f);
 		m_ControlMenu.animation.Play("Return");
+		isTransitioning = false;
 		m_OptionMenu.animation.Play("Back");
 		m_isOptionMenu = true;
 		m_isControlMenu = false;
@@ -228,6 +237,7 @@ public class MenuController : MonoBehaviour {
 		isTransitioning = true;
 		yield return new WaitForSeconds(.8f);
 		m_StoryMenu.animation.Play("Return");
+		isTransitioning = false;
 		m_MainMenu.animation.Play("Back");	
 		m_isMainMenu = true;	
 		m_isStoryMenu = false;		
@@ -240,12 +250,14 @@ public class MenuController : MonoBehaviour {
 	{
 		isTransitioning = true;
 		yield return new WaitForSeconds(.0f);
+		isTransitioning = false;
 	}	
 	IEnumerator SoundSfx()
 	{
 		isTransitioning = true;
 		yield return new WaitForSeconds(.8f);		
 		Debug.Log("SoundSfx Mode button is clicked.... : ");
+		isTransitioning = false;
 	}
 	
 	/// <summary>
@@ -256,6 +268,7 @@ public class MenuController : MonoBehaviour {
 		isTransitioning = true;
 		yield return new WaitForSeconds(.8f);
 		m_SoundMenu.animation.Play("Return");
+		isTransitioning = false;
 		m_OptionMenu.animation.Play("Back");	
 		m_isOptionMenu = true;	
 		m_isSoundMenu = false;		
