@@ -33,12 +33,13 @@ public class NavigationTriggerScript : MonoBehaviour {
 	//functions to enable a set of gameobjects
 	private void EnableObjects()
 	{
-		// A null entry throws here and leaves the disable and deactivate steps unrun.
+		// Null entries are skipped so the disable and deactivate steps still run.
 		for(var idx=0;idx<objectToEnable.Length;idx++)
 		{
 			GameObject obj = objectToEnable[idx];
 			Debug.Log("onbjects enabled" + objectToEnable[idx]);
-			obj.SetActiveRecursively(true);
+			if(obj != null)
+				obj.SetActiveRecursively(true);
 		}
 	}
 	
