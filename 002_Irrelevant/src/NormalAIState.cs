@@ -21,7 +21,7 @@ public class NormalAIState : State {
 	private float rUpdateTimer;
 	private int magSize = 6;		//this is a relic from the previous team's era. They originally set the max bullet count per hit at 6, so I'll just leave this here
 	private float idleWait = 2f;	//time for an AI to idle before continuing an action
-	private	int shootCount;			//counts how many bullets an AI has fired since spawning into the world
+	private	int shootCount;			//counts how many bullets an AI has fired since its last idle break
 	private float currentWait;
 	/// <summary>
 	/// Cleared after blindShootingDelay plus 2 seconds out of sight and set again on each sighting,
@@ -245,6 +245,7 @@ public class NormalAIState : State {
 					if(ac.shootTimer > 10f)
 					{
 						ac.Shoot(ac.m_currentWeapon);
+						if(ac.shootTimer == 0f) shootCount++;	// Shoot zeroes shootTimer only when it fires
 					}
 					else
 					{
@@ -263,6 +264,7 @@ public class NormalAIState : State {
 					if(ac.shootTimer > ac.pistolShootDelay)
 					{
 						ac.Shoot(ac.m_currentWeapon);
+						if(ac.shootTimer == 0f) shootCount++;
 					}
 				}
 			}
@@ -276,6 +278,7 @@ public class NormalAIState : State {
 					if(ac.shootTimer > 3.5f)
 					{
 						ac.Shoot(ac.m_currentWeapon);
+						if(ac.shootTimer == 0f) shootCount++;
 					}
 				}
 				else 
@@ -285,6 +288,7 @@ public class NormalAIState : State {
 						if(ac.shootTimer > 10f)
 						{
 							ac.Shoot(ac.m_currentWeapon);
+							if(ac.shootTimer == 0f) shootCount++;
 						}
 						else
 						{
@@ -302,6 +306,7 @@ public class NormalAIState : State {
 						if(ac.shootTimer > ac.pistolShootDelay)
 						{
 							ac.Shoot(ac.m_currentWeapon);
+							if(ac.shootTimer == 0f) shootCount++;
 						}
 					}
 				}
@@ -321,22 +326,24 @@ public class NormalAIState : State {
 			if(ac.shootTimer > ac.pistolShootDelay)
 			{
 				ac.Shoot(ac.m_currentWeapon);
+				if(ac.shootTimer == 0f) shootCount++;
 			}
 		}
 	}
 
 	/// <summary>
-	/// Once currentWait passes waitingTimer, shootCount is zeroed so the next in-range frame
-	/// returns to Attack.
+	/// Once currentWait passes idleWait, shootCount and currentWait are zeroed so the next
+	/// in-range frame returns to Attack.
 	/// </summary>
 	void StartIdle(AIController ac)
 	{
 		ac.Idle();
 		currentWait += Time.deltaTime;
 
-		if(currentWait > waitingTimer)
+		if(currentWait > idleWait)
 		{
 			shootCount = 0;
+			currentWait = 0;
 		}
 	}
 }
