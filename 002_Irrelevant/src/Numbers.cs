@@ -40,10 +40,11 @@ public class Numbers : MonoBehaviour {
 	
 		if(!isEnabled) return;
 		
-		// The digits are peeled off number itself, so the value is consumed: 275 shows 2, 7, 5 and
-		// leaves number at 0.
-		int h = Mathf.FloorToInt(number/100f);
-		number -= (h*100);
+		// The digits are peeled off a copy of number, so the value is kept: 275 shows 2, 7, 5 and
+		// leaves number at 275.
+		int n = number;
+		int h = Mathf.FloorToInt(n/100f);
+		n -= (h*100);
 		if(h == 0)
 		{
 			hundreds.enabled = false;
@@ -54,8 +55,8 @@ public class Numbers : MonoBehaviour {
 			hundreds.material = numberMaterials[h];
 		}
 		
-		int t = Mathf.FloorToInt(number/10f);
-		number -= (t*10);
+		int t = Mathf.FloorToInt(n/10f);
+		n -= (t*10);
 		
 		// A zero ten is hidden only when there is no hundred, so 105 shows "1 0 5" while 5 shows
 		// only "5".
@@ -75,7 +76,7 @@ public class Numbers : MonoBehaviour {
 			tens.material = numberMaterials[t];
 		}
 		
-		int o = number;
+		int o = n;
 		ones.enabled = true;
 		// The materials are indexed by digit, so numberMaterials needs entries 0 to 9.
 		ones.material = numberMaterials[o];
