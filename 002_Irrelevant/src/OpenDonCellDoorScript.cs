@@ -17,7 +17,7 @@ public class OpenDonCellDoorScript : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		if(gate.transform.localPosition.z > localY - 1)
+		if(Mathf.Abs(gate.transform.localPosition.z - localY) < 1)
 		{
 			// speed is units per frame, not per second, so the opening time depends on frame rate.
 			gate.transform.Translate(0,0,speed);
