@@ -33,6 +33,8 @@ public class OpenGateOnTrigger : MonoBehaviour
 		{
 			m_gateLeftPivot.Rotate(Vector3.up , m_currentRotation);				
 		}
+		
+		m_currentRotation = 0;
 
 	}
 
