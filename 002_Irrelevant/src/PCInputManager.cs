@@ -122,10 +122,9 @@ public class PCInputManager : InputManager {
 			case GameButton.Horn :
 				ret = Input.GetKeyDown(KeyCode.H);
 				break;
-			// Reset uses GetKey, so this returns true on every frame Return is held, not just the
-			// first.
+			// Reset uses GetKeyDown, so this returns true only on the first frame Return is held.
 			case GameButton.Reset :
-				ret = Input.GetKey(KeyCode.Return);
+				ret = Input.GetKeyDown(KeyCode.Return);
 				break;
 		}
 		return ret;
@@ -167,9 +166,9 @@ public class PCInputManager : InputManager {
 			case GameButton.Horn :
 				ret = Input.GetKeyUp(KeyCode.H);
 				break;
-			// Reset also reads the held state here, so it is true while Return is down.
+			// Reset reports the frame Return is released.
 			case GameButton.Reset :
-				ret = Input.GetKey(KeyCode.Return);
+				ret = Input.GetKeyUp(KeyCode.Return);
 				break;
 		}
 		return ret;
