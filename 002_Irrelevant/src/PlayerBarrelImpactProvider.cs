@@ -81,7 +81,9 @@ public class PlayerBarrelImpactProvider : PlayerProvider
         base.DeInitialize();
         _state.m_motor.canControl = true;
         Debug.Log("Deinit Barrel provider");
-        // Only the stand-up clip is stopped here. Any other layer 5 clip is left as it is.
+        // The impact clips on layer 5 are stopped here.
+        animation.Stop(anim_ImpactStart);
+        animation.Stop(anim_ImpactLoop);
         animation.Stop(anim_ImpactEnd);
     }
 
