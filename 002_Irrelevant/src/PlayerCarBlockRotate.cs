@@ -20,15 +20,14 @@ public class PlayerCarBlockRotate : MonoBehaviour {
         	 // The ray is 3 units long, measured from the car's pivot.
         	 if (Physics.Raycast (transform.position, fwd, 3)) {
              print ("There is something in front of the object!");
-             // forward is already a world vector, and AddRelativeForce applies it again in local
-             // space. The two match only when the car is level and not turned.
-             rigidbody.AddRelativeForce(transform.forward * -500000);
+             // The push is given in local space, so it always points along the car's own axis.
+             rigidbody.AddRelativeForce(Vector3.forward * -500000);
 			 }
 			
 			 Vector3 back = transform.TransformDirection (Vector3.back);
         	 if (Physics.Raycast (transform.position, back, 3)) {
              print ("There is something in the back!");
-			 rigidbody.AddRelativeForce(transform.forward * 500000);
+			 rigidbody.AddRelativeForce(Vector3.forward * 500000);
 			 }
         }
 		
