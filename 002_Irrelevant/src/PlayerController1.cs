@@ -327,9 +327,9 @@ public class PlayerController1 : MonoBehaviour {
 			 fire = false;			
 		}
 
-		// The button is held rather than pressed, so enterexitCover blocks repeats until the cover
+		// Only a fresh press counts, and enterexitCover blocks further requests until the cover
 		// user reports entry or exit.
-		if (Input.GetButton("Cover") && !inAir && !enterexitCover)
+		if (Input.GetButtonDown("Cover") && !inAir && !enterexitCover)
 		{
             if (m_CoverUser.InCover)
             {
@@ -370,9 +370,9 @@ public class PlayerController1 : MonoBehaviour {
 		
 		
 		
-		// Also a held button, but ToggleHolstering ignores presses while either timer is still
-		// running.
-		if (Input.GetButton("Holster") && !inAir) {
+		// Only a fresh press counts, and ToggleHolstering ignores presses while either timer is
+		// still running.
+		if (Input.GetButtonDown("Holster") && !inAir) {
 			ToggleHolstering();
 		}
 		
