@@ -43,6 +43,7 @@ public class QuicktimeState
 	{
 		timer = m_timeToWait;
 		active = true;
+		m_keyPressed = false;
 		
 		_seqRef.OnEnterState(this.m_id);
 		TELSALIA.Utilities.Assert("Entered state : " + this.m_id);
@@ -64,7 +65,7 @@ public class QuicktimeState
 				// success.
 				if(Input.GetKey(m_buttonToPress))
 				{
-					// Never reset in this class, so a press carries over if the state is entered
+					// Reset in StateEnter, so a press does not carry over if the state is entered
 					// again.
 					m_keyPressed = true;
 				}
