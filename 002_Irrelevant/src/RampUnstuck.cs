@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections;
+using System.Collections.Generic;
 
 /// <summary>
 /// A body that stays in this trigger for waitTime seconds, 4 by default, is moved to
@@ -11,25 +12,32 @@ public class RampUnstuck : MonoBehaviour {
 	
 	public float waitTime = 4f;
 	
+	// When each body inside entered, so that a respawn goes ahead only for a body that has stayed
+	// in since its own entry.
+	private Dictionary<Collider, float> m_enterTimes = new Dictionary<Collider, float>();
+	
 	void OnTriggerEnter(Collider a_collider)
 	{
 		Debug.Log("on trigger enter");
-		// The coroutine is started by name, so that StopCoroutine by name can cancel it.
-		StartCoroutine("respawnCar", a_collider);
+		m_enterTimes[a_collider] = Time.time;
+		StartCoroutine(respawnCar(a_collider));
 	}
 	
 	void OnTriggerExit(Collider a_collider)
 	{
 		Debug.Log("on trigger exit");
-		// This stops every pending respawnCar on this component, including ones started for other
-		// colliders.
-		StopCoroutine("respawnCar");
+		// Only the pending respawn of the body that left is called off.
+		m_enterTimes.Remove(a_collider);
 		
 	}
 	
 	IEnumerator respawnCar(Collider a_collider)
 	{
+		float enterTime = Time.time;
 		yield return new WaitForSeconds(waitTime);
+		float stillInSince;
+		if(!m_enterTimes.TryGetValue(a_collider, out stillInSince) || stillInSince != enterTime)
+			yield break;
 		
 		if(a_collider.attachedRigidbody != null)
 		{
