@@ -103,7 +103,9 @@ public class SaveManager : MonoBehaviour {
 	{
 		try
 		{
-    	SaveSerializeCache.Instance.Serialize(_gsAutoSavaData,m_fullPathAutoFileName);
+			if (m_isInitialized == false)
+				initializeSystem();
+    	SaveSerializeCache.Instance.Serialize(gameSaveData,m_fullPathAutoFileName);
 		
 			m_isBusy = false;
 		}
