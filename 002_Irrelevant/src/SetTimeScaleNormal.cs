@@ -5,7 +5,7 @@ public class SetTimeScaleNormal : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		/* sets the time scale to normal after two seconds after the ragdolls have been spawned */
-		InvokeRepeating("SetTimeScale",2f,1.0f);
+		Invoke("SetTimeScale",2f);
 	}
 	
 	void SetTimeScale()
