@@ -19,8 +19,8 @@ public class ShakeHandsSequenceController : MonoBehaviour {
 	void Start () {
 		if(animObject != null){
 			animObject.SetActiveRecursively(true);
+			animObject.animation.Play("Take 001");
 		}
-		animObject.animation.Play("Take 001");
 	}
 	
 	// Update is called once per frame
@@ -47,6 +47,7 @@ public class ShakeHandsSequenceController : MonoBehaviour {
 			
 			ProviderController.providerControl.RequestRevertToDefaultProvider();
 			animObject.SetActiveRecursively(false);		
+			animObject = null;
 			EndSequence();
 		}
 			
