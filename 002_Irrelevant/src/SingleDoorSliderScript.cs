@@ -24,6 +24,7 @@ public class SingleDoorSliderScript : MonoBehaviour
 	void Start ()
 	{
 		doorTransform = door.transform;
+		movingLeft = moveLeft;
 	}
 	
 	
@@ -50,13 +51,12 @@ public class SingleDoorSliderScript : MonoBehaviour
 			
 			if (moveLeft == true)
 			{
-				// Translate is in the door's local space, so positive x is the door's own right
-				// axis.
-				door.transform.Translate(new Vector3(doorSlideSpeed, 0, 0));
+				// Translate is in the door's local space, so negative x is the door's own left.
+				door.transform.Translate(new Vector3(-doorSlideSpeed, 0, 0));
 			}
 			else
 			{
-				door.transform.Translate(new Vector3(-doorSlideSpeed, 0, 0));
+				door.transform.Translate(new Vector3(doorSlideSpeed, 0, 0));
 			}
 		}
 		else
@@ -68,8 +68,7 @@ public class SingleDoorSliderScript : MonoBehaviour
 	
 	private void DoOpenCalculations(){
 		
-		// movingLeft is never assigned, so every open starts with moveLeft false unless set
-		// elsewhere.
+		// movingLeft holds the configured direction, so every open starts the same way.
 		moveLeft = movingLeft;
 		initPos = door.transform.localPosition;
 		audio.Play();
