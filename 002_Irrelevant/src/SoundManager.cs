@@ -418,7 +418,7 @@ public class SoundManager : MonoBehaviour {
 	/// </summary>
 	public IEnumerator Crash (float volumeFactor) {
 		if ( crashesStarted > 3) {
-			yield return 0;
+			yield break;
 		}
 
 		if ( volumeFactor > 0.8 ) {
