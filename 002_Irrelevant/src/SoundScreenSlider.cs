@@ -30,6 +30,7 @@ public class SoundScreenSlider : MonoBehaviour
         // moves.
         sfxTest.Play();
         sfxTest.volume=0;
+        prevSfxValue = HypeSoundManager.SFX_VOLUME;
         bgTest.Play();
         bgTest.volume=0;
 	}
