@@ -314,12 +314,14 @@ public class Turret : MonoBehaviour
         }
 
 
-        // The trail starts at weaponTransformReference, so a trail prefab needs that reference
-        // set.
+        // The trail starts at weaponTransformReference, or at the camera bullet origin when that
+        // reference is not set.
         if (m_BulletTrail)
         {
             // Instantiate trail
-            GameObject x = (GameObject)Instantiate(m_BulletTrail, weaponTransformReference.position, weaponTransformReference.rotation);
+            GameObject x = weaponTransformReference != null
+                ? (GameObject)Instantiate(m_BulletTrail, weaponTransformReference.position, weaponTransformReference.rotation)
+                : (GameObject)Instantiate(m_BulletTrail, _bulletOrigin, Quaternion.LookRotation(_bulletDirection));
 
 
             // Trail lifetime is distance over speed, so a 60 unit hit at 30 units per second gives
