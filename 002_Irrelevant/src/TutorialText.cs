@@ -76,7 +76,7 @@ public class TutorialText : MonoBehaviour
         {
             currentTime += Time.deltaTime;
 
-            // Once fadeTime seconds have passed since this component began counting, the fade down
+            // Once fadeTime seconds have passed since this message was initialised, the fade down
             // starts and continues each frame.
             if (currentTime > fadeTime)
             {
@@ -131,6 +131,7 @@ public class TutorialText : MonoBehaviour
 		
         messageDisplay = false;
         messageHasFinished = false;
+        currentTime = 0f;
         texture = a_message.messageTexture;
         fadeTime = a_message.fadeTime;
 		if(a_message.m_centre)
@@ -169,7 +170,7 @@ public class TutorialText : MonoBehaviour
     {
         if (texture != null)
         {
-            GUI.color = new Color(1, 1, 1, 1);
+            GUI.color = new Color(1, 1, 1, alpha);
 			
             GUI.DrawTexture(textureRect, texture);
 			
@@ -177,6 +178,8 @@ public class TutorialText : MonoBehaviour
 			{
 				GUI.DrawTexture(blinkerRect, currentBlink);
 			}
+			
+            GUI.color = new Color(1, 1, 1, 1);
         }
     }
 
