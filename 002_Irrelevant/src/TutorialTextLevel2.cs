@@ -124,6 +124,7 @@ public class TutorialTextLevel2 : MonoBehaviour
 		
         messageDisplay = false;
         messageHasFinished = false;
+        currentTime = 0f;
         texture = a_message.messageTexture;
         fadeTime = a_message.fadeTime;
 		if(a_message.m_centre)
@@ -155,7 +156,7 @@ public class TutorialTextLevel2 : MonoBehaviour
     {
         if (texture != null)
         {
-            GUI.color = new Color(1, 1, 1, 1);
+            GUI.color = new Color(1, 1, 1, alpha);
 			
             GUI.DrawTexture(textureRect, texture);
 			
