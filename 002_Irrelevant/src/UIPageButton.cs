@@ -47,7 +47,11 @@ public class UIPageButton : MonoBehaviour
 		{
 			m_idleAnim = animation["Idle"];
 			if(m_idleAnim == null)
+			{
 				Debug.Log("err : " + gameObject);
+				m_playAnim = false;
+				return;
+			}
 			m_idleAnim.wrapMode = WrapMode.Loop;
 			m_idleAnim.time = 0;
 			m_idleAnim.speed = 0;
