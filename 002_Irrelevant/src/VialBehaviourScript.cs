@@ -47,6 +47,10 @@ public class VialBehaviourScript : MonoBehaviour {
 	
 	void ObjectCollected()
 	{
+		if(currentSequence == null)
+		{
+			return;
+		}
 		// Counts are read before this vial is added, if the sequence updates them elsewhere.
 		int flasksObtained = currentSequence.objectList.red + currentSequence.objectList.green + currentSequence.objectList.blue;
 		int bagsObtained = currentSequence.objectList.bag;
