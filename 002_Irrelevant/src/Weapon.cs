@@ -246,7 +246,9 @@ public class Weapon : MonoBehaviour
 						//Release capsule if have
 						if (capsuleEmitter != null)	{
 							for (int i = 0 ; i < capsuleEmitter.Length; i++ )	{
-								capsuleEmitter[i].Emit();
+								if (capsuleEmitter[i] != null)	{
+									capsuleEmitter[i].Emit();
+								}
 							}
 						}
 						
@@ -333,11 +335,11 @@ public class Weapon : MonoBehaviour
 		Ray newRay = cam.ScreenPointToRay ( new Vector3 ( Screen.width*0.5f , Screen.height*0.55f , 0 ) );
 		
 		// Flies toward the hit point, or otherwise toward a point 40 units in front of the camera,
-		// at projectileSpeed; both paths require weaponTransformReference.
+		// at projectileSpeed; both paths start from the launch origin.
 		if (Physics.Raycast ( newRay.origin , newRay.direction , out tempHit , this.fireRange , this.hitLayer.value))	{
-			tempRgdBody.velocity = (tempHit.point - weaponTransformReference.position).normalized * projectileSpeed ;
+			tempRgdBody.velocity = (tempHit.point - tempOrigin).normalized * projectileSpeed ;
 		} else {
-			tempRgdBody.velocity = (cam.ScreenToWorldPoint ( new Vector3 ( Screen.width*0.5f , Screen.height*0.55f , 40.0f)) - weaponTransformReference.position).normalized * projectileSpeed;
+			tempRgdBody.velocity = (cam.ScreenToWorldPoint ( new Vector3 ( Screen.width*0.5f , Screen.height*0.55f , 40.0f)) - tempOrigin).normalized * projectileSpeed;
 		}
 	}
 
@@ -390,8 +392,8 @@ public class Weapon : MonoBehaviour
         if (m_BulletTrail)
 		{
             GameObject bulletTrail =
-                (GameObject) Instantiate(m_BulletTrail, weaponTransformReference.position,
-                                         weaponTransformReference.rotation);
+                (GameObject) Instantiate(m_BulletTrail, fireFromPosition,
+                                         weaponTransformReference != null ? weaponTransformReference.rotation : Quaternion.LookRotation(fireToDirection));
             // The trail lives distance divided by speed, for example 30 / 20 = 1.5 seconds, so it
             // stops at the hit point or at full range.
             bulletTrail.SendMessage("FireBulletProper", new VelocityAndTime(fireToDirection * this.m_BulletSpeed,
