@@ -173,7 +173,8 @@ public class WeaponManager : MonoBehaviour {
 								}
 								
 							}
-							TELSALIA.Utilities.Assert("Replace weapon " +pickupSlot.m_currentWeapon.weaponName +" with " +weaponData.m_Id + " ?");
+							if (pickupSlot.m_currentWeapon != null)
+								TELSALIA.Utilities.Assert("Replace weapon " +pickupSlot.m_currentWeapon.weaponName +" with " +weaponData.m_Id + " ?");
 						}
 					}
 				}
@@ -193,6 +194,9 @@ public class WeaponManager : MonoBehaviour {
 	private void handleWeaponPickup(){
 		WeaponPickupData weaponData = (WeaponPickupData)m_currentEnteredPickup.getPickupData();
 		WeaponSlot pickupSlot = getWeaponSlotForWeapon(weaponData.m_Id);
+		if(pickupSlot == null){
+			return;
+		}
 		if(pickupSlot.IsSlotAvailable()){
 				
 			Weapon pickupWeapon = getWeaponFromStore(weaponData.m_Id);
@@ -223,7 +227,7 @@ public class WeaponManager : MonoBehaviour {
 			//create a weapon pickup of the current weapon and put it into the world
 			
 			Weapon pickupWeapon = getWeaponFromStore(weaponData.m_Id);
-			if(m_ThrowReplacedWeaponInWorld){
+			if(m_ThrowReplacedWeaponInWorld && pickupSlot.m_currentWeapon != null){
 				// The dropped pickup carries the replaced weapon's whole ammo. Example: 3 clips of
 				// 30 plus 12 rounds gives 102.
 				GameObject weaponPickupPrefab = m_pickupManager.GetWeaponPickupPrefab(pickupSlot.m_currentWeapon.weaponName);
