@@ -74,7 +74,7 @@ public class WeaponSlot {
 			//then check the auto change criteria to see if we immediately want to activate the newly added weapon
 			if(m_currentWeapon == null){
 				m_currentWeapon = a_weaponToAdd;
-			}else if(a_autoChange == AutoChangeOnPickupType.None){	
+			}else if(a_autoChange == AutoChangeOnPickupType.All){	
 				m_currentWeapon = a_weaponToAdd;	
 			}else if(a_autoChange == AutoChangeOnPickupType.Priority){
 				//check if the currentWeapon priority is <= toBeAdded weapon
