@@ -375,8 +375,8 @@ public class iPhoneAnalogSticksShooting : MonoBehaviour
         else
         {
             // A GUI rect is measured from the top-left, so the y value is flipped with
-            // Screen.height. The -32 centring used for the idle knob is not applied here.
-            GUI.DrawTexture(new Rect(JoystickPosition.x -3 , Screen.height - JoystickPosition.y, 64, 64), JoystickTextureOnDown);
+            // Screen.height. The same -32 centring used for the idle knob is applied here.
+            GUI.DrawTexture(new Rect(JoystickPosition.x - 32, Screen.height - JoystickPosition.y - 32, 64, 64), JoystickTextureOnDown);
 			
         }
         // The OnDown texture is shown while the button is not held, and the OnUp texture while it
