@@ -289,6 +289,7 @@ public class iosInputShootingNew : MonoBehaviour
                 if (rightStickDown && rightStickTouchId == touch.fingerId)
                 {
 					rightStickDown 				= false;
+					InputTps.rotateOrNotRotate  = false;
 	                InputTps.SetInput(Vector2.zero);
 	                rightStickTouchId 			= -1;
                 }
