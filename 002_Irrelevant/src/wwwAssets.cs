@@ -85,7 +85,10 @@ public class wwwAssets : MonoBehaviour
         // Because initialized is static, the list is built once per run and later calls keep the
         // first result.
         if ( initialized )
+        {
+            _length = _assetBundleList.Count;
             return;
+        }
 
         int length = GameManager.gameManager.m_gameLevels.Length;
 
@@ -162,6 +165,9 @@ public class wwwAssets : MonoBehaviour
     public void InitializeDownload (assetOperationResult operationCallback )
     {
         m_currentOperationCallback = operationCallback;
+        errorEncountered = false;
+        errorString = null;
+        errorType = DownloadErrorType.None;
         // Started by name so that checkForNetworkError can stop it with StopCoroutine and the same
         // string.
         StartCoroutine ("StartChainedDownload");
@@ -207,11 +213,14 @@ public class wwwAssets : MonoBehaviour
             StopCoroutine ("checkForNetworkError");
 		}
 
-        // One more bundle, outside the level list, is fetched and saved after the loop. Its
-        // outcome does not touch errorEncountered.
+        // One more bundle, outside the level list, is fetched after the loop and saved only when
+        // it downloaded without error. Its outcome does not touch errorEncountered.
+        UnLoadAssets ();
         yield return StartCoroutine ( DownloadFile (getURLPath("CP_Roof.unity3d") ) );
 
-        SaveFile (m_download, "CP_Roof.unity3d");
+        if ( m_download.error == null )
+            SaveFile (m_download, "CP_Roof.unity3d");
+        UnLoadAssets ();
 
         Debug.Log ("Download & Save over with result : "+ errorEncountered);
         Debug.Log ("Error : "+ errorString);
@@ -224,6 +233,7 @@ public class wwwAssets : MonoBehaviour
         // Clearing isDownloading also stops Update from reading progress. Success is reported as
         // the inverse of errorEncountered.
         isDownloading = false;
+        StopCoroutine ("checkForNetworkError");
 
         if ( m_currentOperationCallback != null )
         {
@@ -515,7 +525,8 @@ public class wwwAssets : MonoBehaviour
 
         Debug.Log ("Intantiate Object :"+ m_assetBundle);
 
-        UnityEngine.Object.Instantiate (m_assetBundle.mainAsset);
+        if ( m_assetBundle != null )
+            UnityEngine.Object.Instantiate (m_assetBundle.mainAsset);
     }
 
     void UpdateOld ()
