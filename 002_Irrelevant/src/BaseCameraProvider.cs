@@ -168,7 +168,7 @@ public class BaseCameraProvider : CameraProvider
 		cShakeSpeed = Mathf.Lerp(minShakeSpeed, maxShakeSpeed, t);
 		shakeTimes = (int)Mathf.Lerp(minShakeTimes, maxShakeTimes, t);
 		cShakePos = Mathf.Lerp(minShake, maxShake, t);
-		cMaxShake = maxShake;
+		cMaxShake = cShakePos;
 		cShakeTimes = 0;
 		shake = true;
 	}
