@@ -170,11 +170,12 @@ public class AI_Wave_Sequence_Controller : MonoBehaviour {
 	
 	private void EnableObjectsWhenDone()
 	{
-		// Unlike the disable list, entries here are not null-checked.
+		// As in the disable list, null entries are skipped.
 		for(var idx=0;idx<EnableObjectsOnDone.Length;idx++)
 		{
 			GameObject obj = EnableObjectsOnDone[idx];
-			obj.SetActiveRecursively(true);
+			if(obj != null)
+				obj.SetActiveRecursively(true);
 		}
 	}
 	
