@@ -30,11 +30,17 @@ public class SimpleUIButton : MonoBehaviour {
 	{
 		if(m_playAnim)
 		{
-			// Both the "Idle" and "Click" clips are needed; if either is missing, the lines that
-			// follow throw even after the log.
+			// Without an "Idle" clip the button logs and works without animation; with one, the
+			// "Click" clip is needed too.
 			m_idleAnim = animation["Idle"];
 			if(m_idleAnim == null)
+			{
 				Debug.Log("err : " + gameObject);
+				m_playAnim = false;
+			}
+		}
+		if(m_playAnim)
+		{
 			m_idleAnim.wrapMode = WrapMode.Loop;
 			m_idleAnim.time = 0;
 			// Speed 0 freezes the clip, so Update steps its time by hand.
