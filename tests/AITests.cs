@@ -172,7 +172,7 @@ public class AITests : HostTest
                 barrel.explosion = barrel.transform.Find("fx").gameObject;
                 barrel.radius = 5f;
                 barrel.damage = 30f;
-                barrel.damagedBarrel = new GameObject[0];
+                barrel.damagedBarrel = new[] { Host.MakePrefab(new GameObject("wreck")) };
                 barrel.m_explosionSound = new AudioClip();
                 chained = barrel.gameObject;
             }
@@ -197,6 +197,7 @@ public class AITests : HostTest
         Host.Frame();
         Assert.Equal(70f, player.GetComponent<HealthController>().health);
         Assert.True(chained == null);                                   // the blast set off the barrel beside it
+        Assert.Equal(2, System.Array.FindAll(Object.FindObjectsOfType(typeof(GameObject)), o => o.name == "wreck(Clone)").Length);   // one wreck per barrel
         Assert.True(crate.rigidbody.velocity.sqrMagnitude > 0f);
         Assert.True((bool)typeof(BaseCameraProvider).GetField("shake", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(cam));
 
@@ -389,7 +390,7 @@ public class AITests : HostTest
         L5_AI_Controller ai = null;
         Host.Scene(delegate
         {
-            player = MakePlayer(new Vector3(0f, 0f, 15f));
+            player = MakePlayer(new Vector3(3f, 0f, 15f));               // ahead, off the straight line
             GameObject s = new GameObject("shooter");
             s.AddComponent<Rigidbody>();
             s.AddComponent<CapsuleCollider>().center = Vector3.up;
@@ -401,6 +402,7 @@ public class AITests : HostTest
             ai.target = player.transform;
             ai.player = player;
             ai.collidableLayers = -1;
+            ai.maxFieldOfView = 120f;
             ai.ImpactAnimations = new List<AnimationClip>();
             GameObject ragdoll = new GameObject("ragdoll");
             Child(ragdoll, "hips", Vector3.up).AddComponent<Rigidbody>();

@@ -485,6 +485,14 @@ public class CoreFlowTests : HostTest, IDisposable
         Host.Run(1.6f);
         Assert.Equal(new[] { FadeType.FadeIn, FadeType.FadeOut }, done);
         Assert.Null(fade.transform.Find("Fader"));          // uncovered: the fader is gone
+        List<FadeType> first = new List<FadeType>(), queued = new List<FadeType>();
+        fade.StartFade(FadeType.FadeIn, first.Add);
+        Host.Run(0.5f);
+        fade.StartFade(FadeType.FadeOut, queued.Add);       // waits for the fade in, then runs with its own handler
+        Host.Run(4f);
+        Assert.Equal(new[] { FadeType.FadeIn }, first);
+        Assert.Equal(new[] { FadeType.FadeOut }, queued);
+        Assert.Null(fade.transform.Find("Fader"));
 
         GUIManager gui = GameManager.guiManager;
         int hud = 0, messages = 0;
@@ -665,12 +673,20 @@ public class CoreFlowTests : HostTest, IDisposable
         Host.Run(0.2f + 1.6f);                              // its 1 s clip ends, then a fade's wait to clean up
         Assert.True(panel == null);
         Assert.IsType<InactiveCameraProvider>(cc.CurrentProvider);
+        m_gm.m_gameLevels[5].CPAssetBundleName = "CP_Missing.unity3d";   // never downloaded: the panel is skipped
+        gpm.SequenceBranch(4);
+        Host.Frame();
+        Host.Frame();
+        Assert.Null(GameObject.Find("DeathBlack"));
+        Assert.Equal(2, CurrentSequence);                   // its own end went back to 2
+        Host.Run(1.6f);                                     // its clean-up waits out a fade
+        m_gm.m_gameLevels[5].CPAssetBundleName = "CP_Level1.unity3d";
         gpm.SequenceBranch(4);
         Host.Frame();
         Host.Frame();
         Host.Key(KeyCode.L);                                // L skips the panel
         Host.Frame();
-        Assert.Equal(new[] { "1 Start", "1 End", "2 Start", "2 Push", "3 Start", "3 End", "2 Pop", "2 Push", "4 Start", "4 End", "2 Pop" }, m_seqChanges);
+        Assert.Equal(new[] { "1 Start", "1 End", "2 Start", "2 Push", "3 Start", "3 End", "2 Pop", "2 Push", "4 Start", "4 End", "2 Pop", "2 Push", "4 Start", "4 End", "2 Pop" }, m_seqChanges);
         NoExceptions();
     }
 

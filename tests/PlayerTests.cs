@@ -177,6 +177,9 @@ public class PlayerTests : HostTest
         PlayerScene(delegate
         {
             pistol = Gun(WeaponName.Pistol, WeaponType.SECONDARY, FireMode.FULL_AUTO, 10, 5);
+            pistol.weaponTransformReference = null;
+            pistol.m_BulletTrail = Host.MakePrefab(new GameObject("trail"));
+            pistol.m_BulletTrail.AddComponent<BulletPath>();
             m_tps.m_weaponManager.m_Weapons = new Weapon[] { pistol };
             m_tps.m_weaponManager.m_weaponsSlots = new WeaponSlot[] { Slot(WeaponType.SECONDARY, 1, 1, pistol) };
             m_walk.m_enableFootstepSound = true;
@@ -210,6 +213,7 @@ public class PlayerTests : HostTest
         Assert.Equal(10, pistol.currentRounds);
         Host.Run(0.5f);
         Assert.InRange(pistol.currentRounds, 7, 9);
+        Assert.NotNull(Object.FindObjectOfType(typeof(BulletPath)));
         Assert.Empty(Host.Exceptions);
     }
 
