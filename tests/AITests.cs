@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Enemy AI on foot, bosses, markers and explosions (issue 5, ai-A's jobs).</summary>
+/// <summary>Enemy AI on foot, bosses, markers and explosions.</summary>
 public class AITests : HostTest
 {
     // The stand-in has no floor to stand on, so the bodies in these scenes float.

@@ -5,7 +5,7 @@ using Xunit;
 using Assets.CoverSystem.CoverSystem.CoverUser.Detection;
 using Assets.CoverSystem.CoverSystem.CoverUser.Enumerations;
 
-/// <summary>Issue 4, jobs 6 (cover) and 7 (beam walk): the player of level 6_5 on PC input, switched
+/// <summary>Cover and beam walk: the player of level 6_5 on PC input, switched
 /// between its default third-person providers and the cover and beam-walk providers.</summary>
 public class CoverBeamTests : HostTest
 {

@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Issue 4, player side: providers, third-person run and gun, weapons, pickups, health, turret,
+/// The player: providers, third-person run and gun, weapons, pickups, health, turret,
 /// QTE and the scripted cameras, run in the scene a gameplay level holds.
 /// </summary>
 public class PlayerTests : HostTest

@@ -8,7 +8,7 @@ using System.Threading;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Sound, music, input, first-run download and ads/push (issue 3, jobs 7, 8, 9, 11, 12).</summary>
+/// <summary>Sound, music, input, first-run download and ads/push.</summary>
 public class SoundInputTests : HostTest, IDisposable
 {
     public SoundInputTests()

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>Issue 5, ai-B: the player car, chases, traffic and set pieces, and the level sequences.</summary>
+/// <summary>The player car, chases, traffic and set pieces, and the level sequences.</summary>
 public class VehicleLevelTests : HostTest, System.IDisposable
 {
     /// <summary>The game's statics these tests set: the player state and the driving input.</summary>
