@@ -902,8 +902,8 @@ public class AIController : MonoBehaviour {
 		
 		// When several children are named "SpawnPoint", the last one found wins.
 		if(spawnPoint == null) {
-			Transform[] tttmp = GetComponentsInChildren<Transform>();
-			foreach(Transform t in tttmp) {
+			Transform[] childTransforms = GetComponentsInChildren<Transform>();
+			foreach(Transform t in childTransforms) {
 				if(t.gameObject.name == "SpawnPoint") {
 					spawnPoint = t;
 				}
