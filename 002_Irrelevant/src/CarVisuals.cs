@@ -40,10 +40,9 @@ public class WheelVisualData
     public float skidmarkTime = 0; // for highFPS lowPhysXFixedUpdate issue
     public float skidSmokeTime = Time.time; // for highFPS lowPhysXFixedUpdate issue
     /// <summary>
-    /// Despite its name this holds the smoke timer in seconds, 0 to smokeMaxTime, not the emitted
-    /// intensity.
+    /// The smoke timer in seconds, 0 to smokeMaxTime, not the emitted intensity.
     /// </summary>
-    public float skidSmokeIntensity; // for lowFPS highPhysXFixedUpdate issue
+    public float skidSmokeTimer; // for lowFPS highPhysXFixedUpdate issue
     /// <summary>
     /// Smoke position from the previous update; new particles are spread between it and the current
     /// one.
@@ -291,7 +290,7 @@ public class CarVisuals : MonoBehaviour
                 float l_skidsmokeIntensitySideways = Mathf.InverseLerp(sidewaysSmokeBegin, sidewaysSmokeBegin + sidewaysSmokeRange, Mathf.Abs(Wheel.getSidewaysSlipRatio())) * Wheel.getDriftFactor();
                 l_skidsmokeIntensity = Mathf.Max(l_skidsmokeIntensityForward, l_skidsmokeIntensitySideways);
 
-                float skidSmokeTimer = wheelData.skidSmokeIntensity;
+                float skidSmokeTimer = wheelData.skidSmokeTimer;
                 // A sideways slide raises the timer at once to at least its intensity times
                 // smokePeakTime, so drifting smokes without waiting.
                 if (l_skidsmokeIntensitySideways > 0)
@@ -385,7 +384,7 @@ public class CarVisuals : MonoBehaviour
                 // and position.
                 wheelData.skidSmokeTime = Time.time;
                 wheelData.skidSmokePos = skidSmokePos;
-                wheelData.skidSmokeIntensity = skidSmokeTimer;
+                wheelData.skidSmokeTimer = skidSmokeTimer;
             }
         }
         else
@@ -403,7 +402,7 @@ public class CarVisuals : MonoBehaviour
                 wheelData.skidSmokePos = Wheel.transform.position
                     - Wheel.transform.up * ((l_Collider.suspensionDistance + l_Collider.radius*0.5f) * Wheel.transform.lossyScale.y)
                     + transform.right * wheelData.skidmarkOffset;
-                wheelData.skidSmokeIntensity -= Time.deltaTime;
+                wheelData.skidSmokeTimer -= Time.deltaTime;
             }
         }
         return grounded;

@@ -6,7 +6,7 @@ public class GuardState : State {
 	private float isShootingTimer = 0.0f;
 	
 	//experiment 
-	private bool testAIalert = false;
+	private bool alertPending = false;
 	private bool guardDidSeeTarget = true;
 	private bool guardIsAlert = false;
 	private Vector3 playerPos;
@@ -47,9 +47,9 @@ public class GuardState : State {
 			}		
 		}
 		
-		if(testAIalert == true)
+		if(alertPending == true)
 		{
-			testAIalert = false;
+			alertPending = false;
 			AIalertTest(ac);	
 		}
 		
@@ -164,7 +164,7 @@ public class GuardState : State {
 	
 	public void MayAlertAI(Vector3 position)
 	{	
-		testAIalert = true;
+		alertPending = true;
 		playerPos = position;
 	}
 	

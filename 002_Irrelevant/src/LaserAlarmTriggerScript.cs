@@ -4,17 +4,17 @@ public class LaserAlarmTriggerScript : MonoBehaviour {
 
 	private bool playerIsCaught = false;
 
-	private GameObject m_collider;
+	private GameObject m_player;
 
 	// Use this for initialization
 	void Start () {
 		// This needs at least one object tagged Player when the scene starts.
-		GameObject[] P = GameObject.FindGameObjectsWithTag("Player");
-		m_collider = P[0];
+		GameObject[] players = GameObject.FindGameObjectsWithTag("Player");
+		m_player = players[0];
 	}
 
 	void OnTriggerEnter(Collider other){
-		if(other.gameObject.tag== m_collider.gameObject.tag){
+		if(other.gameObject.tag== m_player.gameObject.tag){
 		
 			GameObject[] alarms = GameObject.FindGameObjectsWithTag("AlarmSystem");
 			// The alarm fires on the first detection only. playerIsCaught is set only if an alarm

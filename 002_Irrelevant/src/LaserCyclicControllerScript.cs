@@ -13,7 +13,7 @@ public class LaserCyclicControllerScript : MonoBehaviour {
 	public enum BeamPatterns {NONE,CYCLE_ALL,ONE_ON_AT_A_TIME, ONE_OFF_AT_A_TIME};
 	public BeamPatterns pattern;
 
-	private bool T = false;
+	private bool m_beamsOn = false;
 	private bool update = true;
 
 	void Update () {
@@ -39,13 +39,13 @@ public class LaserCyclicControllerScript : MonoBehaviour {
 
 		for (int i = 0; i < childrenList.Length; i++)
 		{
-			// The cycle switches every beam to T one by one, then T flips so the next pass
-			// reverses them.
-			childrenList[i].active = T;
+			// The cycle switches every beam to m_beamsOn one by one, then m_beamsOn flips so the
+			// next pass reverses them.
+			childrenList[i].active = m_beamsOn;
 			yield return new WaitForSeconds(this.waitTime);
 		}
 		
-		 T = !T;
+		 m_beamsOn = !m_beamsOn;
 		update = true;
 		
 	}

@@ -35,10 +35,10 @@ public class SoundOnProps : MonoBehaviour
             }
             propObject = contact.otherCollider.gameObject;
 
-            string getCollider_obj_tag = propObject.name;
+            string propName = propObject.name;
 
             Debug.Log("propObject :" + propObject.name);
-            if (getCollider_obj_tag.Equals("Dustbin_02") || getCollider_obj_tag.Equals("Dustbin_03") || getCollider_obj_tag.Equals("Dustbin_04") || getCollider_obj_tag.Equals("Dustbin_05") || getCollider_obj_tag.Equals("Dustbin_06"))
+            if (propName.Equals("Dustbin_02") || propName.Equals("Dustbin_03") || propName.Equals("Dustbin_04") || propName.Equals("Dustbin_05") || propName.Equals("Dustbin_06"))
             {
                 if (propObject.GetComponent<AudioSource>() != null)
                 {
@@ -55,14 +55,14 @@ public class SoundOnProps : MonoBehaviour
                 }
             }
 
-            if (getCollider_obj_tag.Equals("L4_Traffic_light") || getCollider_obj_tag.Equals("Road_blockers_03") 
-                || getCollider_obj_tag.Equals("Ticket_machine") || getCollider_obj_tag.Equals("Ad_board_01")
-                || getCollider_obj_tag.Equals("Ad_board_02") || getCollider_obj_tag.Equals("Ad_board_03") 
-                || getCollider_obj_tag.Equals("Ad_board_04") || getCollider_obj_tag.Equals("Mailbox")
-                || getCollider_obj_tag.Equals("Metal_box_01") || getCollider_obj_tag.Equals("Sign_board_01")
-                || getCollider_obj_tag.Equals("Sign_board_02") || getCollider_obj_tag.Equals("Sign_board_03")
-                || getCollider_obj_tag.Equals("Sign_board_04") || getCollider_obj_tag.Equals("Sign_board_05")
-                || getCollider_obj_tag.Equals("Sign_board_06") || getCollider_obj_tag.Equals("Ticket_machine"))
+            if (propName.Equals("L4_Traffic_light") || propName.Equals("Road_blockers_03") 
+                || propName.Equals("Ticket_machine") || propName.Equals("Ad_board_01")
+                || propName.Equals("Ad_board_02") || propName.Equals("Ad_board_03") 
+                || propName.Equals("Ad_board_04") || propName.Equals("Mailbox")
+                || propName.Equals("Metal_box_01") || propName.Equals("Sign_board_01")
+                || propName.Equals("Sign_board_02") || propName.Equals("Sign_board_03")
+                || propName.Equals("Sign_board_04") || propName.Equals("Sign_board_05")
+                || propName.Equals("Sign_board_06") || propName.Equals("Ticket_machine"))
             {
                 if (propObject.GetComponent<AudioSource>() != null)
                 {
@@ -79,7 +79,7 @@ public class SoundOnProps : MonoBehaviour
                 }
             }
 
-            if (getCollider_obj_tag.Equals("Train_stop"))
+            if (propName.Equals("Train_stop"))
             {
                 if (propObject.GetComponent<AudioSource>() != null)
                 {

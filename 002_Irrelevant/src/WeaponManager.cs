@@ -125,8 +125,8 @@ public class WeaponManager : MonoBehaviour {
 					hud.selectedWeapon = id;
 					if(m_Weapons.Length > 0){
 						for(int i=0; i < m_Weapons.Length; i++){
-							int a_id = (int)m_Weapons[i].weaponName;
-							if(a_id == id){
+							int weaponId = (int)m_Weapons[i].weaponName;
+							if(weaponId == id){
 								hud.ammoRemaining[(int)id] = m_Weapons[i].currentRounds;
 								hud.weaponName = m_Weapons[i].weaponName;
 							}
