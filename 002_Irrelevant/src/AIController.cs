@@ -2415,7 +2415,7 @@ public class AIController : MonoBehaviour {
 			
 		// This converts radians to degrees, giving the signed yaw of the destination relative to
 		// the facing.
-		float currentAngle = Mathf.Atan2(localPos.x, localPos.z) * 57.29578f;
+		float currentAngle = Mathf.Atan2(localPos.x, localPos.z) * Mathf.Rad2Deg;
 			
 		if (currentAngle <= halfFieldOfView && currentAngle >= -1.0f * halfFieldOfView) {
 			return true;

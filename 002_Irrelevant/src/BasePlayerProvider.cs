@@ -318,13 +318,13 @@ public class BasePlayerProvider : PlayerProvider
 		if( a_weaponAnims == null ) return;
 		
 		// Aim idle - replace hand transforms of Aimlayer with specified aim idle animation
-		animation[ a_weaponAnims.m_aimIdle.m_animClip.name ].layer = 110;
+		animation[ a_weaponAnims.m_aimIdle.m_animClip.name ].layer = (int)ANIMATION_PRIORITY.AIM_IDLE;
 		animation[ a_weaponAnims.m_aimIdle.m_animClip.name ].AddMixingTransform( m_weaponAnimMixingTransform );
 		animation[ a_weaponAnims.m_aimIdle.m_animClip.name ].blendMode = AnimationBlendMode.Blend;
 		animation[ a_weaponAnims.m_aimIdle.m_animClip.name ].wrapMode = WrapMode.Loop;
 			
 		// Weapon shooting - replace hand transforms of shooting layer with specified animation
-		animation[ a_weaponAnims.m_shoot.m_animClip.name ].layer = 112;
+		animation[ a_weaponAnims.m_shoot.m_animClip.name ].layer = (int)ANIMATION_PRIORITY.SHOOT;
 		animation[ a_weaponAnims.m_shoot.m_animClip.name ].AddMixingTransform( m_weaponAnimMixingTransform );
 		// Shoot is additive, so it layers on top of the aim pose instead of replacing it.
 		animation[ a_weaponAnims.m_shoot.m_animClip.name ].blendMode = AnimationBlendMode.Additive;
@@ -332,7 +332,7 @@ public class BasePlayerProvider : PlayerProvider
 		
 		// Reloading - replace hand transforms of Aimlayer with specified reload animation
 		if( a_weaponAnims.m_aimIdle.m_animClip != a_weaponAnims.m_reload.m_animClip ){ // Avoid reload anim reinitialization
-			animation[ a_weaponAnims.m_reload.m_animClip.name ].layer = 114;
+			animation[ a_weaponAnims.m_reload.m_animClip.name ].layer = (int)ANIMATION_PRIORITY.RELOAD;
 			animation[ a_weaponAnims.m_reload.m_animClip.name ].AddMixingTransform( m_weaponAnimMixingTransform );
 			animation[ a_weaponAnims.m_reload.m_animClip.name ].blendMode = AnimationBlendMode.Blend;
 			animation[ a_weaponAnims.m_reload.m_animClip.name ].wrapMode = WrapMode.Once;

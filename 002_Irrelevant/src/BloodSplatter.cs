@@ -58,7 +58,7 @@ public class BloodSplatter : MonoBehaviour {
         
         float up;
         // Health is read as a 0-100 value, e.g. 40 gives 0.4 and an overlay alpha of 0.6.
-        float healthVal = (float)m_healthController.health / 100;
+        float healthVal = m_healthController.health / 100;
 
         // Below the threshold the alpha drops to the fixed base and pulses instead of following
         // health.

@@ -74,10 +74,9 @@ public class CollisionEffects : MonoBehaviour
         var ExplosionInfo = new ExplosionDamage(damage, gameObject, transform.position, Random.Range(minPower, maxPower), radius, true);
         foreach (Collider hit in colliders)
         {
-            Component C = ((Component)hit).collider;
             // A collider may belong to any object; DontRequireReceiver skips objects without an
             // OnExplosionHit handler instead of logging an error.
-            C.gameObject.SendMessage("OnExplosionHit", ExplosionInfo, SendMessageOptions.DontRequireReceiver);
+            hit.gameObject.SendMessage("OnExplosionHit", ExplosionInfo, SendMessageOptions.DontRequireReceiver);
         }
     }
 

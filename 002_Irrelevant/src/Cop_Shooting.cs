@@ -47,7 +47,7 @@ public class Cop_Shooting : MonoBehaviour {
 										
 				float randomRange=Random.Range(-1f,1f);
 				float randomSpread=randomRange*0.5f;
-				randomSpread=randomSpread*(0.017453292f);
+				randomSpread=randomSpread*Mathf.Deg2Rad;
 				
 				// After LookAt, both spawnPoint.forward and spawnPoint.rotation point at the car,
 				// and the projectile is spawned with that rotation.

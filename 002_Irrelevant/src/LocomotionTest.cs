@@ -223,12 +223,12 @@ public class LocomotionTest : MonoBehaviour{
 
 			// The weapon layers stack as 110 for aim idle, 112 for the shoot overlay and 114 for
 			// reload, so reload overrides the others.
-			base.animation[a_weaponAnims.m_aimIdle.m_animClip.name].layer = 110;
+			base.animation[a_weaponAnims.m_aimIdle.m_animClip.name].layer = (int)ANIMATION_PRIORITY.AIM_IDLE;
 			base.animation[a_weaponAnims.m_aimIdle.m_animClip.name].AddMixingTransform(m_weaponAnimMixingTransform);					  
 			base.animation[a_weaponAnims.m_aimIdle.m_animClip.name].blendMode = AnimationBlendMode.Blend;
 			base.animation[a_weaponAnims.m_aimIdle.m_animClip.name].wrapMode = WrapMode.Loop;
 
-			base.animation[a_weaponAnims.m_shoot.m_animClip.name].layer = 112;
+			base.animation[a_weaponAnims.m_shoot.m_animClip.name].layer = (int)ANIMATION_PRIORITY.SHOOT;
 			base.animation[a_weaponAnims.m_shoot.m_animClip.name].AddMixingTransform(m_weaponAnimMixingTransform);
 			base.animation[a_weaponAnims.m_shoot.m_animClip.name].blendMode = AnimationBlendMode.Additive;
 			base.animation[a_weaponAnims.m_shoot.m_animClip.name].wrapMode = WrapMode.Once;
@@ -236,7 +236,7 @@ public class LocomotionTest : MonoBehaviour{
 			// When reload shares aim idle's clip, its state is left as set up for aim idle, on
 			// layer 110 and looping.
 			if(a_weaponAnims.m_aimIdle.m_animClip != a_weaponAnims.m_reload.m_animClip){
-				base.animation[a_weaponAnims.m_reload.m_animClip.name].layer = 114;
+				base.animation[a_weaponAnims.m_reload.m_animClip.name].layer = (int)ANIMATION_PRIORITY.RELOAD;
 				base.animation[a_weaponAnims.m_reload.m_animClip.name].AddMixingTransform(m_weaponAnimMixingTransform);
 				base.animation[a_weaponAnims.m_reload.m_animClip.name].blendMode = AnimationBlendMode.Blend;
 				base.animation[a_weaponAnims.m_reload.m_animClip.name].wrapMode = WrapMode.Once;

@@ -69,7 +69,7 @@ public class Lvl6_2_Seq8 : ComicPanelSequence {
 	    GameObject oGo = new GameObject("DeathBlack");
 		oGo.transform.parent = transform;
 		Camera oCam = oGo.AddComponent<Camera>();
-		oCam.depth = (int)95f;
+		oCam.depth = 95f;
 		oCam.cullingMask = 0;
 		oCam.clearFlags = CameraClearFlags.SolidColor;
 		oCam.backgroundColor = Color.black;

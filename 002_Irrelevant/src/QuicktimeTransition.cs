@@ -68,7 +68,7 @@ public class QuicktimeTransition
 
 		// Layer 15000 lets the transition clips take priority over lower-layer animations on the
 		// same actor.
-		_seqRef._player.m_actorAnim[_playerAnim.name].layer = 15000;
+		_seqRef._player.m_actorAnim[_playerAnim.name].layer = QuicktimeSequence.m_animLayer;
 		_seqRef._player.m_actorAnim[_playerAnim.name].wrapMode =  UnityEngine.WrapMode.Loop;
 
 		if(_seqRef._actors.Length>0)
@@ -80,7 +80,7 @@ public class QuicktimeTransition
 					_seqRef._actors[a].m_actorAnim.AddClip(_actorAnim[a],_actorAnim[a].name);
 				}
 
-				_seqRef._actors[a].m_actorAnim[_actorAnim[a].name].layer = 15000;
+				_seqRef._actors[a].m_actorAnim[_actorAnim[a].name].layer = QuicktimeSequence.m_animLayer;
 				_seqRef._actors[a].m_actorAnim[_actorAnim[a].name].wrapMode =  UnityEngine.WrapMode.Once;
 			}
 		}

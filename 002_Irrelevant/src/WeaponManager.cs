@@ -127,7 +127,7 @@ public class WeaponManager : MonoBehaviour {
 						for(int i=0; i < m_Weapons.Length; i++){
 							int weaponId = (int)m_Weapons[i].weaponName;
 							if(weaponId == id){
-								hud.ammoRemaining[(int)id] = m_Weapons[i].currentRounds;
+								hud.ammoRemaining[id] = m_Weapons[i].currentRounds;
 								hud.weaponName = m_Weapons[i].weaponName;
 							}
 						}
