@@ -234,7 +234,7 @@ public class CoreFlowTests : HostTest, IDisposable
 
     static string SavePath { get { return Path.Combine(Application.persistentDataPath, "Don2AutoSaveFile.save"); } }
 
-    // ------------------------------------------------------------------ 1. boot and level moves
+    // ------------------------------------------------------------------ boot and level moves
 
     [Fact]
     public void BootLoadsStartLevelAndMovesFadeLoadAndHandOverLevelData()
@@ -286,7 +286,7 @@ public class CoreFlowTests : HostTest, IDisposable
         NoExceptions();
     }
 
-    // ------------------------------------------------------------------ 2. front-end screens
+    // ------------------------------------------------------------------ front-end screens
 
     /// <summary>A full-screen front-end level: its screen script and the GUITexture it stretches.</summary>
     T FrontEnd<T>(string a_name) where T : MenuLevel
@@ -316,7 +316,7 @@ public class CoreFlowTests : HostTest, IDisposable
         NoExceptions();
     }
 
-    // ------------------------------------------------------------------ 3. save data
+    // ------------------------------------------------------------------ save data
 
     [Fact]
     public void SaveFileKeepsProgressCheckpointAndVolumesAndContinueResumesIt()
@@ -352,7 +352,7 @@ public class CoreFlowTests : HostTest, IDisposable
         NoExceptions();
     }
 
-    // ------------------------------------------------------------------ 4. menus
+    // ------------------------------------------------------------------ menus
 
     [Fact]
     public void MainMenuPagesFlipOnClicksAndSendTheirActions()
@@ -412,7 +412,7 @@ public class CoreFlowTests : HostTest, IDisposable
         NoExceptions();
     }
 
-    // ------------------------------------------------------------------ 5. pause and end of level
+    // ------------------------------------------------------------------ pause and end of level
 
     void PressPause()
     {
@@ -464,7 +464,7 @@ public class CoreFlowTests : HostTest, IDisposable
         NoExceptions();
     }
 
-    // ------------------------------------------------------------------ 6. fades and the HUD overlay
+    // ------------------------------------------------------------------ fades and the HUD overlay
 
     [Fact]
     public void FadesRunOverTheirLengthAndTheHudDrawsOnlyWhenEnabledAndNotPaused()
@@ -510,7 +510,7 @@ public class CoreFlowTests : HostTest, IDisposable
         Assert.Equal(2, messages);
     }
 
-    // ------------------------------------------------------------------ 10. sequences
+    // ------------------------------------------------------------------ sequences
 
     [Fact]
     public void GameplayManagerRunsCheckpointsBranchesAndTheLevelEndAndTellsItsListener()
@@ -531,7 +531,7 @@ public class CoreFlowTests : HostTest, IDisposable
         NoExceptions();
     }
 
-    // ------------------------------------------------------------------ 10. cutscene and quicktime sequences
+    // ------------------------------------------------------------------ cutscene and quicktime sequences
 
     /// <summary>A level's cutscene script: notes its events and moves on when the cutscene ends.</summary>
     public class LevelCutscene : CutsceneSequence
@@ -690,7 +690,7 @@ public class CoreFlowTests : HostTest, IDisposable
         NoExceptions();
     }
 
-    // ------------------------------------------------------------------ 12. credits and buy-full-version
+    // ------------------------------------------------------------------ credits and buy-full-version
 
     [Fact]
     public void CreditsClearTheSaveAndLeaveOnATouchAndBuyFullVersionLeavesOnlyByItsButton()
