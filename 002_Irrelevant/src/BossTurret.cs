@@ -180,20 +180,20 @@ public class BossTurret : MonoBehaviour
 	  	// into the deviation in degrees, which is converted to radians below.
 	  	float shootPercent = bossController.shootCurve.Evaluate(Random.Range(-1.00f, 1.00f));
       	
-      	float devDot = shootPercent * bossController.shootErrorAngle;
+      	float errorAngleRad = shootPercent * bossController.shootErrorAngle;
       	
-      	devDot = devDot * 0.01745329f; //0.01745329f = (pi/180)
+      	errorAngleRad = errorAngleRad * 0.01745329f; //0.01745329f = (pi/180)
       	
       	
       	// The aim vector is rotated by the same angle first in the x-y plane, then in the z-x
       	// plane; a 5 degree error gives about 0.087 radians each time.
-      	float tempX = visualBulletEnd.x * Mathf.Cos(devDot) - visualBulletEnd.y * Mathf.Sin(devDot);
-      	float tempY = visualBulletEnd.y * Mathf.Cos(devDot) + visualBulletEnd.x * Mathf.Sin(devDot);
+      	float tempX = visualBulletEnd.x * Mathf.Cos(errorAngleRad) - visualBulletEnd.y * Mathf.Sin(errorAngleRad);
+      	float tempY = visualBulletEnd.y * Mathf.Cos(errorAngleRad) + visualBulletEnd.x * Mathf.Sin(errorAngleRad);
       	visualBulletEnd.x = tempX;
       	visualBulletEnd.y = tempY;
       	
-      	float tempDir = visualBulletEnd.z * Mathf.Cos(devDot) - visualBulletEnd.x * Mathf.Sin(devDot);
-      		tempX = visualBulletEnd.z * Mathf.Sin(devDot) + visualBulletEnd.x * Mathf.Cos(devDot);
+      	float tempDir = visualBulletEnd.z * Mathf.Cos(errorAngleRad) - visualBulletEnd.x * Mathf.Sin(errorAngleRad);
+      		tempX = visualBulletEnd.z * Mathf.Sin(errorAngleRad) + visualBulletEnd.x * Mathf.Cos(errorAngleRad);
       		
       	visualBulletEnd.z = tempDir;
       	visualBulletEnd.x = tempX;

@@ -162,9 +162,9 @@ public class BossWeaponController : MonoBehaviour
 	  	shootPercent = aiController.shootCurve.Evaluate(Random.Range(-0.4f, 0.4f));
 	  
 	  	
-      	float devDot = shootPercent * aiController.shootErrorAngle;
+      	float errorAngleRad = shootPercent * aiController.shootErrorAngle;
       	
-      	devDot = devDot * 0.01745329f; //0.01745329f = (pi/180)
+      	errorAngleRad = errorAngleRad * 0.01745329f; //0.01745329f = (pi/180)
       	
 	  	if(weaponTransformReference == null)
 	  	{}
@@ -174,16 +174,16 @@ public class BossWeaponController : MonoBehaviour
 	  		visualBulletEnd = aiController.target.position - visualBulletStart;
 	  	}
 	  	
-	  	// This is the same two-plane rotation as BossTurret: the aim vector turns by devDot in the
+	  	// This is the same two-plane rotation as BossTurret: the aim vector turns by errorAngleRad in the
 	  	// x-y plane, then in the z-x plane.
-	  	float tempX = visualBulletEnd.x * Mathf.Cos(devDot) - visualBulletEnd.y * Mathf.Sin(devDot);
-      	float tempY = visualBulletEnd.y * Mathf.Cos(devDot) + visualBulletEnd.x * Mathf.Sin(devDot);
+	  	float tempX = visualBulletEnd.x * Mathf.Cos(errorAngleRad) - visualBulletEnd.y * Mathf.Sin(errorAngleRad);
+      	float tempY = visualBulletEnd.y * Mathf.Cos(errorAngleRad) + visualBulletEnd.x * Mathf.Sin(errorAngleRad);
       	visualBulletEnd.x = tempX;
       	visualBulletEnd.y = tempY;
       	
       	
-      	float tempDir = visualBulletEnd.z * Mathf.Cos(devDot) - visualBulletEnd.x * Mathf.Sin(devDot);
-      		tempX = visualBulletEnd.z * Mathf.Sin(devDot) + visualBulletEnd.x * Mathf.Cos(devDot);
+      	float tempDir = visualBulletEnd.z * Mathf.Cos(errorAngleRad) - visualBulletEnd.x * Mathf.Sin(errorAngleRad);
+      		tempX = visualBulletEnd.z * Mathf.Sin(errorAngleRad) + visualBulletEnd.x * Mathf.Cos(errorAngleRad);
       		
       	visualBulletEnd.z = tempDir;
       	visualBulletEnd.x = tempX;

@@ -30,8 +30,8 @@ public class CivilianCarInstan1 : MonoBehaviour {
 	
 	
 	public List<float> m_templistOfDistances;
-	private int m_temptestValue;
-	private int m_testValue;
+	private int m_farCarIndex;
+	private int m_currentWaypointIndex;
 	public GameObject PlayerCar;
 	public int m_FixedDistForDestroyingCivilianCar;
 	// Use this for initialization
@@ -96,8 +96,8 @@ public class CivilianCarInstan1 : MonoBehaviour {
 							// IndexOf returns the first listOfDistances entry equal to this
 							// distance, which maps the distance back to an index in
 							// m_CivilianCarChildren.
-							m_temptestValue = listOfDistances.IndexOf(m_templistOfDistances[i]);
-							Destroy(m_CivilianCarChildren[m_temptestValue].gameObject);
+							m_farCarIndex = listOfDistances.IndexOf(m_templistOfDistances[i]);
+							Destroy(m_CivilianCarChildren[m_farCarIndex].gameObject);
 					}
 			
 			}
@@ -138,7 +138,7 @@ public class CivilianCarInstan1 : MonoBehaviour {
 	/// </summary>
 	void GetCurrentWaypoint( int _index)
 	{
-		m_testValue = _index;
+		m_currentWaypointIndex = _index;
 	}
 	
 	

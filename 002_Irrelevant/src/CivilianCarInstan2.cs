@@ -28,10 +28,10 @@ public class CivilianCarInstan2 : MonoBehaviour {
 	
 	public GameObject PlayerCar;
 	public float m_distancePLayerWaypoint;
-	private int m_testValue;
+	private int m_currentWaypointIndex;
 	
 	public List<float> m_templistOfDistances;
-	private int m_temptestValue;
+	private int m_farCarIndex;
 	
 	public int m_FixedDistForDestroyingCivilianCar;
 	// Use this for initialization
@@ -92,8 +92,8 @@ public class CivilianCarInstan2 : MonoBehaviour {
 					{
 							// Finds the child index by searching for the first equal value in
 							// listOfDistances.
-							m_temptestValue = listOfDistances.IndexOf(m_templistOfDistances[i]);
-							Destroy(m_CivilianCarChildren[m_temptestValue].gameObject);
+							m_farCarIndex = listOfDistances.IndexOf(m_templistOfDistances[i]);
+							Destroy(m_CivilianCarChildren[m_farCarIndex].gameObject);
 					}
 		
 			}
@@ -127,7 +127,7 @@ public class CivilianCarInstan2 : MonoBehaviour {
 	/// </summary>
 	void GetCurrentWaypoint( int _index)
 	{
-		m_testValue = _index;
+		m_currentWaypointIndex = _index;
 	}
 	
 	

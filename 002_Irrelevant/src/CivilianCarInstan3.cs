@@ -26,8 +26,8 @@ public class CivilianCarInstan3 : MonoBehaviour {
 	public GameObject PlayerCar;
 	public float m_distancePLayerWaypoint;
 	public List<float> m_templistOfDistances;
-	private int m_testValue;
-	private int m_temptestValue;
+	private int m_currentWaypointIndex;
+	private int m_farCarIndex;
 	public int m_FixedDistForDestroyingCivilianCar;
 	// Use this for initialization
 	void Start () 
@@ -88,8 +88,8 @@ public class CivilianCarInstan3 : MonoBehaviour {
 					// Distances exactly equal to 250 count as far enough to destroy.
 					if(m_templistOfDistances[i] >= m_FixedDistForDestroyingCivilianCar)
 					{
-							m_temptestValue = listOfDistances.IndexOf(m_templistOfDistances[i]);
-							Destroy(m_CivilianCarChildren[m_temptestValue].gameObject);
+							m_farCarIndex = listOfDistances.IndexOf(m_templistOfDistances[i]);
+							Destroy(m_CivilianCarChildren[m_farCarIndex].gameObject);
 					}
 			
 			}
@@ -119,7 +119,7 @@ public class CivilianCarInstan3 : MonoBehaviour {
 	/// </summary>
 	void GetCurrentWaypoint( int _index)
 	{
-		m_testValue = _index;
+		m_currentWaypointIndex = _index;
 	}
 	
 	

@@ -73,11 +73,11 @@ public class Cop_Shooting : MonoBehaviour {
 					// shot fires at most every 0.2 s, about five per second.
 					delay = Time.time + 0.2f;
 					thugAnimation.Play("Thug_DriveBazookaShoot_02");
-					GameObject things=(GameObject)Instantiate(projectile, spawnPoint.position, spawnPoint.transform.rotation);
+					GameObject projectileInstance=(GameObject)Instantiate(projectile, spawnPoint.position, spawnPoint.transform.rotation);
 					// forward is a unit vector, so the projectile gets a speed of m_BulletSpeed,
 					// which defaults to 40. DontRequireReceiver avoids an error if the prefab has
 					// no FireBullet.
-					things.SendMessage("FireBullet", forward *m_BulletSpeed ,SendMessageOptions.DontRequireReceiver);
+					projectileInstance.SendMessage("FireBullet", forward *m_BulletSpeed ,SendMessageOptions.DontRequireReceiver);
 				}	
 			
 			RaycastHit outHit = new RaycastHit();

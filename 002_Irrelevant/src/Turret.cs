@@ -319,7 +319,7 @@ public class Turret : MonoBehaviour
         if (m_BulletTrail)
         {
             // Instantiate trail
-            GameObject x = weaponTransformReference != null
+            GameObject bulletTrail = weaponTransformReference != null
                 ? (GameObject)Instantiate(m_BulletTrail, weaponTransformReference.position, weaponTransformReference.rotation)
                 : (GameObject)Instantiate(m_BulletTrail, _bulletOrigin, Quaternion.LookRotation(_bulletDirection));
 
@@ -328,7 +328,7 @@ public class Turret : MonoBehaviour
             // 2 seconds.
             VelocityAndTime vt = new VelocityAndTime(_bulletDirection * m_BulletSpeed, _distanceForBulletTrail / m_BulletSpeed);
       
-            x.SendMessage("FireBulletProper", vt, SendMessageOptions.DontRequireReceiver);
+            bulletTrail.SendMessage("FireBulletProper", vt, SendMessageOptions.DontRequireReceiver);
         }
 
     }
