@@ -178,8 +178,6 @@ public class TutorialText : MonoBehaviour
 			{
 				GUI.DrawTexture(blinkerRect, currentBlink);
 			}
-			
-            GUI.color = new Color(1, 1, 1, 1);
         }
     }
 
