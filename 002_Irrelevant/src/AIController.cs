@@ -1864,16 +1864,11 @@ public class AIController : MonoBehaviour {
 		
 		// The walk-aim and idle-aim clips are indexed without the empty-name check used elsewhere,
 		// so they must exist on the Animation component.
-		if(fightAnimation != String.Empty && m_animation[fightAnimation]) {
-			m_animation[fightAnimation].wrapMode = WrapMode.Loop;
-		}
 		m_animation[walkAimAnimation].wrapMode = WrapMode.Loop;
 		m_animation[idleAimAnimation].wrapMode = WrapMode.Loop;
-		if(reverseRunAnimation != String.Empty && m_animation[reverseRunAnimation]) {
-			m_animation[reverseRunAnimation].wrapMode = WrapMode.Loop;
-		}
 		
 		if(fightAnimation != String.Empty && m_animation[fightAnimation]) {
+			m_animation[fightAnimation].wrapMode = WrapMode.Loop;
 			m_animation[fightAnimation].layer = 1;
          	m_animation.Stop(fightAnimation);
         }		
@@ -1885,6 +1880,7 @@ public class AIController : MonoBehaviour {
 		m_animation.Stop(idleAimAnimation);
 			
 		if(reverseRunAnimation != String.Empty && m_animation[reverseRunAnimation]) {
+			m_animation[reverseRunAnimation].wrapMode = WrapMode.Loop;
 			m_animation[reverseRunAnimation].layer = 1;
 			m_animation.Stop(reverseRunAnimation);
 		}
