@@ -809,12 +809,12 @@ public class AIController : MonoBehaviour {
 				}				
 				
 				// The three custom distances must be positive, or all four defaults are used
-				// together. The maximum distance keeps its default unless it is positive.
+				// together. The maximum distance keeps its default.
 				if (maxViewDistance > 0 && maxAttackingDistance > 0 && maxMinimalDistance > 0) {
 					viewDistance = maxViewDistance;
 					attakingDistance = maxAttackingDistance;
 					minimalDistance = maxMinimalDistance;
-					maximumDistance = maxMaximumDistance > 0 ? maxMaximumDistance : 19;
+					maximumDistance = 19;
 				} else {
 					viewDistance = 100;
 					attakingDistance = 80;

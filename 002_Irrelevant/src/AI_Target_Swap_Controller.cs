@@ -56,7 +56,7 @@ public class AI_Target_Swap_Controller : MonoBehaviour {
 		}
 		if (distanceList.Count > 0 && closestIndex >= 0) {
 			distanceList.Sort();
-			targetPoint = targetList[closestIndex >= 0 ? closestIndex : 0];
+			targetPoint = targetList[closestIndex];
 			isFindClosestOne = true;
 		}
 		
