@@ -108,8 +108,9 @@ public class Sylvester_Barrel_Throw_Controller : MonoBehaviour {
 		} else {
 			// He counts as arrived within 0.2 units. A step is moveSpeed times deltaTime, for
 			// example 6 × 0.02 = 0.12 units, and never longer than the distance left.
-			if( Vector3.Distance( sylvester.gameObject.transform.position, sylvesterPosition.position ) > 0.2f ){
-				sylvester.gameObject.transform.position += direction * Mathf.Min( moveSpeed * Time.deltaTime, Vector3.Distance( sylvester.gameObject.transform.position, sylvesterPosition.position ) );
+			float distanceLeft = Vector3.Distance( sylvester.gameObject.transform.position, sylvesterPosition.position );
+			if( distanceLeft > 0.2f ){
+				sylvester.gameObject.transform.position += direction * Mathf.Min( moveSpeed * Time.deltaTime, distanceLeft );
 			} else {
 				sylvetterInPosition = true;
 				sylvester.animation.Play("Syl_idle");
