@@ -146,7 +146,7 @@ public class CarVisuals : MonoBehaviour
         grounded |= DoWheelVisuals(m_Car.WheelFR, MeshFR, PivotFR, m_wheelData[(int)WheelIndices.FR]);
         grounded |= DoWheelVisuals(m_Car.WheelRL, MeshRL, PivotRL, m_wheelData[(int)WheelIndices.RL]);
         grounded |= DoWheelVisuals(m_Car.WheelRR, MeshRR, PivotRR, m_wheelData[(int)WheelIndices.RR]);
-        isSkidding = m_wheelData.Any(w => w.skidding);
+        isSkidding = m_wheelData[0].skidding || m_wheelData[1].skidding || m_wheelData[2].skidding || m_wheelData[3].skidding;
 
         float l_steerAngleLeft = m_Car.getSteerL();
         float l_steerAngleRight = m_Car.getSteerR();
