@@ -180,20 +180,20 @@ public class BossTurret : MonoBehaviour
 	  	// into the deviation in degrees, which is converted to radians below.
 	  	float shootPercent = bossController.shootCurve.Evaluate(Random.Range(-1.00f, 1.00f));
       	
-      	float errorAngleRad = shootPercent * bossController.shootErrorAngle;
+      	float errorAngle = shootPercent * bossController.shootErrorAngle;
       	
-      	errorAngleRad = errorAngleRad * 0.01745329f; //0.01745329f = (pi/180)
+      	errorAngle = errorAngle * 0.01745329f; //0.01745329f = (pi/180)
       	
       	
       	// The aim vector is rotated by the same angle first in the x-y plane, then in the z-x
       	// plane; a 5 degree error gives about 0.087 radians each time.
-      	float tempX = visualBulletEnd.x * Mathf.Cos(errorAngleRad) - visualBulletEnd.y * Mathf.Sin(errorAngleRad);
-      	float tempY = visualBulletEnd.y * Mathf.Cos(errorAngleRad) + visualBulletEnd.x * Mathf.Sin(errorAngleRad);
+      	float tempX = visualBulletEnd.x * Mathf.Cos(errorAngle) - visualBulletEnd.y * Mathf.Sin(errorAngle);
+      	float tempY = visualBulletEnd.y * Mathf.Cos(errorAngle) + visualBulletEnd.x * Mathf.Sin(errorAngle);
       	visualBulletEnd.x = tempX;
       	visualBulletEnd.y = tempY;
       	
-      	float tempDir = visualBulletEnd.z * Mathf.Cos(errorAngleRad) - visualBulletEnd.x * Mathf.Sin(errorAngleRad);
-      		tempX = visualBulletEnd.z * Mathf.Sin(errorAngleRad) + visualBulletEnd.x * Mathf.Cos(errorAngleRad);
+      	float tempDir = visualBulletEnd.z * Mathf.Cos(errorAngle) - visualBulletEnd.x * Mathf.Sin(errorAngle);
+      		tempX = visualBulletEnd.z * Mathf.Sin(errorAngle) + visualBulletEnd.x * Mathf.Cos(errorAngle);
       		
       	visualBulletEnd.z = tempDir;
       	visualBulletEnd.x = tempX;

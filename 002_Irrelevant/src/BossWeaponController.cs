@@ -162,9 +162,9 @@ public class BossWeaponController : MonoBehaviour
 	  	shootPercent = aiController.shootCurve.Evaluate(Random.Range(-0.4f, 0.4f));
 	  
 	  	
-      	float errorAngleRad = shootPercent * aiController.shootErrorAngle;
+      	float errorAngle = shootPercent * aiController.shootErrorAngle;
       	
-      	errorAngleRad = errorAngleRad * 0.01745329f; //0.01745329f = (pi/180)
+      	errorAngle = errorAngle * 0.01745329f; //0.01745329f = (pi/180)
       	
 	  	if(weaponTransformReference == null)
 	  	{}
@@ -174,16 +174,16 @@ public class BossWeaponController : MonoBehaviour
 	  		visualBulletEnd = aiController.target.position - visualBulletStart;
 	  	}
 	  	
-	  	// This is the same two-plane rotation as BossTurret: the aim vector turns by errorAngleRad in the
+	  	// This is the same two-plane rotation as BossTurret: the aim vector turns by errorAngle in the
 	  	// x-y plane, then in the z-x plane.
-	  	float tempX = visualBulletEnd.x * Mathf.Cos(errorAngleRad) - visualBulletEnd.y * Mathf.Sin(errorAngleRad);
-      	float tempY = visualBulletEnd.y * Mathf.Cos(errorAngleRad) + visualBulletEnd.x * Mathf.Sin(errorAngleRad);
+	  	float tempX = visualBulletEnd.x * Mathf.Cos(errorAngle) - visualBulletEnd.y * Mathf.Sin(errorAngle);
+      	float tempY = visualBulletEnd.y * Mathf.Cos(errorAngle) + visualBulletEnd.x * Mathf.Sin(errorAngle);
       	visualBulletEnd.x = tempX;
       	visualBulletEnd.y = tempY;
       	
       	
-      	float tempDir = visualBulletEnd.z * Mathf.Cos(errorAngleRad) - visualBulletEnd.x * Mathf.Sin(errorAngleRad);
-      		tempX = visualBulletEnd.z * Mathf.Sin(errorAngleRad) + visualBulletEnd.x * Mathf.Cos(errorAngleRad);
+      	float tempDir = visualBulletEnd.z * Mathf.Cos(errorAngle) - visualBulletEnd.x * Mathf.Sin(errorAngle);
+      		tempX = visualBulletEnd.z * Mathf.Sin(errorAngle) + visualBulletEnd.x * Mathf.Cos(errorAngle);
       		
       	visualBulletEnd.z = tempDir;
       	visualBulletEnd.x = tempX;
