@@ -214,11 +214,13 @@ public class CoverBeamTests : HostTest
         EnterCover(1.2f);
         Assert.Equal(1.6f, TPSController._state.m_controller.height, 3);
 
-        // Sideways input slides the player along the wall.
+        // Sideways input slides the player along the wall; the walk and the idle after it are of one side.
         Host.SetAxis("Horizontal", 1);
         Host.Run(1);
+        Assert.True(m_player.animation.IsPlaying("Coverm_WalkL") && !m_player.animation.IsPlaying("Coverm_WalkR"));
         Host.SetAxis("Horizontal", 0);
         Host.Run(0.5f);
+        Assert.True(m_player.animation.IsPlaying("Coverm_IdleL"));
         Assert.InRange(m_player.transform.position.x, 0.5f, 1.5f);
         Assert.InRange(m_player.transform.position.z, 1.8f, 2.35f);
 
@@ -272,6 +274,46 @@ public class CoverBeamTests : HostTest
         Host.Run(1);
         Assert.True(m_cover.poppedOutCover);
         Assert.Equal(0.5f, TPSController._state.m_controller.center.x, 3);
+    }
+
+    [Fact]
+    public void APillarClearOnBothSidesIsPoppedFromToOneSideAndTheCoverCameraPitchStopsAtItsLimit()
+    {
+        EnterCover(2.5f);
+        m_wall.GetComponent<BoxCollider>().size = new Vector3(0.4f, 2.5f, 0.6f);   // narrower than the player
+        Host.SetButton("Fire1", true);
+        Host.Run(1);
+        Assert.True(m_cover.poppedOutCover);
+        Assert.Equal(1f, Mathf.Abs(m_user.ActionDirection.x));
+        Host.SetAxis("Mouse Y", 1);                      // the pitch stops at its limit
+        Host.Run(2);
+        Assert.Equal(-90f, ((CoverCameraProvider)m_camera.CurrentProvider).y);
+    }
+
+    [Fact]
+    public void CameraPanTriggerPansFromTheCameraWhenThePlayerEntersItOnly()
+    {
+        CamSpan_TRIGGER_Script span = null;
+        iTweenPath path = null;
+        LoadLevelWithPlayer(Vector3.zero, delegate(GameObject a_player, GameObject a_camera)
+        {
+            span = Box("PanTrigger", new Vector3(0, 1, 4), new Vector3(4, 2, 1), true).gameObject.AddComponent<CamSpan_TRIGGER_Script>();
+            span.playerCam = a_camera;
+            span.m_path = path = new GameObject("PanPath").AddComponent<iTweenPath>();
+            path.nodes.Add(new Vector3(0, 3, 8));
+            span.m_camViewTarget = new GameObject("PanLook").transform;
+            span.disableList = new GameObject[0];
+        });
+        Box("Crate", new Vector3(0, 1, 4), Vector3.one).gameObject.AddComponent<Rigidbody>();   // lands in the trigger first
+        Host.Run(0.2f);
+        Assert.Single(path.nodes);
+        Assert.IsType<BaseCameraProvider>(m_camera.CurrentProvider);
+
+        Host.SetAxis("Vertical", 1);
+        Host.Run(2);
+        Assert.IsType<iTweenPathCameraProvider>(m_camera.CurrentProvider);
+        Assert.Equal(2, path.nodes.Count);
+        Assert.True(span == null);
     }
 
     BeamWalkProvider m_beam;

@@ -16,12 +16,11 @@ public class CamSpan_TRIGGER_Script : MonoBehaviour {
 	
 	void OnTriggerEnter(Collider player)
 	{	
-		// This runs before the tag check, so any collider entering prepends another node; the path
-		// then starts from the camera's current position.
-		m_path.nodes.Insert(0, playerCam.transform.position);
-		
 		if(player.gameObject.tag == "Player")
 		{
+			// The path then starts from the camera's current position.
+			m_path.nodes.Insert(0, playerCam.transform.position);
+			
 			FollowPath();
 			
 			if(msgManager != null && msgNumber >=0)

@@ -450,9 +450,9 @@ public class CoverCameraProvider : CameraProvider
 		
 		Vector2 axis = m_inputManager.getAxis(GameJoystick.Camera);
 		// For example, full stick gives 135 °/s, which maxSpeed caps at 100 °/s. Pitch is
-		// subtracted, so pushing up lowers y.
+		// subtracted, so pushing up lowers y, and kept within yMinLimit and yMaxLimit.
 		x += Mathf.Clamp(axis.x * speed.x, -maxSpeed.x, maxSpeed.x) * deltaTime;
-		y -= Mathf.Clamp(axis.y * speed.y, -maxSpeed.y, maxSpeed.y) * deltaTime;
+		y = ClampAngle(y - Mathf.Clamp(axis.y * speed.y, -maxSpeed.y, maxSpeed.y) * deltaTime, yMinLimit, yMaxLimit);
 	}
 	
 	/// <summary>

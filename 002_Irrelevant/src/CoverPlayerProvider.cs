@@ -405,7 +405,7 @@ public class CoverPlayerProvider : PlayerProvider {
 
 			if(movingInCover)
 			{
-				if(movementDirection == MoveDirection.Right)
+				if(movementDirection == MoveDirection.Left)
 				{
 					animation.CrossFade(currentCoverAnims.m_WalkL.name, m_animCrossfadeTime);	
 				}else{

@@ -138,12 +138,12 @@ namespace Irrelevant.Assets.CoverSystem.CoverUser.Components.Entering.Interfaces
 				originalCoverPosition = CoverUser.transform.position;
 				originalCoverRotation = CoverUser.transform.rotation;
 
-				// A direction of 0 means "pick a side". If both sides are clear, direction stays 0
-				// and the sideways offset below comes out zero.
+				// A direction of 0 means "pick a side". If both sides are clear, 1 is taken.
 				if (direction == 0)
 				{
 					if (CanPopInDirection(1) && CanPopInDirection(-1))
 					{
+						direction = 1;
 					}
 
 					if (CanPopInDirection(1) && !CanPopInDirection(-1))
