@@ -743,6 +743,44 @@ public class VehicleLevelTests : HostTest, System.IDisposable
     }
 
     [Fact]
+    public void DonCellBreakPutsTheBarsOnTheirLayerAndThePlayerAtTheDummyWhenItsClipEnds()
+    {
+        GameObject player = null, grills = null, cell = null;
+        LevelManager_6_3 level = null;
+        Host.Scene(delegate
+        {
+            player = TpsPlayer();
+            Lvl6_3_Seq4 seq4 = Seq<Lvl6_3_Seq4>();
+            level = MakeLevel<LevelManager_6_3>(player, new[] { 4 }, seq4);
+            GameObject dummy = new GameObject("dummy");
+            dummy.transform.position = new Vector3(2f, 0f, 3f);
+            Animation anim = dummy.AddComponent<Animation>();
+            anim.clip = Clip(anim, "break");
+            cell = new GameObject("cellBreak");
+            cell.active = false;
+            cell.AddComponent<AudioSource>();
+            DonCellBreakEventScript breakout = cell.AddComponent<DonCellBreakEventScript>();
+            breakout.currentSequence = seq4;
+            breakout.dummyPlayer = dummy;
+            breakout.player = player;
+            breakout.playerRenderer = player.AddComponent<MeshRenderer>();
+            breakout.donCellGrills = grills = new GameObject("grills");
+            breakout.donCellDoor = new GameObject("door");
+            breakout.newLayer = 1 << 8;
+        });
+        Begin(level, 4);
+        cell.active = true;
+        Host.Frame();
+        Assert.Equal(8, grills.layer);
+        Assert.False(player.renderer.enabled);
+        Host.Run(1.5f);
+        Assert.True(player.renderer.enabled);
+        Assert.Equal(new Vector3(2f, 0.01f, 3f), player.transform.position);
+        Assert.False(cell.active);
+        Assert.Equal(-1, level.m_gameplayMgr.currentSequenceId);
+    }
+
+    [Fact]
     public void Level6_5ChaseStepsEndAtTheirTriggersAndAFallFromTheBeamEndsTheLevel()
     {
         GameObject player = null;

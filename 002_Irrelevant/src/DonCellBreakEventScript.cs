@@ -28,9 +28,9 @@ public class DonCellBreakEventScript : MonoBehaviour {
 		DeactivatePlayer();
 		currentTime = 0.0f;
 
-		// Moves the cell bars and door onto newLayer for this event.
-		donCellGrills.layer = newLayer;
-		donCellDoor.layer = newLayer;
+		// Moves the cell bars and door onto the layer picked in newLayer for this event.
+		donCellGrills.layer = (int)Mathf.Log(newLayer.value, 2);
+		donCellDoor.layer = (int)Mathf.Log(newLayer.value, 2);
 		
 		StartCoroutine(PlayAudioAfterDelay());
 	}

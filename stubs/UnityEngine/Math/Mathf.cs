@@ -34,6 +34,11 @@ namespace UnityEngine
             return (float)Math.Atan2(y, x);
         }
 
+        public static float Log(float f, float p)
+        {
+            return (float)Math.Log(f, p);
+        }
+
         public static float Sign(float f)
         {
             return f >= 0f ? 1f : -1f;
