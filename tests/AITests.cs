@@ -422,9 +422,26 @@ public class AITests : HostTest
             wall.transform.position = new Vector3(0f, 1f, 7f);
             wall.AddComponent<BoxCollider>().size = new Vector3(4f, 4f, 0.2f);
             wall.active = false;
+
+            // A sentry that is not always idle, facing away from the player far behind the shooter.
+            GameObject sentry = new GameObject("sentry");
+            sentry.transform.position = new Vector3(-20f, 0f, -20f);
+            sentry.transform.rotation = Quaternion.Euler(0f, 180f, 0f);
+            sentry.AddComponent<Rigidbody>();
+            Animation sentryAnim = sentry.AddComponent<Animation>();
+            L5_AI_Controller sentryAi = sentry.AddComponent<L5_AI_Controller>();
+            L5_AI_Animations sentryNames = sentry.AddComponent<L5_AI_Animations>();
+            sentryNames.idle = Clip(sentryAnim, "idle"); sentryNames.idleAim = Clip(sentryAnim, "idleAim");
+            Child(sentry, "TargetPoint", Vector3.up).AddComponent<TargetPointBehaviour>();
+            sentryAi.target = player.transform;
+            sentryAi.player = player;
+            sentryAi.maxFieldOfView = 180f;
+            sentryAi.isAlwaysIdle = false;
         });
         Host.Run(0.5f);
         Assert.Contains("shooter has entered Idle State", Host.Log);
+        Assert.Contains("sentry has entered Alert State", Host.Log);
+        Assert.Empty(Host.Exceptions);
         Host.Run(5f);
         Assert.Contains("shooter has entered Shooting State", Host.Log);
         Assert.True(player.GetComponent<HealthController>().health < 100f);

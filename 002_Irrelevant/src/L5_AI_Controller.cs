@@ -184,10 +184,11 @@ public class L5_AI_Controller : MonoBehaviour
 		//Initialize Animation parameters
 		InitAnimations ();
 		
-		// currentState is only assigned here. With isAlwaysIdle false it stays null, and the Enter
-		// call below and Execute in AI throw.
+		// A soldier that is not always idle starts on alert.
 		if (isAlwaysIdle) {
 			currentState = new IdleState();
+		} else {
+			currentState = new AlertState();
 		}
 		
 		// Distances are kept squared so they can be compared with sqrMagnitude without a square
