@@ -493,6 +493,11 @@ public class CoreFlowTests : HostTest, IDisposable
         Assert.Equal(new[] { FadeType.FadeIn }, first);
         Assert.Equal(new[] { FadeType.FadeOut }, queued);
         Assert.Null(fade.transform.Find("Fader"));
+        fade.ShowBlackScreen();
+        fade.ShowBlackScreen();                             // shown twice, hidden once: no black camera is left
+        fade.HideBlackScreen();
+        Host.Frame();
+        Assert.Null(GameObject.Find("DeathBlack"));
 
         GUIManager gui = GameManager.guiManager;
         int hud = 0, messages = 0;
@@ -508,6 +513,41 @@ public class CoreFlowTests : HostTest, IDisposable
         Host.Frame();
         Assert.Equal(1, hud);
         Assert.Equal(2, messages);
+    }
+
+    [Fact]
+    public void TutorialMessagesShowInTurnAndEachSwitchesItsOwnEndObjects()
+    {
+        Boot(6);
+        Host.Run(4f);                                       // in the level
+        TutorialMassageManager tut = new GameObject("tutorials").AddComponent<TutorialMassageManager>();
+        tut.tutorialText = tut.gameObject.AddComponent<TutorialText>();
+        TutorialMassageManagerLevel2 tut2 = new GameObject("tutorials2").AddComponent<TutorialMassageManagerLevel2>();
+        tut2.tutorialText = tut2.gameObject.AddComponent<TutorialTextLevel2>();
+        tut.message = new[] { new UIMessage(), new UIMessage() };
+        tut2.message = new[] { new UIMessageLevel2(), new UIMessageLevel2() };
+        for (int i = 0; i < 2; i++)
+        {
+            tut.message[i].messagePath = tut2.message[i].messagePath = "Tutorial" + i;
+            tut.message[i].fadeTime = tut2.message[i].fadeTime = 0.2f;
+            tut.message[i].blinker = new UIMessageBlinker();
+            tut2.message[i].blinker = new UIMessageBlinkerLevel2[0];
+        }
+        // The first message of each queue switches objects at its end; the second switches none.
+        GameObject[] ends = { new GameObject("on"), new GameObject("off"), new GameObject("on2"), new GameObject("off2") };
+        ends[0].active = ends[2].active = false;
+        tut.message[0].enableWithMsgEnd = ends[0];
+        tut.message[0].disableWithMsgEnd = ends[1];
+        tut2.message[0].enableWithMsgEnd = ends[2];
+        tut2.message[0].disableWithMsgEnd = ends[3];
+        tut.AddMessage(0);
+        tut.AddMessage(1);
+        tut2.AddMessage(0);
+        tut2.AddMessage(1);
+        Host.Run(4f);
+        Assert.Empty(tut.messageList);
+        Assert.Empty(tut2.messageList);
+        Assert.Equal(new[] { true, false, true, false }, Array.ConvertAll(ends, a_end => a_end.active));
     }
 
     // ------------------------------------------------------------------ sequences

@@ -346,8 +346,8 @@ public class FadeManager : MonoBehaviour
 	/// </summary>
 	public void ShowBlackScreen()
 	{
-		// Each call creates a new object and overwrites the static reference, leaving any earlier
-		// one without a handle.
+		// An earlier black screen is removed first, so the static reference holds the only one.
+		HideBlackScreen();
 		m_blackScreen = new GameObject("DeathBlack");
 		Camera cam = m_blackScreen.AddComponent<Camera>();
 		cam.depth = 95;

@@ -77,15 +77,14 @@ public class TutorialMassageManager : MonoBehaviour {
 			//Events
 				EnableObjectsWithMessage();
 		}
-		// The finished message is removed before the end events, so those act on the next queued
-		// entry, or on nothing if empty.
+		// The end events act on the finished message before it is removed.
 		if(messageOnDisplay & tutorialText.messageHasFinished)
 		{
-			messageList.RemoveAt(0);
 			messageOnDisplay = false;
 			
 			DisableObjectsWithMessageDisplayEnd();
 			EnableObjectsWithMessageDisplayEnd();
+			messageList.RemoveAt(0);
 		}
 		
 		if(messageOnDisplay & tutorialText.messageDisplay)

@@ -69,12 +69,12 @@ public class TutorialMassageManagerLevel2 : MonoBehaviour {
 		}
 		if(messageOnDisplay & tutorialText.messageHasFinished)
 		{
-			// Removal happens first, so the end events below target the following message, if any.
-			messageList.RemoveAt(0);
+			// The end events act on the finished message before it is removed.
 			messageOnDisplay = false;
 			
 			DisableObjectsWithMessageDisplayEnd();
 			EnableObjectsWithMessageDisplayEnd();
+			messageList.RemoveAt(0);
 		}
 		
 		if(messageOnDisplay & tutorialText.messageDisplay)
