@@ -285,6 +285,13 @@ public class PlayerTests : HostTest
         Host.Key(KeyCode.T);
         Host.Run(0.2f);
         Assert.Same(pistol, m_tps.m_weaponManager.m_currentWeapon);
+
+        // A scripted add and switch to a weapon of the other slot: that slot is drawn
+        Weapon newRifle = Gun(WeaponName.Rifle, WeaponType.PRIMARY, FireMode.FULL_AUTO, 30, 10);
+        Host.Frame();
+        m_tps.m_weaponManager.AddAndSwitchToWeapon(newRifle);
+        Assert.Same(newRifle, m_tps.m_weaponManager.m_currentWeapon);
+        Assert.False(pistol.enabled);
     }
 
     static WeaponPickup Pickup(WeaponName a_weapon, int a_ammo, float a_z)

@@ -300,9 +300,7 @@ public class WeaponManager : MonoBehaviour {
 		
 		WeaponSlot weaponSlot = getWeaponSlotForWeapon(a_weapon.weaponName);
 		weaponSlot.ReplaceWeapon(a_weapon);
-		// Copies the weapon from the active slot, so it only reflects the new weapon when that
-		// slot is the one that was replaced.
-		m_currentWeapon = m_activeSlot.m_currentWeapon;
+		activateWeaponSlot(weaponSlot);
 	}
 	
 		
