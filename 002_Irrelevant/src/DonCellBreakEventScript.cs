@@ -29,8 +29,9 @@ public class DonCellBreakEventScript : MonoBehaviour {
 		currentTime = 0.0f;
 
 		// Moves the cell bars and door onto the layer picked in newLayer for this event.
-		donCellGrills.layer = (int)Mathf.Log(newLayer.value, 2);
-		donCellDoor.layer = (int)Mathf.Log(newLayer.value, 2);
+		int layer = (int)Mathf.Log(newLayer.value, 2);
+		donCellGrills.layer = layer;
+		donCellDoor.layer = layer;
 		
 		StartCoroutine(PlayAudioAfterDelay());
 	}
